@@ -1,0 +1,139 @@
+using Microsoft.Office.Interop.Excel;
+using obrera.Core.Enum;
+using obrera.e_Invoice.Common;
+using obrera.e_Invoice.Common.Constants;
+using obrera.e_Invoice.Common.Utils;
+using obrera.e_Invoice.HDDT.Model;
+using System;
+using Range = Microsoft.Office.Interop.Excel.Range;
+
+namespace obrera.einvoice
+{
+    public partial class ExportToExcel
+    {
+        /// <summary>
+        /// Formats whole columns before any title or data is written, so values typed into those
+        /// columns later are read with the intended format. Headers are then written as the first
+        /// row.
+        /// </summary>
+        private void MISA_CTBH_Start()
+        {
+            // Excel interop cell and column indices are 1-based, so the first header goes to
+            // column 1.
+            int num = 1;
+            ((Range)this.m_Sheet.Columns[3, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[8, Type.Missing]).NumberFormat = "dd/MM/yyyy";
+            ((Range)this.m_Sheet.Columns[9, Type.Missing]).NumberFormat = "dd/MM/yyyy";
+            ((Range)this.m_Sheet.Columns[10, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[13, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[14, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[15, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[16, Type.Missing]).NumberFormat = "dd/MM/yyyy";
+            ((Range)this.m_Sheet.Columns[17, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[18, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[19, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[20, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[21, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[24, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[25, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[26, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[27, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[28, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[29, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[30, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[31, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[32, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[33, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[34, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[35, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[36, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[37, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[38, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[39, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[40, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[45, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[46, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[47, Type.Missing]).NumberFormat = "#,##0.00";
+            ((Range)this.m_Sheet.Columns[48, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[51, Type.Missing]).NumberFormat = "@";
+            ((Range)this.m_Sheet.Columns[52, Type.Missing]).NumberFormat = "@";
+            // The position of each title fixes its column number. For example, the 8th title "Ngày
+            // hạch toán(*)" lands in column 8, which is why column 8 gets the date format above.
+            // Inserting or removing a title here shifts every later column away from its format.
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hiển thị trên sổ";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hình thức bán hàng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Phương thức thanh toán";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Kiêm phiếu xuất kho";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"XK vào khu phi thuế quan và các TH được coi như XK";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Lập kèm hóa đơn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đã lập hóa đơn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày hạch toán(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày chứng từ(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số chứng từ(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số phiếu xuất";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Lý do xuất";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mẫu số HĐ";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ký hiệu HĐ";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số hóa đơn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày hóa đơn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã khách hàng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tên khách hàng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Địa chỉ";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã số thuế";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Diễn giải";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Nộp vào TK";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"NV bán hàng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Loại tiền";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tỷ giá";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã hàng(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tên hàng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hàng khuyến mại";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Tiền / Chi phí / Nợ(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Doanh thu/ Có(*)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"ĐVT";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số lượng";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá sau thuế";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Thành tiền";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Thành tiền quy đổi";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tỷ lệ CK(%)";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền chiết khấu";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền chiết khấu quy đổi";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK chiết khấu";
+            // Columns 41 to 44 (export tax) get no format above and keep the sheet default.
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Giá tính thuế XK";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"% thuế XK";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế XK";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK thuế XK";
+            // Columns 45 to 47 (VAT rate and amounts) use the numeric format set above. Column 48,
+            // the VAT account, is text.
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"% thuế GTGT";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế GTGT";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế GTGT quy đổi";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK thuế GTGT";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"HH không TH trên tờ khai thuế GTGT";
+            // Columns 51 and 52 are accounts and are formatted as text above. Columns 49, 50 and
+            // 53 to 55 get no format.
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Kho";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK giá vốn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Kho";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá vốn";
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền vốn";
+            // This is the 55th title. After this line num is 56.
+            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hàng hóa giữ hộ / bán hộ";
+            Worksheet verticalSheet = this.m_Sheet;
+            // Taken from the same sheet as the headers, so the range and the titles always refer
+            // to one worksheet.
+            Range verticalStart = (Range)this.m_Sheet.Cells[1, 1];
+            // num was incremented after the last header, so num - 1 is the last titled column
+            // (55). The alignment covers exactly row one from column 1 to there and follows any
+            // added or removed header.
+            verticalSheet.Range[verticalStart, (Range)this.m_Sheet.Cells[1, num - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
+            Worksheet horizontalSheet = this.m_Sheet;
+            Range horizontalStart = (Range)this.m_Sheet.Cells[1, 1];
+            horizontalSheet.Range[horizontalStart, (Range)this.m_Sheet.Cells[1, num - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            // The next data row is 2, directly under the header row.
+            this.m_LastRow = 2;
+        }
+    }
+}

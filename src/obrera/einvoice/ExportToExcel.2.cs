@@ -1,0 +1,85 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace obrera.einvoice
+{
+    public partial class ExportToExcel
+    {
+        /// <summary>
+        /// Sets the sheet layout for the invoice listing: nine columns and a two-row header,
+        /// leaving m_LastRow at 3 so data begins on row 3.
+        /// </summary>
+        private void BKHD_Start()
+        {
+            int index;
+            index = 1;
+            ((Excel.Range)m_Sheet.Columns[1, Missing.Value]).NumberFormat = "@";
+            ((Excel.Range)m_Sheet.Columns[2, Missing.Value]).NumberFormat = "dd/MM/yyyy";
+            ((Excel.Range)m_Sheet.Columns[3, Missing.Value]).NumberFormat = "@";
+            ((Excel.Range)m_Sheet.Columns[4, Missing.Value]).NumberFormat = "@";
+            ((Excel.Range)m_Sheet.Columns[5, Missing.Value]).NumberFormat = "@";
+            ((Excel.Range)m_Sheet.Columns[6, Missing.Value]).NumberFormat = "@";
+            ((Excel.Range)m_Sheet.Columns[7, Missing.Value]).NumberFormat = "#,##0.00";
+            ((Excel.Range)m_Sheet.Columns[8, Missing.Value]).NumberFormat = "#,##0.00";
+            ((Excel.Range)m_Sheet.Columns[9, Missing.Value]).NumberFormat = "#,##0.00";
+
+            // Each single-title column merges rows 1 and 2 so its caption spans both header rows;
+            // only the invoice block below splits into sub-captions.
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "";
+            
+            // Row 1 spans columns 2 to 4 under one caption, and row 2 holds the date, number and
+            // series captions that match the date and text formats set above.
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[1, index+2]).MergeCells = true;
+            m_Sheet.Cells[1, index] = "Hóa đơn";
+            m_Sheet.Cells[2, index++] = "Ngày";
+            m_Sheet.Cells[2, index++] = "Số";
+            m_Sheet.Cells[2, index++] = "Ký hiệu";
+
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "Tên đơn vị";
+            
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "Mã số thuế";
+            
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "Tiền hàng";
+            
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "Tiền thuế";
+            
+            m_Sheet.get_Range(m_Sheet.Cells[1, index], m_Sheet.Cells[2, index]).MergeCells = true;
+            m_Sheet.Cells[1, index++] = "Tổng tiền";
+
+            // index is 10 here after nine increments, so index - 1 limits alignment to columns 1
+            // to 9.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, index - 1]).VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, index - 1]).HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+
+            m_LastRow = 3;
+        }
+
+        /// <summary>
+        /// Adds a title across all nine columns. It skips one row before the title and advances
+        /// past it, so two calls in a row leave a blank row between titles.
+        /// </summary>
+        public void BKHD_Header(string header)
+        {
+            m_LastRow++;
+
+            // Only the first cell is written and bolded because after merging it holds the merged
+            // range's value.
+            m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).MergeCells = true;
+            m_Sheet.Cells[m_LastRow, 1] = header.ToUpper();
+            m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 1]).Font.Bold = true;
+            m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).Cells.Interior.Color = System.Drawing.Color.Yellow;
+            m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            m_LastRow++;
+        }
+    }
+}
