@@ -1,4 +1,3 @@
-using GeneratedCloudServiceClient;
 using obrera.einvoice.Models;
 using System.ServiceModel;
 

@@ -1,4 +1,3 @@
-using GeneratedCloudServiceClient;
 using Newtonsoft.Json;
 using RestSharp;
 using System.Runtime.CompilerServices;
