@@ -91,6 +91,8 @@ namespace obrera.einvoice
         }
         private void OnAbout(object sender, EventArgs e)
         {
+            var program = System.Reflection.Assembly.GetEntryAssembly().GetName();
+            MessageBox.Show($"{program.Name} {program.Version}", "Giới thiệu", MessageBoxButton.OK, MessageBoxImage.Information);
         }
         private void OnUpdate(object sender, EventArgs e)
         {
