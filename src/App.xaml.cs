@@ -1,0 +1,28 @@
+using System.Configuration;
+using System.Windows;
+using Microsoft.AspNetCore.Builder;
+
+namespace obrera.einvoice
+{
+    /// <summary>
+    /// The tray program: no window at start (ShutdownMode OnExplicitShutdown, so closing a window does not end
+    /// it; only the tray's Thoát does), the tray icon and the local hub that the OBRERA Cloud page calls.
+    /// </summary>
+    public partial class App : Application
+    {
+        private NotificationClass notification;
+        private WebApplication hub;
+
+        private void Application_Startup(object sender, StartupEventArgs e)
+        {
+            notification = new NotificationClass();
+            hub = EZInstance.StartHub(ConfigurationManager.AppSettings.Get("HubUrl"));
+        }
+
+        private void Application_Exit(object sender, ExitEventArgs e)
+        {
+            hub?.StopAsync().GetAwaiter().GetResult();
+            notification?.Dispose();
+        }
+    }
+}
