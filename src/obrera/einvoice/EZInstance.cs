@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Serilog;
 using System;
 using System.IO;
@@ -225,8 +226,9 @@ namespace obrera.einvoice
         }
 
         /// <summary>
-        /// Also finds ids that are not XML names (invoice GUIDs) and the signing-time property
-        /// inside the signature's own Object, which is in no document while it is signed.
+        /// Also finds, while signing, ids that are not XML names (an invoice GUID may start with a
+        /// digit) and the signing-time property inside the signature's own Object, which is in no
+        /// document yet.
         /// </summary>
         private class InvoiceSignedXml : SignedXml
         {
@@ -267,7 +269,7 @@ namespace obrera.einvoice
         /// </summary>
         public static string AppDataFolder()
         {
-            return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "obrera.einvoice")).FullName;
+            return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "obrera.einvoice")).FullName;
         }
 
         /// <summary>
