@@ -4,17 +4,8 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace obrera.einvoice
 {
-  public class ExportToExcel
+  public partial class ExportToExcel
 	{	
-		private Excel.Worksheet m_Sheet;
-		/// <summary>
-		/// Maps names to column indexes; it is not read or filled in this method.
-		/// </summary>
-		private IDictionary<string, int> Columns;
-		/// <summary>
-		/// Next sheet row to write; starts at 2 because row 1 holds the headers.
-		/// </summary>
-		private int m_LastRow;
 		/// <summary>
 		/// Sets up the sheet for purchase vouchers: column formats first, then the 48 header cells
 		/// in row 1. Formats are set by fixed column index, so adding, removing or reordering a

@@ -1,9 +1,4 @@
 using Microsoft.Office.Interop.Excel;
-using obrera.Core.Enum;
-using obrera.e_Invoice.Common;
-using obrera.e_Invoice.Common.Constants;
-using obrera.e_Invoice.Common.Utils;
-using obrera.e_Invoice.HDDT.Model;
 using System;
 using Range = Microsoft.Office.Interop.Excel.Range;
 

@@ -135,7 +135,7 @@ namespace obrera.einvoice
         /// Prepares a fresh sheet for the customer and partner catalogue: headers in row 1 and data
         /// from row 2.
         /// </summary>
-        private void RALLEDEX_DMDT_Start()
+        private void S3TSOFT_DMDT_Start()
         {
             int i = 1;
             // Text format is set before any data is written, so codes, tax numbers and phone

@@ -8,15 +8,10 @@ using System.Xml;
 
 namespace obrera.einvoice
 {
-    public class ExportToExcel
+    public partial class ExportToExcel
     {
-        private Worksheet m_Sheet;
-        private IList<string> CodeItems;
-        private IDictionary<string, int> Columns;
-        private bool Excel_OutInvoice;
-        private int m_LastRow;
 
-        private void RALLEDEX_DMDT_Running(string datainvoice)
+        private void S3TSOFT_DMDT_Running(string datainvoice)
         {
             // Picks the buyer node for outgoing invoices and the seller node otherwise, so every
             // lookup below reads the counterparty.
@@ -64,7 +59,7 @@ namespace obrera.einvoice
         /// Lays out the product catalogue header in row 1, 36 columns in all. It also resets the
         /// row cursor and the name list, so duplicate checks apply per sheet.
         /// </summary>
-        private void RALLEDEX_DMVT_Start()
+        private void S3TSOFT_DMVT_Start()
         {
             int column = 1;
             // The "@" text format keeps codes, names and account numbers exactly as typed, so

@@ -9,7 +9,7 @@ namespace obrera.einvoice
 {
     public partial class ExportToExcel
     {
-        private void RALLEDEX_DMVT_Running(string datainvoice)
+        private void S3TSOFT_DMVT_Running(string datainvoice)
         {
             try
             {

@@ -13,7 +13,7 @@ namespace obrera.einvoice
         /// is swallowed, so a bad invoice writes nothing further and the next invoice continues at
         /// the current m_LastRow.
         /// </summary>
-        private void RALLEDEX_CTKT_Running(string datainvoice)
+        private void S3TSOFT_CTKT_Running(string datainvoice)
         {
             try
             {

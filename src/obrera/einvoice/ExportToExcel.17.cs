@@ -11,7 +11,7 @@ namespace obrera.einvoice
         //---------------------------------------------------------
         //   Tuyen ham cho Nhom CTMH
         //---------------------------------------------------------
-        private void RALLEDEX_CTMH_Start()
+        private void S3TSOFT_CTMH_Start()
         {
             // Builds the two-row header for the purchase-line export. Col advances once per header
             // cell, so the columns end up as follows: 1 posting date, 2 voucher, 3-5 invoice, 6-15

@@ -17,7 +17,7 @@ namespace obrera.einvoice
         /// Any exception is swallowed, so a malformed invoice produces partial or no output with no
         /// error shown.
         /// </summary>
-        private void RALLEDEX_CTMH_Running(string datainvoice)
+        private void S3TSOFT_CTMH_Running(string datainvoice)
         {
             try
             {

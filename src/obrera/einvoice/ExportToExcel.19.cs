@@ -1,5 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using System;
+using Range = Microsoft.Office.Interop.Excel.Range;
 
 
 namespace obrera.einvoice
@@ -11,7 +12,7 @@ namespace obrera.einvoice
         /// 15 to 16 sale price, 17 to 18 revenue, 19 to 21 VAT, 22 cost price, 23 cost amount, 24
         /// to 26 discount, 27 item name. Data rows begin at row 3, under a two-row header.
         /// </summary>
-        private void RALLEDEX_CTBH_Start()
+        private void S3TSOFT_CTBH_Start()
         {
             // Running column cursor. Each header block reads it and then advances it, so the
             // blocks must keep this exact order. The formats set just below use fixed indexes and

@@ -115,7 +115,7 @@ namespace obrera.einvoice
 		/// Writes the header of the customer list import template and resets m_LastRow so data
 		/// starts on row 3.
 		/// </summary>
-		private void SSOLDELIN_DMDT_Start()
+		private void S3TCLOUD_DMDT_Start()
 		{
 			int col = 1;
             // Text format keeps codes, tax numbers and phone numbers as typed, so Excel does not

@@ -7,13 +7,8 @@ using System.Xml;
 
 namespace obrera.einvoice
 {
-    public class ExportToExcel 
+    public partial class ExportToExcel 
     { 
-        Microsoft.Office.Interop.Excel.Worksheet m_Sheet;
-
-        IList<string> CodeItems;
-        bool Excel_OutInvoice;
-        int m_LastRow;
 
         private void S3TCLOUD_DMDT_Running(string datainvoice)
         {

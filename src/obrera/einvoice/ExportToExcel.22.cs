@@ -9,10 +9,10 @@ namespace obrera.einvoice
     {
         #region Implement functions
         /// <summary>
-        /// Must run before SSOLDELIN_DMVT_Running, which relies on m_LastRow and CodeItems being
+        /// Must run before S3TCLOUD_DMVT_Running, which relies on m_LastRow and CodeItems being
         /// set here.
         /// </summary>
-        private void SSOLDELIN_DMVT_Start()
+        private void S3TCLOUD_DMVT_Start()
         {
             // i is the 1-based header column. Each header is written at i and then i advances, so
             // a red or blue font set on Columns[i] just before a header applies to that header's
@@ -93,7 +93,7 @@ namespace obrera.einvoice
         }
         #endregion 
 
-        private void SSOLDELIN_DMVT_Running(string datainvoice)
+        private void S3TCLOUD_DMVT_Running(string datainvoice)
         {
             // Any failure, including malformed XML, is swallowed, and rows written before the
             // failure stay on the sheet.

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Office.Interop.Excel;
-using obrera.einvoice.Properties;
 
 namespace obrera.einvoice
 {
@@ -10,7 +9,7 @@ namespace obrera.einvoice
         /// Writes the voucher-import header: headings span rows 2-3, row 1 holds a hidden
         /// identification string, and data starts at row 4.
         /// </summary>
-        private void SSOLDELIN_CTKT_Start()
+        private void S3TCLOUD_CTKT_Start()
         {
             int num = 1;
             // Column numbers here are fixed and must match the heading order below; moving a

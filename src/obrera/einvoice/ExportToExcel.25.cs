@@ -1,12 +1,13 @@
 using Microsoft.Office.Interop.Excel;
 using System;
 using System.Windows;
+using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace obrera.einvoice
 {
     public partial class ExportToExcel
     {
-        #region SSOLDELIN_PNMH   Phiếu nhập mua hàng
+        #region S3TCLOUD_PNMH   Phiếu nhập mua hàng
         /// <summary>
         /// Builds the purchase receipt template header on m_Sheet. Row 1 holds a hidden code, rows
         /// 2-3 hold captions, and data starts at row 4. Each caption goes in row 2, at or above its
@@ -15,7 +16,7 @@ namespace obrera.einvoice
         /// column away from its format. For example, "TỶ GIÁ" lands in column 20, the first
         /// "#,##0.00" column.
         /// </summary>
-        private void SSOLDELIN_PNMH_Start()
+        private void S3TCLOUD_PNMH_Start()
         {
             // iCol advances by one for each data column, so after the last caption it is one past
             // the final column (33).
@@ -166,6 +167,6 @@ namespace obrera.einvoice
             // The first data row, directly below the two caption rows.
             m_LastRow = 4;
         }
-        #endregion SSOLDELIN_PNMH   Phiếu nhập mua hàng
+        #endregion S3TCLOUD_PNMH   Phiếu nhập mua hàng
     }
 }

@@ -1,12 +1,7 @@
 using Microsoft.Office.Interop.Excel;
-using obrera.einvoice.Shared.Invoice2019;
-using obrera.einvoice.UI;
-using obrera.einvoice.Wpf;
-using obrera.einvoice.Wpf.Properties;
 using System;
 using Excel = Microsoft.Office.Interop.Excel;
 using Sheet = Microsoft.Office.Interop.Excel._Worksheet;
-using MsoTriState = Microsoft.Office.Core.MsoTriState;
 using Window = System.Windows.Window;
 using Exception = System.Exception;
 

@@ -80,9 +80,10 @@ namespace obrera.einvoice
                                     (m_Sheet.Columns[(offset) + HHDVu_Columns[sub.Name]]).NumberFormat = "@";
                                 }
                                 m_Sheet.Cells[(m_LastRow + rowCounter), (offset) + HHDVu_Columns[sub.Name]] = sub.InnerText;
-                                items.Add(new ItemRow(m_LastRow + rowCounter, (sub.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(sub.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(sub.SelectSingleNode("ThTien").InnerText) : 0, (sub.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(sub.SelectSingleNode("STCKhau").InnerText)) ? decimal.Parse(sub.SelectSingleNode("STCKhau").InnerText) : 0));
                             }
                         }
+
+                        items.Add(new ItemRow(m_LastRow + rowCounter, (node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0, (node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText)) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : 0));
 
                         // Goods extras follow directly after the goods columns, so they are placed
                         // using the goods width as it stands after this line's new columns.

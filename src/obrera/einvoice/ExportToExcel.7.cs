@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml;
 using ClosedXML.Excel;
-using obrera.einvoice.Utils;
 using ex = Microsoft.Office.Interop.Excel;
 
 namespace obrera.einvoice

@@ -1,5 +1,4 @@
 using Microsoft.Office.Interop.Excel;
-using obrera.einvoice.Properties;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -49,9 +48,9 @@ namespace obrera.einvoice
             // The flag is set before the COM instance is created and nothing in this file clears
             // it. It stays true even if creation throws.
             this.ExcelIsRunning = true;
-            // The Excel COM server is created from its class id and starts hidden; this instance
-            // is never quit here, and Excel2Close hands it to the user as a visible window.
-            this.m_Excel = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            // Excel starts hidden; this instance is never quit here, and Excel2Close hands it to
+            // the user as a visible window.
+            this.m_Excel = new Microsoft.Office.Interop.Excel.Application();
             // Suppresses Excel prompts so the automated writes never stop on a dialog while the
             // window is hidden.
             this.m_Excel.DisplayAlerts = false;
@@ -380,11 +379,9 @@ namespace obrera.einvoice
                     this.CTKT_Stop();
                     return;
                 }
-                // Here only the exact code VT reaches CTVT_Stop. Any code not matched above,
-                // including ones that Start sent to CTVT, falls through to DMVT_Stop.
-                if (this.Excel_Code == "VT")
+                if (this.Excel_Code == "DMVT")
                 {
-                    this.CTVT_Stop();
+                    this.DMVT_Stop();
                     return;
                 }
                 if (this.Excel_Code == "DMDT")
@@ -392,7 +389,8 @@ namespace obrera.einvoice
                     this.DMDT_Stop();
                     return;
                 }
-                this.DMVT_Stop();
+                // Every other code was laid out as CTVT by Start.
+                this.CTVT_Stop();
             }
         }
     }

@@ -6,7 +6,7 @@ namespace obrera.einvoice
     public partial class ExportToExcel
     {
         
-        private void RALLEDEX_CTKT_Start()
+        private void S3TSOFT_CTKT_Start()
         {
             // Text format is set on whole columns before any value is written, so codes and
             // account numbers are stored as text and keep their leading zeros.
