@@ -208,7 +208,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        // Excel reads typed text as a number, or as a date in a date-formatted cell, unless the cell is text (@).
+        // Excel reads typed text as a number or a date, unless the cell is text (@).
         private void Put(object value)
         {
             IXLCell cell = sheet.Cell(row1, col1);
@@ -217,7 +217,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (double.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out double number))
                     value = number;
-                else if (format.Contains("yy") && DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
+                else if (DateTime.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
                     value = date;
             }
             cell.Value = XLCellValue.FromObject(value, CultureInfo.CurrentCulture);
