@@ -16,7 +16,7 @@ namespace obrera.einvoice
         private void Application_Startup(object sender, StartupEventArgs e)
         {
             notification = new NotificationClass();
-            hub = EZInstance.StartHub(ConfigurationManager.AppSettings.Get("HubUrl"));
+            hub = EZInstance.StartHub(ConfigurationManager.AppSettings.Get("HubUrl"), ConfigurationManager.AppSettings.Get("ApplicationUrl"));
         }
 
         private void Application_Exit(object sender, ExitEventArgs e)
