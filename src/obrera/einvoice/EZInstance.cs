@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Newtonsoft.Json;
 using Serilog;
 using System;
 using System.IO;
@@ -270,6 +271,25 @@ namespace obrera.einvoice
         public static string AppDataFolder()
         {
             return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "obrera.einvoice")).FullName;
+        }
+
+        private static string ConfigFile => Path.Combine(AppDataFolder(), "Config.json");
+
+        /// <summary>
+        /// The download tool's settings (remembered accounts, comparison columns) from Config.json
+        /// in AppDataFolder(); never null, a new Config when none is saved yet.
+        /// </summary>
+        public static Models.Config LoadConfig()
+        {
+            Models.Config config = null;
+            if (File.Exists(ConfigFile))
+                config = JsonConvert.DeserializeObject<Models.Config>(File.ReadAllText(ConfigFile));
+            return config ?? new Models.Config();
+        }
+
+        public static void SaveConfig(Models.Config config)
+        {
+            File.WriteAllText(ConfigFile, JsonConvert.SerializeObject(config));
         }
 
         /// <summary>

@@ -15,8 +15,9 @@ using Xunit;
 
 namespace obrera.einvoice.Tests
 {
-    // The download tool's login and tax-code calls, through RestTemplateRequest against the OBRERA Cloud stand-in.
-    public class OBRERACloudLoginTests
+    // The download tool's login and tax-code calls, through RestTemplateRequest against the OBRERA Cloud
+    // stand-in, and the accounts its login form remembers.
+    public class LoginAndAccountTests
     {
         private static async Task<(WebApplication App, string BaseUrl)> StartCloud(TimeSpan tokenLifetime)
         {
@@ -116,6 +117,26 @@ namespace obrera.einvoice.Tests
             Assert.NotEqual("Mật khẩu 123", cipher);
             Assert.Equal("Mật khẩu 123", Crypto.DecryptStringAES(cipher, Crypto.KEY));
             Assert.Throws<CryptographicException>(() => Crypto.DecryptStringAES(cipher, "AAECAwQFBgcICQoLDA0ODxAREhMUFRYXGBkaGxwdHh8=:AAECAwQFBgcICQoLDA0ODw=="));
+        }
+
+        [Fact]
+        public void RememberedAccountComesBackFromTheConfig()
+        {
+            // As EHOADON_General saves a login with "remember" ticked and EHOADON_Login reads it back.
+            Config config = EZInstance.LoadConfig();
+            Assert.NotNull(config.Self.Accounts);
+            config.Self.LatestAccount = "nho@congty.vn";
+            config.Self.Accounts.Add(new Account
+            {
+                UserName = Crypto.EncryptStringAES("nho@congty.vn", Crypto.KEY),
+                Password = Crypto.EncryptStringAES("Mật khẩu", Crypto.KEY)
+            });
+            EZInstance.SaveConfig(config);
+
+            Config loaded = EZInstance.LoadConfig();
+            Account account = loaded.Self.Accounts.Where(x => loaded.Self.LatestAccount.Equals(Crypto.DecryptStringAES(x.UserName, Crypto.KEY))).FirstOrDefault();
+            Assert.NotNull(account);
+            Assert.Equal("Mật khẩu", Crypto.DecryptStringAES(account.Password, Crypto.KEY));
         }
     }
 }
