@@ -92,7 +92,7 @@ namespace obrera.einvoice
                 EInvoiceOutput DigestOutput = null;
                 if (flag)
                 {
-                    DigestOutput = JsonConvert.DeserializeObject<EInvoiceOutput>(outjson);
+                    DigestOutput = JsonConvert.DeserializeObject<EInvoiceOutput>(outjson) ?? new EInvoiceOutput();
                     // The provider reports success as Status 2. Any other value stops the token
                     // flow before anything is signed, and the message carries the code, for
                     // example "... (Code = 3)!".
@@ -143,7 +143,7 @@ namespace obrera.einvoice
             }
             if (flag)
             {
-                EInvoiceOutput op = JsonConvert.DeserializeObject<EInvoiceOutput>(json);
+                EInvoiceOutput op = JsonConvert.DeserializeObject<EInvoiceOutput>(json) ?? new EInvoiceOutput();
                 if (op.Status != 2)
                     result = new
                     {
@@ -174,14 +174,14 @@ namespace obrera.einvoice
                 result = new
                 {
                     Success = false,
-                    Message = status + " (cancelTransactionInvoice)!"
+                    Message = status + " (cancelInvoice)!"
                 };
             }
             if (flag)
             {
-                // When status is empty, the response was HTTP 200. A null body is reported as an
+                // When status is empty, the response was HTTP 200. An empty body is reported as an
                 // unknown error, not as success.
-                if (outjson != null)
+                if (!string.IsNullOrEmpty(outjson))
                 {
                     EInvoiceOutput op = JsonConvert.DeserializeObject<EInvoiceOutput>(outjson);
                     if (op.Status != 2)
@@ -237,7 +237,7 @@ namespace obrera.einvoice
                     Success = true,
                     Message = outstring
                 };
-            else
+            else if (flag)
                 result = new
                 {
                     Success = false,

@@ -103,6 +103,7 @@ namespace obrera.einvoice
                 {   // Hủy hóa đơn    
                     EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "BusinessService.asmx"));
                     BusinessServiceSoapClient client = new BusinessServiceSoapClient(basicHttpBinding, edpt);
+                    dataout = await Cancel(client, data2);
                     await client.CloseAsync();
                 }
             }
@@ -252,6 +253,36 @@ namespace obrera.einvoice
             }
         }
 
+        private static async Task<string> Cancel(BusinessServiceSoapClient client, JObject data)
+        {
+            dynamic result = new { };
+            try
+            {
+                // The invoice is named by its FKey.
+                cancelInvResponse s2 = await client.cancelInvAsync(
+                        data["ECadminUsername"].ToString(),
+                        data["ECadminPassword"].ToString(),
+                        data["FKey"].ToString(),
+                        data["EWebserviceUsername"].ToString(),
+                        data["EWebservicePassword"].ToString()
+                    );
+
+                // Same result mapping as Adjust and Replace.
+                if (s2.Body.cancelInvResult.Contains("ERR:") && EInvoiceErrorDictionary.ContainsKey(s2.Body.cancelInvResult))
+                    result = new { success = false, message = EInvoiceErrorDictionary[s2.Body.cancelInvResult] };
+                else if (s2.Body.cancelInvResult.Contains("OK:"))
+                    result = new { success = true, data = s2.Body.cancelInvResult };
+                else result = new { success = false, message = "Lỗi không xác định (" + s2.Body.cancelInvResult + ")!" };
+
+                return JsonConvert.SerializeObject(result);
+            }
+            catch (Exception e)
+            {
+                result = new { success = false, data = "ERR:5 " + e.Message };
+                return JsonConvert.SerializeObject(result);
+            }
+        }
+
         private async static Task<string> PublishWithToken(PublishServiceSoapClient client, JObject data)
         {
             dynamic result = new { };
@@ -382,6 +413,7 @@ namespace obrera.einvoice
                                         data["EWebservicePassword"].ToString(),
                                         data["Pattern"].ToString()
                                     );
+                                    result = new { success = false, message = "Lỗi không xác định (" + s3.Body.publishInvWithTokenResult + ")!" };
                                 }
                             }
                             else result = new { success = true, data = s3.Body.publishInvWithTokenResult };
@@ -536,6 +568,7 @@ namespace obrera.einvoice
                                         data["EWebservicePassword"].ToString(),
                                         data["Pattern"].ToString()
                                     );
+                                    result = new { success = false, message = "Lỗi không xác định (" + s4.Body.AdjustReplaceInvWithTokenResult + ")!" };
                                 }
                             }
                             else result = new { success = true, data = s4.Body.AdjustReplaceInvWithTokenResult };
