@@ -40,6 +40,11 @@ namespace EInvoiceServices
         public async Task Handle(HttpContext ctx)
         {
             var (op, ns, args) = await Wire.ReadSoap(ctx.Request);
+            if (!ctx.Request.Path.Value.EndsWith("/WSPublicEHoaDon.asmx") || op != "ExecCommand")
+            {
+                await Wire.Soap(ctx.Response, op, ns, null);
+                return;
+            }
             byte[] zipped = null, plain = null;
             string json = null;
             CommandData cmd = null;
