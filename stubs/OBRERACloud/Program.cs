@@ -1,5 +1,7 @@
 // Stand-in for OBRERA Cloud (see OBRERACloudServer.cs).
 // dotnet run --project stubs/OBRERACloud -- [--port 5080] [--token-minutes 30]
+//     [--update-version 1.0.1.0 --update-installer <file> [--update-mandatory true]]
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.Globalization;
@@ -14,7 +16,9 @@ namespace OBRERACloud
             int port = int.Parse(settings["port"] ?? "5080", CultureInfo.InvariantCulture);
             double minutes = double.Parse(settings["token-minutes"] ?? "30", CultureInfo.InvariantCulture);
             Console.WriteLine("OBRERA Cloud stand-in on http://127.0.0.1:" + port + "/");
-            OBRERACloudServer.Build(port, TimeSpan.FromMinutes(minutes)).Run();
+            WebApplication app = OBRERACloudServer.Build(port, TimeSpan.FromMinutes(minutes));
+            UpdateFeed.Map(app, settings["update-version"], settings["update-installer"], bool.Parse(settings["update-mandatory"] ?? "false"));
+            app.Run();
         }
     }
 }
