@@ -4,11 +4,13 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Serilog;
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 
@@ -303,6 +305,45 @@ namespace obrera.einvoice
             app.MapHub<OBRERACloudHub>("/OBRERACloudHub");
             app.Start();
             return app;
+        }
+
+        /// <summary>
+        /// The text of an embedded resource: the download tool's page scripts, by file name.
+        /// </summary>
+        public static string ReadResource(string name)
+        {
+            using (Stream stream = typeof(EZInstance).Assembly.GetManifestResourceStream(name))
+            using (StreamReader reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>
+        /// Marks in Error each invoice whose seller's or buyer's tax code is not a valid one: 10
+        /// digits, the last the check digit of the nine before it, with or without "-" and a 3-digit
+        /// branch number; or a person's 12-digit identification number. A buyer without a tax code
+        /// is left alone. Run on a worker thread, so it adds and removes no invoice.
+        /// </summary>
+        public static void EInvoice_Validate_Taxcode(ObservableCollection<Models.HoaDon> invoices)
+        {
+            int[] weights = { 31, 29, 23, 19, 17, 13, 7, 5, 3 };
+            foreach (Models.HoaDon invoice in invoices)
+            {
+                foreach (string taxCode in new string[] { invoice.nbmst, invoice.nmmst })
+                {
+                    if (string.IsNullOrEmpty(taxCode) || Regex.IsMatch(taxCode, "^[0-9]{12}$"))
+                        continue;
+                    bool valid = Regex.IsMatch(taxCode, "^[0-9]{10}(-[0-9]{3})?$");
+                    if (valid)
+                    {
+                        int sum = 0;
+                        for (int i = 0; i < 9; i++)
+                            sum += (taxCode[i] - '0') * weights[i];
+                        valid = 10 - sum % 11 == taxCode[9] - '0';
+                    }
+                    if (!valid)
+                        invoice.Error = "Mã số thuế " + taxCode + " không hợp lệ!";
+                }
+            }
         }
     }
 }

@@ -37,9 +37,9 @@ namespace obrera.einvoice.Views
             // IsChecked cannot be null here because both boxes are two-state and start unchecked.
             Close(CloseReason.Ok, new
             {
-                Success = true, 
-                LoadDMDT = DMDT.IsChecked.Value, 
-                LoadDMVT = DMVT.IsChecked.Value
+                Status = true, 
+                DMDT = DMDT.IsChecked.Value, 
+                DMVT = DMVT.IsChecked.Value
             });
         }
 
@@ -47,7 +47,7 @@ namespace obrera.einvoice.Views
         {
             Close(CloseReason.Cancel, new
             {
-                IsSuccess = false
+                Status = false
             });
         }
     }

@@ -12,7 +12,6 @@ using obrera.einvoice.Themes;
 using System.Windows.Input;
 using static obrera.einvoice.Common.RestTemplateRequest;
 using System.Net.Http;
-using static obrera.einvoice.Common.ExcelReport;
 using System.Text.RegularExpressions;
 
 namespace obrera.einvoice.Views

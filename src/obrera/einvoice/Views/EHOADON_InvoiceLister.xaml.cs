@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using static obrera.einvoice.Common.ExcelReport;
 
 
 namespace obrera.einvoice.Views
@@ -75,8 +74,8 @@ namespace obrera.einvoice.Views
         /// </summary>
         private void CloseForm_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // The index is taken before removal; if this is the last panel, the one two places
-            // before the count is chosen, otherwise the one just before it.
+            // The index is taken before removal; the panel just before this one becomes current,
+            // or the next one when this is the first.
             int index = FormMain.ListOfExcels.Children.IndexOf(this);
             if (InvoiceModel.Invoices.Count > 0)
             {
@@ -84,7 +83,7 @@ namespace obrera.einvoice.Views
             }
             if (FormMain.ListOfExcels.Children.Count > 1 && this.FormMain.CurrentExportLister == this)
             {
-                this.FormMain.CurrentExportLister = (EHOADON_InvoiceLister)this.FormMain.ListOfExcels.Children[index - (FormMain.ListOfExcels.Children.Count == index ? 2 : 1)];
+                this.FormMain.CurrentExportLister = (EHOADON_InvoiceLister)this.FormMain.ListOfExcels.Children[index > 0 ? index - 1 : 1];
                 // The 14 is kept off the container height, the same margin used wherever a panel
                 // is expanded.
                 this.FormMain.CurrentExportLister.Height = this.FormMain.ListOfExcels.ActualHeight - 14;

@@ -21,8 +21,6 @@ using RestSharp;
 using RestSharp.Authenticators;
 using Serilog;
 using obrera.einvoice.Common;
-using obrera.einvoice.Controls;
-using obrera.einvoice.ViewModel;
 
 namespace obrera.einvoice.Views;
 

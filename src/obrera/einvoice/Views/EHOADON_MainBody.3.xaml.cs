@@ -3,7 +3,6 @@ using RestSharp;
 using RestSharp.Authenticators;
 using obrera.einvoice.Common;
 using obrera.einvoice.Models;
-using obrera.einvoice.Models.Dashboard;
 using obrera.einvoice.ViewModels;
 using Serilog;
 using System;

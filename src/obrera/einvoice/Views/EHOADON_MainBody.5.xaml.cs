@@ -1,5 +1,4 @@
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,7 +15,6 @@ using System.Windows.Media.Animation;
 using obrera.einvoice.Common;
 using obrera.einvoice.Models;
 using obrera.einvoice.ViewModels;
-using obrera.einvoice.Winforms;
 using System.Windows.Documents;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
@@ -27,14 +25,12 @@ using System.Web;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using System.Windows.Threading;
-using PdfiumViewer;
 using obrera.einvoice.Themes;
 using System.Diagnostics.Tracing;
 using System.Xml.Schema;
 using Path = System.IO.Path;
 using Clipboard = System.Windows.Clipboard;
 using MessageBox = System.Windows.MessageBox;
-using obrera_einvoice;
 using Serilog;
 
 namespace obrera.einvoice.Views
@@ -216,8 +212,8 @@ namespace obrera.einvoice.Views
                 }
                 CurrentExportLister.TextboxTitle.Content = CurrentExportLister.TextTitle;
                 LabelRemain.Content = String.Format("{0:n0}", InvoiceModel.Invoices.Count);
+                CurrentExportLister.ListInvoices.Focus();
             }
-            CurrentExportLister.ListInvoices.Focus();
             MoveBackButton.Visibility = Visibility.Collapsed;
         }
 

@@ -1,20 +1,14 @@
 using BusyIndicator;
 using MahApps.Metro.Controls;
 using Microsoft.Win32;
-using obrera.einvoice.Commands;
 using obrera.einvoice.Common;
 using obrera.einvoice.Models;
-using obrera.einvoice.SocketHub;
-using obrera.einvoice.SocketIO;
 using obrera.einvoice.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TVSSignature.Common;
 using WinForm = System.Windows.Forms;
-using obrera.einvoice.Func;
-using Ookii.Dialogs.Wpf;
 using Serilog;
 
 namespace obrera.einvoice.Views

@@ -1,7 +1,4 @@
-using obrera.einvoice.Helpper;
-using obrera.einvoice.Helpper.Common;
 using obrera.einvoice.Models;
-using obrera.einvoice.Services;
 using obrera.einvoice.ViewModels;
 using System;
 using System.IO;
@@ -52,7 +49,7 @@ namespace obrera.einvoice.Views
                             khmshdon = int.Parse(rowValues.GetValue(1, (int)dataout.A[0] - 64).ToString().Trim()),
                             khhdon = rowValues.GetValue(1, (int)dataout.B[0] - 64).ToString().Trim(),
                             shdon = int.Parse(rowValues.GetValue(1, (int)dataout.C[0] - 64).ToString().Trim()),
-                            nky = DateTime.Parse(rowValues.GetValue(1, (int)dataout.D[0] - 64).ToString().Trim())
+                            ngayhd = DateTime.Parse(rowValues.GetValue(1, (int)dataout.D[0] - 64).ToString().Trim())
                         };
                         // With Type 1, our own tax code fills the seller fields and columns E/F
                         // give the buyer. Otherwise E/F give the seller and our code fills the

@@ -68,15 +68,12 @@ namespace obrera.einvoice.Views
                 // Views with no invoices are left out, so reloading restores only populated views.
                 if (grid.InvoiceModel.Invoices.Count > 0)
                 {
-                    // Invoice lists are serialized to strings first, so the file nests JSON text
-                    // inside JSON.
-                    var dat = new { Type = (grid as FrameworkElement).Tag, Title = grid._TextTitle, CTKT = grid.CTKTIsTrue, GroupByVAT = grid.GroupByVAT, Invoices = JsonConvert.SerializeObject(grid.InvoiceModel.Invoices) };
+                    var dat = SessionFile.List((grid as FrameworkElement).Tag, grid._TextTitle, grid.CTKTIsTrue, grid.GroupByVAT, grid.InvoiceModel.Invoices);
                     ExcelData.Add(dat);
                 }
             }
 
-            var data = new { Account = m_Account.Ms_Thue, StartTime = FilterModel.StartTime, EndTime = FilterModel.EndTime, Type = FilterModel.Type, ACSoftType = FilterModel.ACSoftType, Invoices = JsonConvert.SerializeObject(InvoiceModel.Invoices), ExcelData = JsonConvert.SerializeObject(ExcelData) };
-            File.WriteAllText(DataFile, JsonConvert.SerializeObject(data));
+            File.WriteAllText(DataFile, SessionFile.Write(m_Account.Ms_Thue, FilterModel, InvoiceModel.Invoices, ExcelData));
 
             System.Windows.MessageBox.Show("Đã thực hiện xong.", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Information);
         }

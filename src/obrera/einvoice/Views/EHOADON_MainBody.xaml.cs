@@ -1,11 +1,8 @@
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
 using Newtonsoft.Json;
-using Ookii.Dialogs.Wpf;
-using PdfiumViewer;
 using obrera.einvoice.Models;
 using obrera.einvoice.ViewModels;
-using OBRERA.Wpf;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -213,6 +210,7 @@ namespace obrera.einvoice.Views
                     Download(element);
                 }
             }
+            XmlDownloadStep();
         }
         #endregion
 

@@ -77,15 +77,16 @@ namespace obrera.einvoice.Views
             else
             {
                 // The result is an anonymous object. Callers read the column letters (A–T) and the
-                // path by these exact member names, and exist true marks a confirmed choice.
-                Close(CloseReason.Ok, new { exist = true, formcolumn = ((ComboBoxItem)FormColumn.SelectedItem).Tag.ToString(), serialcolumn = ((ComboBoxItem)SerialColumn.SelectedItem).Tag.ToString(), numbercolumn = ((ComboBoxItem)NumberColumn.SelectedItem).Tag.ToString(), datecolumn = ((ComboBoxItem)DateColumn.SelectedItem).Tag.ToString(), namecolumn = ((ComboBoxItem)NameColumn.SelectedItem).Tag.ToString(), codecolumn = ((ComboBoxItem)CodeColumn.SelectedItem).Tag.ToString(), amountcolumn = ((ComboBoxItem)AmountColumn.SelectedItem).Tag.ToString(), taxcolumn = ((ComboBoxItem)TaxColumn.SelectedItem).Tag.ToString(), excelfile = txtExcelFile.Text });
+                // path by these exact member names (A–H as in Config), and Status true marks a
+                // confirmed choice.
+                Close(CloseReason.Ok, new { Status = true, A = ((ComboBoxItem)FormColumn.SelectedItem).Tag.ToString(), B = ((ComboBoxItem)SerialColumn.SelectedItem).Tag.ToString(), C = ((ComboBoxItem)NumberColumn.SelectedItem).Tag.ToString(), D = ((ComboBoxItem)DateColumn.SelectedItem).Tag.ToString(), E = ((ComboBoxItem)NameColumn.SelectedItem).Tag.ToString(), F = ((ComboBoxItem)CodeColumn.SelectedItem).Tag.ToString(), G = ((ComboBoxItem)AmountColumn.SelectedItem).Tag.ToString(), H = ((ComboBoxItem)TaxColumn.SelectedItem).Tag.ToString(), File = txtExcelFile.Text });
             }
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)
         {
-            // exist false tells the caller that no mapping or file was chosen.
-            Close(CloseReason.Cancel, new { exist = false });
+            // Status false tells the caller that no mapping or file was chosen.
+            Close(CloseReason.Cancel, new { Status = false });
         }
 
 
