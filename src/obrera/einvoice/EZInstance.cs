@@ -295,6 +295,18 @@ namespace obrera.einvoice
         }
 
         /// <summary>
+        /// Keeps the comparison's column letters, A to H of EHOADON_MakeCompare's result, in the
+        /// config, where the dialog takes them from next time.
+        /// </summary>
+        public static void SaveConfig(object mapping)
+        {
+            Models.Config config = LoadConfig();
+            foreach (string column in new string[] { "A", "B", "C", "D", "E", "F", "G", "H" })
+                typeof(Models.Config).GetProperty(column).SetValue(config, mapping.GetType().GetProperty(column).GetValue(mapping, null));
+            SaveConfig(config);
+        }
+
+        /// <summary>
         /// The folder of a tax code's invoices under DataPath, a separate one for outgoing invoices;
         /// created if missing, with no trailing separator.
         /// </summary>
