@@ -6,7 +6,7 @@ namespace obrera.einvoice
 {
     /// <summary>
     /// The tray program: no window at start (ShutdownMode OnExplicitShutdown, so closing a window does not end
-    /// it; only the tray's Thoát does), the tray icon and the local hub that the OBRERA Cloud page calls.
+    /// it; only the tray's "Thoát" does), the tray icon and the local hub that the OBRERA Cloud page calls.
     /// </summary>
     public partial class App : Application
     {
@@ -15,8 +15,9 @@ namespace obrera.einvoice
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
-            notification = new NotificationClass();
+            // The hub first: when its address is taken (the program already runs), no second tray icon is left behind.
             hub = EZInstance.StartHub(ConfigurationManager.AppSettings.Get("HubUrl"), ConfigurationManager.AppSettings.Get("ApplicationUrl"));
+            notification = new NotificationClass();
         }
 
         private void Application_Exit(object sender, ExitEventArgs e)
