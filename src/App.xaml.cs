@@ -1,4 +1,5 @@
 using System.Configuration;
+using System.Threading.Tasks;
 using System.Windows;
 using Microsoft.AspNetCore.Builder;
 
@@ -22,7 +23,7 @@ namespace obrera.einvoice
 
         private void Application_Exit(object sender, ExitEventArgs e)
         {
-            hub?.StopAsync().GetAwaiter().GetResult();
+            if (hub != null) Task.Run(() => hub.StopAsync()).GetAwaiter().GetResult();
             notification?.Dispose();
         }
     }

@@ -43,8 +43,8 @@ public partial class EHOADON_MainBody : UserControl, IComponentConnector
 			AllowMove = true
 		}, ChildWindowManager.OverlayFillBehavior.WindowContent);
 		// The dialog result is read by reflection, so it must expose a bool Status property; if
-		// Status is absent nothing is added.
-		if (result.GetType().GetProperty("Status") != null && (bool)result.GetType().GetProperty("Status").GetValue(result, null))
+		// the dialog was closed by its close box, or Status is absent, nothing is added.
+		if (result != null && result.GetType().GetProperty("Status") != null && (bool)result.GetType().GetProperty("Status").GetValue(result, null))
 		{
 			if (CurrentExportLister != null)
 			{

@@ -74,14 +74,9 @@ namespace obrera.einvoice.Views
                 // This builds the same names as SofwareName except for the fallback text, so a new
                 // AccountingSoftware value has to be added in both places.
                 ACTitle.Text = ((FilterModel.ACSoftType == AccountingSoftware.OBRERACloud) ? "3TCloud" : ((FilterModel.ACSoftType == AccountingSoftware.OBRERASoft) ? "3TSoft" : ((FilterModel.ACSoftType == AccountingSoftware.Misa) ? "Misa" : "Phần mềm khác"))) + " | Danh sách kết xuất excel";
-                if (FilterModel.Type == 1)
-                {
-                    // For Type 1 these columns show the nmmst and nmten fields. The bindings are
-                    // only set here and never reset, so they keep whatever they were before when
-                    // Type is not 1.
-                    Ma_DtGTGT.Binding = new Binding("nmmst");
-                    Ten_DtGTGT.Binding = new Binding("nmten");
-                }
+                // Type 1 shows the buyer's code and name; otherwise the seller's.
+                Ma_DtGTGT.Binding = new Binding(FilterModel.Type == 1 ? "nmmst" : "nbmst");
+                Ten_DtGTGT.Binding = new Binding(FilterModel.Type == 1 ? "nmten" : "nbten");
 
                 InvoiceModel.Invoices.Clear();
                 InvoiceModel.IsWaiting = true;

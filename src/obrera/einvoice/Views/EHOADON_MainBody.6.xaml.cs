@@ -39,9 +39,9 @@ namespace obrera.einvoice.Views
 
             dynamic result = await ChildWindowManager.ShowChildWindowAsync<object>(this.FormMain, form, ChildWindowManager.OverlayFillBehavior.WindowContent);
             // The dialog's result is read by reflection: the import runs only when it exposes a
-            // Status property that is true. A missing Status, or false, ends the handler silently
-            // with no message.
-            if (result.GetType().GetProperty("Status") != null && (bool)result.GetType().GetProperty("Status").GetValue(result, null))
+            // Status property that is true. A dialog closed by its close box, a missing Status, or
+            // false, ends the handler silently with no message.
+            if (result != null && result.GetType().GetProperty("Status") != null && (bool)result.GetType().GetProperty("Status").GetValue(result, null))
             {
                 // Import and SaveConfig run synchronously between these two flags, so the busy
                 // state is set and cleared within one UI-thread step and clears even when nothing
