@@ -143,7 +143,7 @@ namespace obrera.einvoice.Tests
         public void DiscountLineIsSpreadOverTheGoodsLines()
         {
             var invoice = Invoice("7", Line("1", "a", "A", "1000", "100") + Line("1", "b", "B", "1000", "100") + Line("1", "c", "C", "1000", "100")
-                + Line("3", "ck", "Chiết khấu", "-100", "0"), "3000", "290");
+                + Line("3", "ck", "Chiết khấu", "100", "0"), "3000", "290").Replace("<TgTCThue>", "<TTCKTMai>100</TTCKTMai><TgTCThue>");
             var sheet = Export(AccountingSoftware.OBRERASoft, "BH", "t5 Soft discount", invoice);
 
             Assert.Equal(new[] { 34.0, 33, 33 }, new[] { sheet.Cell("Z3").GetDouble(), sheet.Cell("Z4").GetDouble(), sheet.Cell("Z5").GetDouble() });
@@ -157,7 +157,7 @@ namespace obrera.einvoice.Tests
         public void OtherSalesListKeepsAnInvoiceWithADiscountLine()
         {
             var discounted = Invoice("8", Line("1", "a", "A", "1000", "100", "<STCKhau>25</STCKhau>") + Line("1", "b", "B", "3000", "300", "<STCKhau>75</STCKhau>")
-                + Line("3", "ck", "Chiết khấu", "-100", "0"), "3900", "400");
+                + Line("3", "ck", "Chiết khấu", "100", "0"), "3900", "400");
             var sheet = Export(AccountingSoftware.Other, "BH", "t5 Other discount", discounted, Sale);
 
             Assert.Equal(new[] { "SHDon", "Ten", "THHDVu" }, new[] { Text(sheet, "C2"), Text(sheet, "H2"), Text(sheet, "M2") });
@@ -166,31 +166,35 @@ namespace obrera.einvoice.Tests
             Assert.Equal(new[] { "123", "Hàng A" }, new[] { Text(sheet, "C5"), Text(sheet, "M5") });
         }
 
-        // Each list code reaches its own layout: a header and the data Running writes under it.
+        // Each list code reaches its own layout: a header and the data Running writes under it. The
+        // software is given by name, as xUnit drops theories whose data holds the app's enum.
         [Theory]
-        [InlineData(AccountingSoftware.Other, "DMDT", "A1", "Ten", "A2", "Công ty Mua")]
-        [InlineData(AccountingSoftware.Other, "DMVT", "C1", "THHDVu", "C2", "Hàng A")]
-        [InlineData(AccountingSoftware.Other, "KT", "L2", "TSuat", "L3", "10.00")]
-        [InlineData(AccountingSoftware.OBRERACloud, "DMDT", "B2", "TÊN ĐỐI TƯỢNG", "B3", "Công ty Mua")]
-        [InlineData(AccountingSoftware.OBRERACloud, "DMVT", "B2", "TÊN VẬT TƯ", "B3", "Hàng A")]
-        [InlineData(AccountingSoftware.OBRERACloud, "PKTK", "E2", "MÃ ĐỐI TƯỢNG", "E4", "0100000002")]
-        [InlineData(AccountingSoftware.OBRERACloud, "PNMH", "AF2", "TÊN VẬT TƯ", "AF4", "Hàng A")]
-        [InlineData(AccountingSoftware.OBRERACloud, "PNCP", "D3", "SỐ", "D4", "00000123")]
-        [InlineData(AccountingSoftware.OBRERACloud, "TMPC", "A1", "", "A2", "")]
-        [InlineData(AccountingSoftware.OBRERASoft, "DMDT", "B1", "TÊN ĐỐI TƯỢNG", "B2", "Công ty Mua")]
-        [InlineData(AccountingSoftware.OBRERASoft, "DMVT", "B1", "TÊN VẬT TƯ", "B2", "Hàng A")]
-        [InlineData(AccountingSoftware.OBRERASoft, "PC", "A1", "MÃ CHỨNG TỪ", "A3", "PC")]
-        [InlineData(AccountingSoftware.OBRERASoft, "MH", "AA1", "TÊN VẬT TƯ", "AA3", "Hàng A")]
-        [InlineData(AccountingSoftware.Misa, "DMDT", "D1", "Tên khách hàng(*)", "D2", "Công ty Mua")]
-        [InlineData(AccountingSoftware.Misa, "DMVT", "B1", "Tên(*)", "B2", "Hàng A")]
-        [InlineData(AccountingSoftware.Misa, "KT", "AI1", "Tên đối tượng thuế", "AI2", "Công ty Mua")]
-        [InlineData(AccountingSoftware.Misa, "MH", "U1", "Tên hàng", "U2", "Hàng A")]
-        public void ListCodeReachesItsLayout(AccountingSoftware software, string code, string headerCell, string header, string dataCell, string data)
+        [InlineData("Other", "DMDT", "A1", "Ten", "A2", "Công ty Mua")]
+        [InlineData("Other", "DMVT", "C1", "THHDVu", "C2", "Hàng A")]
+        [InlineData("Other", "KT", "L2", "TSuat", "L3", "10.00")]
+        [InlineData("OBRERACloud", "DMDT", "B2", "TÊN ĐỐI TƯỢNG", "B3", "Công ty Mua")]
+        [InlineData("OBRERACloud", "DMVT", "B2", "TÊN VẬT TƯ", "B3", "Hàng A")]
+        [InlineData("OBRERACloud", "PKTK", "E2", "MÃ ĐỐI TƯỢNG", "E4", "0100000002")]
+        [InlineData("OBRERACloud", "PNMH", "AF2", "TÊN VẬT TƯ", "AF4", "Hàng A")]
+        [InlineData("OBRERACloud", "PNCP", "D3", "SỐ", "D4", "00000123")]
+        [InlineData("OBRERACloud", "TMPC", "A1", "", "A2", "")]
+        [InlineData("OBRERASoft", "DMDT", "B1", "TÊN ĐỐI TƯỢNG", "B2", "Công ty Mua")]
+        [InlineData("OBRERASoft", "DMVT", "B1", "TÊN VẬT TƯ", "B2", "Hàng A")]
+        [InlineData("OBRERASoft", "PC", "A1", "MÃ CHỨNG TỪ", "A3", "PC")]
+        [InlineData("OBRERASoft", "MH", "AA1", "TÊN VẬT TƯ", "AA3", "Hàng A")]
+        [InlineData("Misa", "DMDT", "D1", "Tên khách hàng(*)", "D2", "Công ty Mua")]
+        [InlineData("Misa", "DMVT", "B1", "Tên(*)", "B2", "Hàng A")]
+        [InlineData("Misa", "KT", "AI1", "Tên đối tượng thuế", "AI2", "Công ty Mua")]
+        [InlineData("Misa", "MH", "U1", "Tên hàng", "U2", "Hàng A")]
+        public void ListCodeReachesItsLayout(string software, string code, string headerCell, string header, string dataCell, string data)
         {
-            var sheet = Export(software, code, "t5 " + software + " " + code, Sale);
+            var sheet = Export(Enum.Parse<AccountingSoftware>(software), code, "t5 " + software + " " + code, Sale);
 
             Assert.Equal(header, Text(sheet, headerCell));
             Assert.Equal(data, Text(sheet, dataCell));
+            // PNCP writes the item name under its "TÊN VẬT TƯ" header (column 29).
+            if (code == "PNCP")
+                Assert.Equal("Hàng A", Text(sheet, "AC4"));
         }
 
         [Theory]

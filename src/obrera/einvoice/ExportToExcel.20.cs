@@ -92,8 +92,8 @@ namespace obrera.einvoice
                 }
                 if (hdspt != 0)
                 {
-                    // cktm - tn is the invoice commercial discount not already carried by TChat 3
-                    // lines, e.g. 50000 - 30000 = 20000 left to spread.
+                    // cktm - tn is the part of the invoice commercial discount the lines carry
+                    // themselves, e.g. 50000 - 30000 = 20000; the TChat 3 lines' 30000 is spread.
                     Allocate(itemrows, hdspt, cktm, cktm - tn, tgtgt, tgtgtcd);
                     foreach(ItemRow t in itemrows)
                     {

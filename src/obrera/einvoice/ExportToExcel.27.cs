@@ -42,7 +42,7 @@ namespace obrera.einvoice
             m_Sheet.Columns[23, Type.Missing].NumberFormat = "#,##0.00";
             m_Sheet.Columns[24, Type.Missing].NumberFormat = "#,##0.00";
             m_Sheet.Columns[25, Type.Missing].NumberFormat = "#,##0.00";
-            m_Sheet.Columns[27, Type.Missing].NumberFormat = "@";
+            m_Sheet.Columns[29, Type.Missing].NumberFormat = "@";
 
 
             #region Tiêu đề

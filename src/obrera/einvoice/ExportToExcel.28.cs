@@ -110,7 +110,7 @@ namespace obrera.einvoice
                         // rate used in allocation.
                         m_Sheet.Cells[m_LastRow, 23] = x.SelectSingleNode("TSuat") != null ?
                             TSuat(x.SelectSingleNode("TSuat").InnerText) : "";
-                        m_Sheet.Cells[m_LastRow, 27] = x.SelectSingleNode("THHDVu") != null ?
+                        m_Sheet.Cells[m_LastRow, 29] = x.SelectSingleNode("THHDVu") != null ?
                             x.SelectSingleNode("THHDVu").InnerText : "";
                         // m_LastRow advances only after a written row, so TChat 3 and other lines
                         // leave no gap.

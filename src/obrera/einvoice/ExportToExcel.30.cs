@@ -161,7 +161,7 @@ namespace obrera.einvoice
         /// Spreads the invoice discount over the rows and writes each row's total discount into an
         /// STCKhau column that is added on first use.
         /// </summary>
-        private void Allocate(IList<ItemRow> m_Rows, decimal m_TTien2, decimal m__TTien4, decimal m_TTien4)
+        private void Allocate(IList<ItemRow> m_Rows, decimal m_TTien2, decimal m_TTien4, decimal m__TTien4)
         {
             var total = (decimal)0;
             var max = (decimal)0;
@@ -209,7 +209,7 @@ namespace obrera.einvoice
         /// Discount2 must be final before the VAT step, because VAT is computed on the discounted
         /// amount.
         /// </summary>
-        private void Allocate(IList<ItemRow> m_Rows, decimal m_TTien2, decimal m__TTien4, decimal m_TTien4, decimal m__TTien3, decimal m_TTien3)
+        private void Allocate(IList<ItemRow> m_Rows, decimal m_TTien2, decimal m_TTien4, decimal m__TTien4, decimal m__TTien3, decimal m_TTien3)
         {
             var total = (decimal)0;
             var max = (decimal)0;

@@ -168,9 +168,9 @@ namespace obrera.einvoice
                 // after them. This offset has to match the +4 and +3 used in CTKT_Stop.
                 count += NMua_Others.Count + 3;
 
-                if (datainvoiceXml.SelectSingleNode(".//DLHDon//TTKhac") != null)
+                if (datainvoiceXml.SelectSingleNode(".//DLHDon/TTKhac") != null)
                 {
-                    foreach (XmlNode oTTChungChild in datainvoiceXml.SelectNodes(".//DLHDon//TTKhac//TTin"))
+                    foreach (XmlNode oTTChungChild in datainvoiceXml.SelectNodes(".//DLHDon/TTKhac/TTin"))
                     {
                         if (!Others.ContainsKey(oTTChungChild.SelectSingleNode("TTruong").InnerText))
                         {
