@@ -16,13 +16,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCus", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusRequestBody Body;
-        
-        public listInvByCusRequest() {
-        }
-        
-        public listInvByCusRequest(NORVOVANPortal.listInvByCusRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -45,17 +38,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string userPass;
-        
-        public listInvByCusRequestBody() {
-        }
-        
-        public listInvByCusRequestBody(string cusCode, string fromDate, string toDate, string userName, string userPass) {
-            this.cusCode = cusCode;
-            this.fromDate = fromDate;
-            this.toDate = toDate;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -66,13 +48,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCusResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusResponseBody Body;
-        
-        public listInvByCusResponse() {
-        }
-        
-        public listInvByCusResponse(NORVOVANPortal.listInvByCusResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -83,13 +58,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listInvByCusResult;
-        
-        public listInvByCusResponseBody() {
-        }
-        
-        public listInvByCusResponseBody(string listInvByCusResult) {
-            this.listInvByCusResult = listInvByCusResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -100,13 +68,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SearchInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.SearchInvRequestBody Body;
-        
-        public SearchInvRequest() {
-        }
-        
-        public SearchInvRequest(NORVOVANPortal.SearchInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -150,24 +111,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=11)]
         public string userPass;
-        
-        public SearchInvRequestBody() {
-        }
-        
-        public SearchInvRequestBody(string cusCode, string pattern, string serial, string fromDate, string toDate, string invNumber, System.Nullable<int> invStatus, System.Nullable<int> page, System.Nullable<int> cussignStatus, System.Nullable<int> payment, string userName, string userPass) {
-            this.cusCode = cusCode;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.fromDate = fromDate;
-            this.toDate = toDate;
-            this.invNumber = invNumber;
-            this.invStatus = invStatus;
-            this.page = page;
-            this.cussignStatus = cussignStatus;
-            this.payment = payment;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -178,13 +121,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SearchInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.SearchInvResponseBody Body;
-        
-        public SearchInvResponse() {
-        }
-        
-        public SearchInvResponse(NORVOVANPortal.SearchInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -195,13 +131,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string SearchInvResult;
-        
-        public SearchInvResponseBody() {
-        }
-        
-        public SearchInvResponseBody(string SearchInvResult) {
-            this.SearchInvResult = SearchInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -212,13 +141,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCatalogView", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getCatalogViewRequestBody Body;
-        
-        public getCatalogViewRequest() {
-        }
-        
-        public getCatalogViewRequest(NORVOVANPortal.getCatalogViewRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -235,15 +157,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getCatalogViewRequestBody() {
-        }
-        
-        public getCatalogViewRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -254,13 +167,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCatalogViewResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getCatalogViewResponseBody Body;
-        
-        public getCatalogViewResponse() {
-        }
-        
-        public getCatalogViewResponse(NORVOVANPortal.getCatalogViewResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -271,13 +177,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getCatalogViewResult;
-        
-        public getCatalogViewResponseBody() {
-        }
-        
-        public getCatalogViewResponseBody(string getCatalogViewResult) {
-            this.getCatalogViewResult = getCatalogViewResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -288,13 +187,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvView", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewRequestBody Body;
-        
-        public getInvViewRequest() {
-        }
-        
-        public getInvViewRequest(NORVOVANPortal.getInvViewRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -311,15 +203,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getInvViewRequestBody() {
-        }
-        
-        public getInvViewRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -330,13 +213,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewResponseBody Body;
-        
-        public getInvViewResponse() {
-        }
-        
-        public getInvViewResponse(NORVOVANPortal.getInvViewResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -347,13 +223,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getInvViewResult;
-        
-        public getInvViewResponseBody() {
-        }
-        
-        public getInvViewResponseBody(string getInvViewResult) {
-            this.getInvViewResult = getInvViewResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -364,13 +233,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewNoPayRequestBody Body;
-        
-        public getInvViewNoPayRequest() {
-        }
-        
-        public getInvViewNoPayRequest(NORVOVANPortal.getInvViewNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -387,15 +249,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getInvViewNoPayRequestBody() {
-        }
-        
-        public getInvViewNoPayRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -406,13 +259,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewNoPayResponseBody Body;
-        
-        public getInvViewNoPayResponse() {
-        }
-        
-        public getInvViewNoPayResponse(NORVOVANPortal.getInvViewNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -423,13 +269,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getInvViewNoPayResult;
-        
-        public getInvViewNoPayResponseBody() {
-        }
-        
-        public getInvViewNoPayResponseBody(string getInvViewNoPayResult) {
-            this.getInvViewNoPayResult = getInvViewNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -440,13 +279,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStore", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreRequestBody Body;
-        
-        public convertForStoreRequest() {
-        }
-        
-        public convertForStoreRequest(NORVOVANPortal.convertForStoreRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -463,15 +295,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForStoreRequestBody() {
-        }
-        
-        public convertForStoreRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -482,13 +305,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStoreResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreResponseBody Body;
-        
-        public convertForStoreResponse() {
-        }
-        
-        public convertForStoreResponse(NORVOVANPortal.convertForStoreResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -499,13 +315,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForStoreResult;
-        
-        public convertForStoreResponseBody() {
-        }
-        
-        public convertForStoreResponseBody(string convertForStoreResult) {
-            this.convertForStoreResult = convertForStoreResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -516,13 +325,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerify", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyRequestBody Body;
-        
-        public convertForVerifyRequest() {
-        }
-        
-        public convertForVerifyRequest(NORVOVANPortal.convertForVerifyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -539,15 +341,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForVerifyRequestBody() {
-        }
-        
-        public convertForVerifyRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -558,13 +351,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerifyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyResponseBody Body;
-        
-        public convertForVerifyResponse() {
-        }
-        
-        public convertForVerifyResponse(NORVOVANPortal.convertForVerifyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -575,13 +361,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForVerifyResult;
-        
-        public convertForVerifyResponseBody() {
-        }
-        
-        public convertForVerifyResponseBody(string convertForVerifyResult) {
-            this.convertForVerifyResult = convertForVerifyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -592,13 +371,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvRequestBody Body;
-        
-        public downloadInvRequest() {
-        }
-        
-        public downloadInvRequest(NORVOVANPortal.downloadInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -615,15 +387,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvRequestBody() {
-        }
-        
-        public downloadInvRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -634,13 +397,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvResponseBody Body;
-        
-        public downloadInvResponse() {
-        }
-        
-        public downloadInvResponse(NORVOVANPortal.downloadInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -651,13 +407,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvResult;
-        
-        public downloadInvResponseBody() {
-        }
-        
-        public downloadInvResponseBody(string downloadInvResult) {
-            this.downloadInvResult = downloadInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -668,13 +417,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvNoPayRequestBody Body;
-        
-        public downloadInvNoPayRequest() {
-        }
-        
-        public downloadInvNoPayRequest(NORVOVANPortal.downloadInvNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -691,15 +433,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvNoPayRequestBody() {
-        }
-        
-        public downloadInvNoPayRequestBody(string invToken, string userName, string userPass) {
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -710,13 +443,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvNoPayResponseBody Body;
-        
-        public downloadInvNoPayResponse() {
-        }
-        
-        public downloadInvNoPayResponse(NORVOVANPortal.downloadInvNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -727,13 +453,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvNoPayResult;
-        
-        public downloadInvNoPayResponseBody() {
-        }
-        
-        public downloadInvNoPayResponseBody(string downloadInvNoPayResult) {
-            this.downloadInvNoPayResult = downloadInvNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -744,13 +463,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDF", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFRequestBody Body;
-        
-        public downloadInvPDFRequest() {
-        }
-        
-        public downloadInvPDFRequest(NORVOVANPortal.downloadInvPDFRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -767,15 +479,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvPDFRequestBody() {
-        }
-        
-        public downloadInvPDFRequestBody(string token, string userName, string userPass) {
-            this.token = token;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -786,13 +489,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFResponseBody Body;
-        
-        public downloadInvPDFResponse() {
-        }
-        
-        public downloadInvPDFResponse(NORVOVANPortal.downloadInvPDFResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -803,13 +499,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvPDFResult;
-        
-        public downloadInvPDFResponseBody() {
-        }
-        
-        public downloadInvPDFResponseBody(string downloadInvPDFResult) {
-            this.downloadInvPDFResult = downloadInvPDFResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -820,13 +509,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFNoPayRequestBody Body;
-        
-        public downloadInvPDFNoPayRequest() {
-        }
-        
-        public downloadInvPDFNoPayRequest(NORVOVANPortal.downloadInvPDFNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -843,15 +525,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvPDFNoPayRequestBody() {
-        }
-        
-        public downloadInvPDFNoPayRequestBody(string token, string userName, string userPass) {
-            this.token = token;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -862,13 +535,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFNoPayResponseBody Body;
-        
-        public downloadInvPDFNoPayResponse() {
-        }
-        
-        public downloadInvPDFNoPayResponse(NORVOVANPortal.downloadInvPDFNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -879,13 +545,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvPDFNoPayResult;
-        
-        public downloadInvPDFNoPayResponseBody() {
-        }
-        
-        public downloadInvPDFNoPayResponseBody(string downloadInvPDFNoPayResult) {
-            this.downloadInvPDFNoPayResult = downloadInvPDFNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -896,13 +555,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCusFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusFkeyRequestBody Body;
-        
-        public listInvByCusFkeyRequest() {
-        }
-        
-        public listInvByCusFkeyRequest(NORVOVANPortal.listInvByCusFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -925,17 +577,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string userPass;
-        
-        public listInvByCusFkeyRequestBody() {
-        }
-        
-        public listInvByCusFkeyRequestBody(string key, string fromDate, string toDate, string userName, string userPass) {
-            this.key = key;
-            this.fromDate = fromDate;
-            this.toDate = toDate;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -946,13 +587,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCusFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusFkeyResponseBody Body;
-        
-        public listInvByCusFkeyResponse() {
-        }
-        
-        public listInvByCusFkeyResponse(NORVOVANPortal.listInvByCusFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -963,13 +597,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listInvByCusFkeyResult;
-        
-        public listInvByCusFkeyResponseBody() {
-        }
-        
-        public listInvByCusFkeyResponseBody(string listInvByCusFkeyResult) {
-            this.listInvByCusFkeyResult = listInvByCusFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -980,13 +607,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCusFkeyVNP", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusFkeyVNPRequestBody Body;
-        
-        public listInvByCusFkeyVNPRequest() {
-        }
-        
-        public listInvByCusFkeyVNPRequest(NORVOVANPortal.listInvByCusFkeyVNPRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1009,17 +629,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string userPass;
-        
-        public listInvByCusFkeyVNPRequestBody() {
-        }
-        
-        public listInvByCusFkeyVNPRequestBody(string key, string fromDate, string toDate, string userName, string userPass) {
-            this.key = key;
-            this.fromDate = fromDate;
-            this.toDate = toDate;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1030,13 +639,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvByCusFkeyVNPResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvByCusFkeyVNPResponseBody Body;
-        
-        public listInvByCusFkeyVNPResponse() {
-        }
-        
-        public listInvByCusFkeyVNPResponse(NORVOVANPortal.listInvByCusFkeyVNPResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1047,13 +649,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listInvByCusFkeyVNPResult;
-        
-        public listInvByCusFkeyVNPResponseBody() {
-        }
-        
-        public listInvByCusFkeyVNPResponseBody(string listInvByCusFkeyVNPResult) {
-            this.listInvByCusFkeyVNPResult = listInvByCusFkeyVNPResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1064,13 +659,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getcatalogViewFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getcatalogViewFkeyRequestBody Body;
-        
-        public getcatalogViewFkeyRequest() {
-        }
-        
-        public getcatalogViewFkeyRequest(NORVOVANPortal.getcatalogViewFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1087,15 +675,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getcatalogViewFkeyRequestBody() {
-        }
-        
-        public getcatalogViewFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1106,13 +685,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getcatalogViewFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getcatalogViewFkeyResponseBody Body;
-        
-        public getcatalogViewFkeyResponse() {
-        }
-        
-        public getcatalogViewFkeyResponse(NORVOVANPortal.getcatalogViewFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1123,13 +695,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getcatalogViewFkeyResult;
-        
-        public getcatalogViewFkeyResponseBody() {
-        }
-        
-        public getcatalogViewFkeyResponseBody(string getcatalogViewFkeyResult) {
-            this.getcatalogViewFkeyResult = getcatalogViewFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1140,13 +705,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFFkeyRequestBody Body;
-        
-        public downloadInvPDFFkeyRequest() {
-        }
-        
-        public downloadInvPDFFkeyRequest(NORVOVANPortal.downloadInvPDFFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1163,15 +721,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvPDFFkeyRequestBody() {
-        }
-        
-        public downloadInvPDFFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1182,13 +731,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFFkeyResponseBody Body;
-        
-        public downloadInvPDFFkeyResponse() {
-        }
-        
-        public downloadInvPDFFkeyResponse(NORVOVANPortal.downloadInvPDFFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1199,13 +741,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvPDFFkeyResult;
-        
-        public downloadInvPDFFkeyResponseBody() {
-        }
-        
-        public downloadInvPDFFkeyResponseBody(string downloadInvPDFFkeyResult) {
-            this.downloadInvPDFFkeyResult = downloadInvPDFFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1216,13 +751,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFFkeyNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFFkeyNoPayRequestBody Body;
-        
-        public downloadInvPDFFkeyNoPayRequest() {
-        }
-        
-        public downloadInvPDFFkeyNoPayRequest(NORVOVANPortal.downloadInvPDFFkeyNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1239,15 +767,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvPDFFkeyNoPayRequestBody() {
-        }
-        
-        public downloadInvPDFFkeyNoPayRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1258,13 +777,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvPDFFkeyNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvPDFFkeyNoPayResponseBody Body;
-        
-        public downloadInvPDFFkeyNoPayResponse() {
-        }
-        
-        public downloadInvPDFFkeyNoPayResponse(NORVOVANPortal.downloadInvPDFFkeyNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1275,13 +787,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvPDFFkeyNoPayResult;
-        
-        public downloadInvPDFFkeyNoPayResponseBody() {
-        }
-        
-        public downloadInvPDFFkeyNoPayResponseBody(string downloadInvPDFFkeyNoPayResult) {
-            this.downloadInvPDFFkeyNoPayResult = downloadInvPDFFkeyNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1292,13 +797,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadNewInvPDFFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadNewInvPDFFkeyRequestBody Body;
-        
-        public downloadNewInvPDFFkeyRequest() {
-        }
-        
-        public downloadNewInvPDFFkeyRequest(NORVOVANPortal.downloadNewInvPDFFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1315,15 +813,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadNewInvPDFFkeyRequestBody() {
-        }
-        
-        public downloadNewInvPDFFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1334,13 +823,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadNewInvPDFFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadNewInvPDFFkeyResponseBody Body;
-        
-        public downloadNewInvPDFFkeyResponse() {
-        }
-        
-        public downloadNewInvPDFFkeyResponse(NORVOVANPortal.downloadNewInvPDFFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1351,13 +833,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadNewInvPDFFkeyResult;
-        
-        public downloadNewInvPDFFkeyResponseBody() {
-        }
-        
-        public downloadNewInvPDFFkeyResponseBody(string downloadNewInvPDFFkeyResult) {
-            this.downloadNewInvPDFFkeyResult = downloadNewInvPDFFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1368,13 +843,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkeyByStaff", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyByStaffRequestBody Body;
-        
-        public getInvViewFkeyByStaffRequest() {
-        }
-        
-        public getInvViewFkeyByStaffRequest(NORVOVANPortal.getInvViewFkeyByStaffRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1391,15 +859,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getInvViewFkeyByStaffRequestBody() {
-        }
-        
-        public getInvViewFkeyByStaffRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1410,13 +869,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkeyByStaffResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyByStaffResponseBody Body;
-        
-        public getInvViewFkeyByStaffResponse() {
-        }
-        
-        public getInvViewFkeyByStaffResponse(NORVOVANPortal.getInvViewFkeyByStaffResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1427,13 +879,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getInvViewFkeyByStaffResult;
-        
-        public getInvViewFkeyByStaffResponseBody() {
-        }
-        
-        public getInvViewFkeyByStaffResponseBody(string getInvViewFkeyByStaffResult) {
-            this.getInvViewFkeyByStaffResult = getInvViewFkeyByStaffResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1444,13 +889,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyRequestBody Body;
-        
-        public getInvViewFkeyRequest() {
-        }
-        
-        public getInvViewFkeyRequest(NORVOVANPortal.getInvViewFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1467,15 +905,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getInvViewFkeyRequestBody() {
-        }
-        
-        public getInvViewFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1486,13 +915,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyResponseBody Body;
-        
-        public getInvViewFkeyResponse() {
-        }
-        
-        public getInvViewFkeyResponse(NORVOVANPortal.getInvViewFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1503,13 +925,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getInvViewFkeyResult;
-        
-        public getInvViewFkeyResponseBody() {
-        }
-        
-        public getInvViewFkeyResponseBody(string getInvViewFkeyResult) {
-            this.getInvViewFkeyResult = getInvViewFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1520,13 +935,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkeyNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyNoPayRequestBody Body;
-        
-        public getInvViewFkeyNoPayRequest() {
-        }
-        
-        public getInvViewFkeyNoPayRequest(NORVOVANPortal.getInvViewFkeyNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1543,15 +951,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getInvViewFkeyNoPayRequestBody() {
-        }
-        
-        public getInvViewFkeyNoPayRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1562,13 +961,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getInvViewFkeyNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getInvViewFkeyNoPayResponseBody Body;
-        
-        public getInvViewFkeyNoPayResponse() {
-        }
-        
-        public getInvViewFkeyNoPayResponse(NORVOVANPortal.getInvViewFkeyNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1579,13 +971,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getInvViewFkeyNoPayResult;
-        
-        public getInvViewFkeyNoPayResponseBody() {
-        }
-        
-        public getInvViewFkeyNoPayResponseBody(string getInvViewFkeyNoPayResult) {
-            this.getInvViewFkeyNoPayResult = getInvViewFkeyNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1596,13 +981,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getNewInvViewFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getNewInvViewFkeyRequestBody Body;
-        
-        public getNewInvViewFkeyRequest() {
-        }
-        
-        public getNewInvViewFkeyRequest(NORVOVANPortal.getNewInvViewFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1619,15 +997,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getNewInvViewFkeyRequestBody() {
-        }
-        
-        public getNewInvViewFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1638,13 +1007,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getNewInvViewFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getNewInvViewFkeyResponseBody Body;
-        
-        public getNewInvViewFkeyResponse() {
-        }
-        
-        public getNewInvViewFkeyResponse(NORVOVANPortal.getNewInvViewFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1655,13 +1017,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getNewInvViewFkeyResult;
-        
-        public getNewInvViewFkeyResponseBody() {
-        }
-        
-        public getNewInvViewFkeyResponseBody(string getNewInvViewFkeyResult) {
-            this.getNewInvViewFkeyResult = getNewInvViewFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1672,13 +1027,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStoreFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreFkeyRequestBody Body;
-        
-        public convertForStoreFkeyRequest() {
-        }
-        
-        public convertForStoreFkeyRequest(NORVOVANPortal.convertForStoreFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1695,15 +1043,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForStoreFkeyRequestBody() {
-        }
-        
-        public convertForStoreFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1714,13 +1053,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStoreFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreFkeyResponseBody Body;
-        
-        public convertForStoreFkeyResponse() {
-        }
-        
-        public convertForStoreFkeyResponse(NORVOVANPortal.convertForStoreFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1731,13 +1063,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForStoreFkeyResult;
-        
-        public convertForStoreFkeyResponseBody() {
-        }
-        
-        public convertForStoreFkeyResponseBody(string convertForStoreFkeyResult) {
-            this.convertForStoreFkeyResult = convertForStoreFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1748,13 +1073,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerifyFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyFkeyRequestBody Body;
-        
-        public convertForVerifyFkeyRequest() {
-        }
-        
-        public convertForVerifyFkeyRequest(NORVOVANPortal.convertForVerifyFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1771,15 +1089,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForVerifyFkeyRequestBody() {
-        }
-        
-        public convertForVerifyFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1790,13 +1099,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerifyFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyFkeyResponseBody Body;
-        
-        public convertForVerifyFkeyResponse() {
-        }
-        
-        public convertForVerifyFkeyResponse(NORVOVANPortal.convertForVerifyFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1807,13 +1109,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForVerifyFkeyResult;
-        
-        public convertForVerifyFkeyResponseBody() {
-        }
-        
-        public convertForVerifyFkeyResponseBody(string convertForVerifyFkeyResult) {
-            this.convertForVerifyFkeyResult = convertForVerifyFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1824,13 +1119,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvFkeyRequestBody Body;
-        
-        public downloadInvFkeyRequest() {
-        }
-        
-        public downloadInvFkeyRequest(NORVOVANPortal.downloadInvFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1847,15 +1135,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvFkeyRequestBody() {
-        }
-        
-        public downloadInvFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1866,13 +1145,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvFkeyResponseBody Body;
-        
-        public downloadInvFkeyResponse() {
-        }
-        
-        public downloadInvFkeyResponse(NORVOVANPortal.downloadInvFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1883,13 +1155,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvFkeyResult;
-        
-        public downloadInvFkeyResponseBody() {
-        }
-        
-        public downloadInvFkeyResponseBody(string downloadInvFkeyResult) {
-            this.downloadInvFkeyResult = downloadInvFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1900,13 +1165,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvFkeyNoPay", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvFkeyNoPayRequestBody Body;
-        
-        public downloadInvFkeyNoPayRequest() {
-        }
-        
-        public downloadInvFkeyNoPayRequest(NORVOVANPortal.downloadInvFkeyNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1923,15 +1181,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public downloadInvFkeyNoPayRequestBody() {
-        }
-        
-        public downloadInvFkeyNoPayRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1942,13 +1191,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="downloadInvFkeyNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.downloadInvFkeyNoPayResponseBody Body;
-        
-        public downloadInvFkeyNoPayResponse() {
-        }
-        
-        public downloadInvFkeyNoPayResponse(NORVOVANPortal.downloadInvFkeyNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1959,13 +1201,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string downloadInvFkeyNoPayResult;
-        
-        public downloadInvFkeyNoPayResponseBody() {
-        }
-        
-        public downloadInvFkeyNoPayResponseBody(string downloadInvFkeyNoPayResult) {
-            this.downloadInvFkeyNoPayResult = downloadInvFkeyNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1976,13 +1211,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getDigest", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getDigestRequestBody Body;
-        
-        public getDigestRequest() {
-        }
-        
-        public getDigestRequest(NORVOVANPortal.getDigestRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2002,16 +1230,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string userPass;
-        
-        public getDigestRequestBody() {
-        }
-        
-        public getDigestRequestBody(string cusCode, string invToken, string userName, string userPass) {
-            this.cusCode = cusCode;
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2022,13 +1240,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getDigestResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getDigestResponseBody Body;
-        
-        public getDigestResponse() {
-        }
-        
-        public getDigestResponse(NORVOVANPortal.getDigestResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2039,13 +1250,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getDigestResult;
-        
-        public getDigestResponseBody() {
-        }
-        
-        public getDigestResponseBody(string getDigestResult) {
-            this.getDigestResult = getDigestResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2056,13 +1260,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ConfirmSiganture", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.ConfirmSigantureRequestBody Body;
-        
-        public ConfirmSigantureRequest() {
-        }
-        
-        public ConfirmSigantureRequest(NORVOVANPortal.ConfirmSigantureRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2082,16 +1279,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string userPass;
-        
-        public ConfirmSigantureRequestBody() {
-        }
-        
-        public ConfirmSigantureRequestBody(string signValue, string invToken, string userName, string userPass) {
-            this.signValue = signValue;
-            this.invToken = invToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2102,13 +1289,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ConfirmSigantureResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.ConfirmSigantureResponseBody Body;
-        
-        public ConfirmSigantureResponse() {
-        }
-        
-        public ConfirmSigantureResponse(NORVOVANPortal.ConfirmSigantureResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2119,13 +1299,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ConfirmSigantureResult;
-        
-        public ConfirmSigantureResponseBody() {
-        }
-        
-        public ConfirmSigantureResponseBody(string ConfirmSigantureResult) {
-            this.ConfirmSigantureResult = ConfirmSigantureResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2136,13 +1309,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCus", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getCusRequestBody Body;
-        
-        public getCusRequest() {
-        }
-        
-        public getCusRequest(NORVOVANPortal.getCusRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2159,15 +1325,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getCusRequestBody() {
-        }
-        
-        public getCusRequestBody(string cusCode, string userName, string userPass) {
-            this.cusCode = cusCode;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2178,13 +1335,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCusResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getCusResponseBody Body;
-        
-        public getCusResponse() {
-        }
-        
-        public getCusResponse(NORVOVANPortal.getCusResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2195,13 +1345,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getCusResult;
-        
-        public getCusResponseBody() {
-        }
-        
-        public getCusResponseBody(string getCusResult) {
-            this.getCusResult = getCusResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2212,13 +1355,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getStaff", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getStaffRequestBody Body;
-        
-        public getStaffRequest() {
-        }
-        
-        public getStaffRequest(NORVOVANPortal.getStaffRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2235,15 +1371,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public getStaffRequestBody() {
-        }
-        
-        public getStaffRequestBody(string accountName, string userName, string userPass) {
-            this.accountName = accountName;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2254,13 +1381,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getStaffResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.getStaffResponseBody Body;
-        
-        public getStaffResponse() {
-        }
-        
-        public getStaffResponse(NORVOVANPortal.getStaffResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2271,13 +1391,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getStaffResult;
-        
-        public getStaffResponseBody() {
-        }
-        
-        public getStaffResponseBody(string getStaffResult) {
-            this.getStaffResult = getStaffResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2288,13 +1401,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvFromNoToNo", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvFromNoToNoRequestBody Body;
-        
-        public listInvFromNoToNoRequest() {
-        }
-        
-        public listInvFromNoToNoRequest(NORVOVANPortal.listInvFromNoToNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2320,18 +1426,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string userPass;
-        
-        public listInvFromNoToNoRequestBody() {
-        }
-        
-        public listInvFromNoToNoRequestBody(string invFromNo, string invToNo, string invPattern, string invSerial, string userName, string userPass) {
-            this.invFromNo = invFromNo;
-            this.invToNo = invToNo;
-            this.invPattern = invPattern;
-            this.invSerial = invSerial;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2342,13 +1436,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listInvFromNoToNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listInvFromNoToNoResponseBody Body;
-        
-        public listInvFromNoToNoResponse() {
-        }
-        
-        public listInvFromNoToNoResponse(NORVOVANPortal.listInvFromNoToNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2359,13 +1446,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listInvFromNoToNoResult;
-        
-        public listInvFromNoToNoResponseBody() {
-        }
-        
-        public listInvFromNoToNoResponseBody(string listInvFromNoToNoResult) {
-            this.listInvFromNoToNoResult = listInvFromNoToNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2376,13 +1456,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="loginportal", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.loginportalRequestBody Body;
-        
-        public loginportalRequest() {
-        }
-        
-        public loginportalRequest(NORVOVANPortal.loginportalRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2405,17 +1478,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string comid;
-        
-        public loginportalRequestBody() {
-        }
-        
-        public loginportalRequestBody(string Account, string ACpass, string userName, string pass, string comid) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.userName = userName;
-            this.pass = pass;
-            this.comid = comid;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2426,13 +1488,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="loginportalResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.loginportalResponseBody Body;
-        
-        public loginportalResponse() {
-        }
-        
-        public loginportalResponse(NORVOVANPortal.loginportalResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2443,13 +1498,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string loginportalResult;
-        
-        public loginportalResponseBody() {
-        }
-        
-        public loginportalResponseBody(string loginportalResult) {
-            this.loginportalResult = loginportalResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2460,13 +1508,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="forgetpass", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.forgetpassRequestBody Body;
-        
-        public forgetpassRequest() {
-        }
-        
-        public forgetpassRequest(NORVOVANPortal.forgetpassRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2486,16 +1527,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string comid;
-        
-        public forgetpassRequestBody() {
-        }
-        
-        public forgetpassRequestBody(string Account, string userName, string pass, string comid) {
-            this.Account = Account;
-            this.userName = userName;
-            this.pass = pass;
-            this.comid = comid;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2506,13 +1537,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="forgetpassResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.forgetpassResponseBody Body;
-        
-        public forgetpassResponse() {
-        }
-        
-        public forgetpassResponse(NORVOVANPortal.forgetpassResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2523,13 +1547,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string forgetpassResult;
-        
-        public forgetpassResponseBody() {
-        }
-        
-        public forgetpassResponseBody(string forgetpassResult) {
-            this.forgetpassResult = forgetpassResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2540,13 +1557,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="changepassword", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.changepasswordRequestBody Body;
-        
-        public changepasswordRequest() {
-        }
-        
-        public changepasswordRequest(NORVOVANPortal.changepasswordRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2572,18 +1582,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string comid;
-        
-        public changepasswordRequestBody() {
-        }
-        
-        public changepasswordRequestBody(string Account, string oldpassword, string newpassword, string userName, string pass, string comid) {
-            this.Account = Account;
-            this.oldpassword = oldpassword;
-            this.newpassword = newpassword;
-            this.userName = userName;
-            this.pass = pass;
-            this.comid = comid;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2594,13 +1592,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="changepasswordResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.changepasswordResponseBody Body;
-        
-        public changepasswordResponse() {
-        }
-        
-        public changepasswordResponse(NORVOVANPortal.changepasswordResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2611,13 +1602,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string changepasswordResult;
-        
-        public changepasswordResponseBody() {
-        }
-        
-        public changepasswordResponseBody(string changepasswordResult) {
-            this.changepasswordResult = changepasswordResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2628,13 +1612,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listCompany", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listCompanyRequestBody Body;
-        
-        public listCompanyRequest() {
-        }
-        
-        public listCompanyRequest(NORVOVANPortal.listCompanyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2654,16 +1631,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string comtaxcode;
-        
-        public listCompanyRequestBody() {
-        }
-        
-        public listCompanyRequestBody(string userName, string pass, string comid, string comtaxcode) {
-            this.userName = userName;
-            this.pass = pass;
-            this.comid = comid;
-            this.comtaxcode = comtaxcode;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2674,13 +1641,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listCompanyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listCompanyResponseBody Body;
-        
-        public listCompanyResponse() {
-        }
-        
-        public listCompanyResponse(NORVOVANPortal.listCompanyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2691,13 +1651,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listCompanyResult;
-        
-        public listCompanyResponseBody() {
-        }
-        
-        public listCompanyResponseBody(string listCompanyResult) {
-            this.listCompanyResult = listCompanyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2708,13 +1661,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listPatternByCom", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listPatternByComRequestBody Body;
-        
-        public listPatternByComRequest() {
-        }
-        
-        public listPatternByComRequest(NORVOVANPortal.listPatternByComRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2731,15 +1677,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string comid;
-        
-        public listPatternByComRequestBody() {
-        }
-        
-        public listPatternByComRequestBody(string userName, string pass, string comid) {
-            this.userName = userName;
-            this.pass = pass;
-            this.comid = comid;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2750,13 +1687,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="listPatternByComResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.listPatternByComResponseBody Body;
-        
-        public listPatternByComResponse() {
-        }
-        
-        public listPatternByComResponse(NORVOVANPortal.listPatternByComResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2767,13 +1697,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string listPatternByComResult;
-        
-        public listPatternByComResponseBody() {
-        }
-        
-        public listPatternByComResponseBody(string listPatternByComResult) {
-            this.listPatternByComResult = listPatternByComResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2784,13 +1707,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerifyBase64HtmlByFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyBase64HtmlByFkeyRequestBody Body;
-        
-        public convertForVerifyBase64HtmlByFkeyRequest() {
-        }
-        
-        public convertForVerifyBase64HtmlByFkeyRequest(NORVOVANPortal.convertForVerifyBase64HtmlByFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2807,15 +1723,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForVerifyBase64HtmlByFkeyRequestBody() {
-        }
-        
-        public convertForVerifyBase64HtmlByFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2826,13 +1733,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForVerifyBase64HtmlByFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForVerifyBase64HtmlByFkeyResponseBody Body;
-        
-        public convertForVerifyBase64HtmlByFkeyResponse() {
-        }
-        
-        public convertForVerifyBase64HtmlByFkeyResponse(NORVOVANPortal.convertForVerifyBase64HtmlByFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2843,13 +1743,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForVerifyBase64HtmlByFkeyResult;
-        
-        public convertForVerifyBase64HtmlByFkeyResponseBody() {
-        }
-        
-        public convertForVerifyBase64HtmlByFkeyResponseBody(string convertForVerifyBase64HtmlByFkeyResult) {
-            this.convertForVerifyBase64HtmlByFkeyResult = convertForVerifyBase64HtmlByFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2860,13 +1753,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStoreBase64HtmlByFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreBase64HtmlByFkeyRequestBody Body;
-        
-        public convertForStoreBase64HtmlByFkeyRequest() {
-        }
-        
-        public convertForStoreBase64HtmlByFkeyRequest(NORVOVANPortal.convertForStoreBase64HtmlByFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2883,15 +1769,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public convertForStoreBase64HtmlByFkeyRequestBody() {
-        }
-        
-        public convertForStoreBase64HtmlByFkeyRequestBody(string fkey, string userName, string userPass) {
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2902,13 +1779,6 @@ namespace NORVOVANPortal {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="convertForStoreBase64HtmlByFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPortal.convertForStoreBase64HtmlByFkeyResponseBody Body;
-        
-        public convertForStoreBase64HtmlByFkeyResponse() {
-        }
-        
-        public convertForStoreBase64HtmlByFkeyResponse(NORVOVANPortal.convertForStoreBase64HtmlByFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2919,13 +1789,6 @@ namespace NORVOVANPortal {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string convertForStoreBase64HtmlByFkeyResult;
-        
-        public convertForStoreBase64HtmlByFkeyResponseBody() {
-        }
-        
-        public convertForStoreBase64HtmlByFkeyResponseBody(string convertForStoreBase64HtmlByFkeyResult) {
-            this.convertForStoreBase64HtmlByFkeyResult = convertForStoreBase64HtmlByFkeyResult;
-        }
     }
 }
 

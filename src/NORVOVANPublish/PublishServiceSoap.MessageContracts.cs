@@ -26,13 +26,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishInvRequestBody Body;
-        
-        public ImportAndPublishInvRequest() {
-        }
-        
-        public ImportAndPublishInvRequest(NORVOVANPublish.ImportAndPublishInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -64,20 +57,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
         public int convert;
-        
-        public ImportAndPublishInvRequestBody() {
-        }
-        
-        public ImportAndPublishInvRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, string pattern, string serial, int convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -88,13 +67,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishInvResponseBody Body;
-        
-        public ImportAndPublishInvResponse() {
-        }
-        
-        public ImportAndPublishInvResponse(NORVOVANPublish.ImportAndPublishInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -105,13 +77,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportAndPublishInvResult;
-        
-        public ImportAndPublishInvResponseBody() {
-        }
-        
-        public ImportAndPublishInvResponseBody(string ImportAndPublishInvResult) {
-            this.ImportAndPublishInvResult = ImportAndPublishInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -122,13 +87,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishAssignedNo", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishAssignedNoRequestBody Body;
-        
-        public ImportAndPublishAssignedNoRequest() {
-        }
-        
-        public ImportAndPublishAssignedNoRequest(NORVOVANPublish.ImportAndPublishAssignedNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -160,20 +118,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
         public int convert;
-        
-        public ImportAndPublishAssignedNoRequestBody() {
-        }
-        
-        public ImportAndPublishAssignedNoRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, string pattern, string serial, int convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -184,13 +128,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishAssignedNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishAssignedNoResponseBody Body;
-        
-        public ImportAndPublishAssignedNoResponse() {
-        }
-        
-        public ImportAndPublishAssignedNoResponse(NORVOVANPublish.ImportAndPublishAssignedNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -201,13 +138,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportAndPublishAssignedNoResult;
-        
-        public ImportAndPublishAssignedNoResponseBody() {
-        }
-        
-        public ImportAndPublishAssignedNoResponseBody(string ImportAndPublishAssignedNoResult) {
-            this.ImportAndPublishAssignedNoResult = ImportAndPublishAssignedNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -218,13 +148,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportInvRequestBody Body;
-        
-        public ImportInvRequest() {
-        }
-        
-        public ImportInvRequest(NORVOVANPublish.ImportInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -244,16 +167,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
         public int convert;
-        
-        public ImportInvRequestBody() {
-        }
-        
-        public ImportInvRequestBody(string xmlInvData, string username, string password, int convert) {
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -264,13 +177,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportInvResponseBody Body;
-        
-        public ImportInvResponse() {
-        }
-        
-        public ImportInvResponse(NORVOVANPublish.ImportInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -281,13 +187,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportInvResult;
-        
-        public ImportInvResponseBody() {
-        }
-        
-        public ImportInvResponseBody(string ImportInvResult) {
-            this.ImportInvResult = ImportInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -298,13 +197,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportInvByPattern", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportInvByPatternRequestBody Body;
-        
-        public ImportInvByPatternRequest() {
-        }
-        
-        public ImportInvByPatternRequest(NORVOVANPublish.ImportInvByPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -336,20 +228,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
         public int convert;
-        
-        public ImportInvByPatternRequestBody() {
-        }
-        
-        public ImportInvByPatternRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, string pattern, string serial, int convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -360,13 +238,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportInvByPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportInvByPatternResponseBody Body;
-        
-        public ImportInvByPatternResponse() {
-        }
-        
-        public ImportInvByPatternResponse(NORVOVANPublish.ImportInvByPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -377,13 +248,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportInvByPatternResult;
-        
-        public ImportInvByPatternResponseBody() {
-        }
-        
-        public ImportInvByPatternResponseBody(string ImportInvByPatternResult) {
-            this.ImportInvByPatternResult = ImportInvByPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -394,13 +258,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deleteInvoiceByFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.deleteInvoiceByFkeyRequestBody Body;
-        
-        public deleteInvoiceByFkeyRequest() {
-        }
-        
-        public deleteInvoiceByFkeyRequest(NORVOVANPublish.deleteInvoiceByFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -423,17 +280,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string ACpass;
-        
-        public deleteInvoiceByFkeyRequestBody() {
-        }
-        
-        public deleteInvoiceByFkeyRequestBody(string lstFkey, string username, string password, string Account, string ACpass) {
-            this.lstFkey = lstFkey;
-            this.username = username;
-            this.password = password;
-            this.Account = Account;
-            this.ACpass = ACpass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -444,13 +290,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deleteInvoiceByFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.deleteInvoiceByFkeyResponseBody Body;
-        
-        public deleteInvoiceByFkeyResponse() {
-        }
-        
-        public deleteInvoiceByFkeyResponse(NORVOVANPublish.deleteInvoiceByFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -461,13 +300,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string deleteInvoiceByFkeyResult;
-        
-        public deleteInvoiceByFkeyResponseBody() {
-        }
-        
-        public deleteInvoiceByFkeyResponseBody(string deleteInvoiceByFkeyResult) {
-            this.deleteInvoiceByFkeyResult = deleteInvoiceByFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -478,13 +310,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deleteInvoiceByID", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.deleteInvoiceByIDRequestBody Body;
-        
-        public deleteInvoiceByIDRequest() {
-        }
-        
-        public deleteInvoiceByIDRequest(NORVOVANPublish.deleteInvoiceByIDRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -507,17 +332,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string ACpass;
-        
-        public deleteInvoiceByIDRequestBody() {
-        }
-        
-        public deleteInvoiceByIDRequestBody(string lstID, string username, string password, string Account, string ACpass) {
-            this.lstID = lstID;
-            this.username = username;
-            this.password = password;
-            this.Account = Account;
-            this.ACpass = ACpass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -528,13 +342,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deleteInvoiceByIDResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.deleteInvoiceByIDResponseBody Body;
-        
-        public deleteInvoiceByIDResponse() {
-        }
-        
-        public deleteInvoiceByIDResponse(NORVOVANPublish.deleteInvoiceByIDResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -545,13 +352,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string deleteInvoiceByIDResult;
-        
-        public deleteInvoiceByIDResponseBody() {
-        }
-        
-        public deleteInvoiceByIDResponseBody(string deleteInvoiceByIDResult) {
-            this.deleteInvoiceByIDResult = deleteInvoiceByIDResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -562,13 +362,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="publishInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.publishInvRequestBody Body;
-        
-        public publishInvRequest() {
-        }
-        
-        public publishInvRequest(NORVOVANPublish.publishInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -591,17 +384,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string serial;
-        
-        public publishInvRequestBody() {
-        }
-        
-        public publishInvRequestBody(NORVOVANPublish.ArrayOfInt invIDs, string username, string password, string pattern, string serial) {
-            this.invIDs = invIDs;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -612,13 +394,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="publishInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.publishInvResponseBody Body;
-        
-        public publishInvResponse() {
-        }
-        
-        public publishInvResponse(NORVOVANPublish.publishInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -629,13 +404,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string publishInvResult;
-        
-        public publishInvResponseBody() {
-        }
-        
-        public publishInvResponseBody(string publishInvResult) {
-            this.publishInvResult = publishInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -646,13 +414,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PublishInvFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PublishInvFkeyRequestBody Body;
-        
-        public PublishInvFkeyRequest() {
-        }
-        
-        public PublishInvFkeyRequest(NORVOVANPublish.PublishInvFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -681,19 +442,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=6)]
         public string serial;
-        
-        public PublishInvFkeyRequestBody() {
-        }
-        
-        public PublishInvFkeyRequestBody(string Account, string ACpass, string lsFkey, string username, string password, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.lsFkey = lsFkey;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -704,13 +452,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PublishInvFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PublishInvFkeyResponseBody Body;
-        
-        public PublishInvFkeyResponse() {
-        }
-        
-        public PublishInvFkeyResponse(NORVOVANPublish.PublishInvFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -721,13 +462,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string PublishInvFkeyResult;
-        
-        public PublishInvFkeyResponseBody() {
-        }
-        
-        public PublishInvFkeyResponseBody(string PublishInvFkeyResult) {
-            this.PublishInvFkeyResult = PublishInvFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -738,13 +472,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PublishInvByDate", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PublishInvByDateRequestBody Body;
-        
-        public PublishInvByDateRequest() {
-        }
-        
-        public PublishInvByDateRequest(NORVOVANPublish.PublishInvByDateRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -770,18 +497,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string ToDate;
-        
-        public PublishInvByDateRequestBody() {
-        }
-        
-        public PublishInvByDateRequestBody(string Account, string ACpass, string username, string password, string FromDate, string ToDate) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.username = username;
-            this.password = password;
-            this.FromDate = FromDate;
-            this.ToDate = ToDate;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -792,13 +507,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PublishInvByDateResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PublishInvByDateResponseBody Body;
-        
-        public PublishInvByDateResponse() {
-        }
-        
-        public PublishInvByDateResponse(NORVOVANPublish.PublishInvByDateResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -809,13 +517,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string PublishInvByDateResult;
-        
-        public PublishInvByDateResponseBody() {
-        }
-        
-        public PublishInvByDateResponseBody(string PublishInvByDateResult) {
-            this.PublishInvByDateResult = PublishInvByDateResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -826,13 +527,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UpdateCus", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.UpdateCusRequestBody Body;
-        
-        public UpdateCusRequest() {
-        }
-        
-        public UpdateCusRequest(NORVOVANPublish.UpdateCusRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -852,16 +546,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
         public System.Nullable<int> convert;
-        
-        public UpdateCusRequestBody() {
-        }
-        
-        public UpdateCusRequestBody(string XMLCusData, string username, string pass, System.Nullable<int> convert) {
-            this.XMLCusData = XMLCusData;
-            this.username = username;
-            this.pass = pass;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -872,13 +556,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UpdateCusResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.UpdateCusResponseBody Body;
-        
-        public UpdateCusResponse() {
-        }
-        
-        public UpdateCusResponse(NORVOVANPublish.UpdateCusResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -889,13 +566,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string UpdateCusResult;
-        
-        public UpdateCusResponseBody() {
-        }
-        
-        public UpdateCusResponseBody(string UpdateCusResult) {
-            this.UpdateCusResult = UpdateCusResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -906,13 +576,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="setCusCert", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.setCusCertRequestBody Body;
-        
-        public setCusCertRequest() {
-        }
-        
-        public setCusCertRequest(NORVOVANPublish.setCusCertRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -935,17 +598,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string pass;
-        
-        public setCusCertRequestBody() {
-        }
-        
-        public setCusCertRequestBody(string certSerial, string certString, string cusCode, string username, string pass) {
-            this.certSerial = certSerial;
-            this.certString = certString;
-            this.cusCode = cusCode;
-            this.username = username;
-            this.pass = pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -956,13 +608,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="setCusCertResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.setCusCertResponseBody Body;
-        
-        public setCusCertResponse() {
-        }
-        
-        public setCusCertResponse(NORVOVANPublish.setCusCertResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -973,13 +618,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string setCusCertResult;
-        
-        public setCusCertResponseBody() {
-        }
-        
-        public setCusCertResponseBody(string setCusCertResult) {
-            this.setCusCertResult = setCusCertResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -990,13 +628,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportFromXml", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportFromXmlRequestBody Body;
-        
-        public ImportFromXmlRequest() {
-        }
-        
-        public ImportFromXmlRequest(NORVOVANPublish.ImportFromXmlRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1019,17 +650,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string productXml;
-        
-        public ImportFromXmlRequestBody() {
-        }
-        
-        public ImportFromXmlRequestBody(string account, string pass, string userName, string password, string productXml) {
-            this.account = account;
-            this.pass = pass;
-            this.userName = userName;
-            this.password = password;
-            this.productXml = productXml;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1040,13 +660,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportFromXmlResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportFromXmlResponseBody Body;
-        
-        public ImportFromXmlResponse() {
-        }
-        
-        public ImportFromXmlResponse(NORVOVANPublish.ImportFromXmlResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1057,13 +670,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportFromXmlResult;
-        
-        public ImportFromXmlResponseBody() {
-        }
-        
-        public ImportFromXmlResponseBody(string ImportFromXmlResult) {
-            this.ImportFromXmlResult = ImportFromXmlResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1074,13 +680,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetCertInfo", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetCertInfoRequestBody Body;
-        
-        public GetCertInfoRequest() {
-        }
-        
-        public GetCertInfoRequest(NORVOVANPublish.GetCertInfoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1094,14 +693,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string password;
-        
-        public GetCertInfoRequestBody() {
-        }
-        
-        public GetCertInfoRequestBody(string userName, string password) {
-            this.userName = userName;
-            this.password = password;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1112,13 +703,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetCertInfoResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetCertInfoResponseBody Body;
-        
-        public GetCertInfoResponse() {
-        }
-        
-        public GetCertInfoResponse(NORVOVANPublish.GetCertInfoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1129,13 +713,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetCertInfoResult;
-        
-        public GetCertInfoResponseBody() {
-        }
-        
-        public GetCertInfoResponseBody(string GetCertInfoResult) {
-            this.GetCertInfoResult = GetCertInfoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1146,13 +723,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInfomation", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInfomationRequestBody Body;
-        
-        public syncInfomationRequest() {
-        }
-        
-        public syncInfomationRequest(NORVOVANPublish.syncInfomationRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1169,15 +739,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string req;
-        
-        public syncInfomationRequestBody() {
-        }
-        
-        public syncInfomationRequestBody(string Account, string ACpass, string req) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.req = req;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1188,13 +749,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInfomationResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInfomationResponseBody Body;
-        
-        public syncInfomationResponse() {
-        }
-        
-        public syncInfomationResponse(NORVOVANPublish.syncInfomationResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1205,13 +759,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncInfomationResult;
-        
-        public syncInfomationResponseBody() {
-        }
-        
-        public syncInfomationResponseBody(string syncInfomationResult) {
-            this.syncInfomationResult = syncInfomationResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1222,13 +769,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SignIn", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.SignInRequestBody Body;
-        
-        public SignInRequest() {
-        }
-        
-        public SignInRequest(NORVOVANPublish.SignInRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1242,14 +782,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string pass;
-        
-        public SignInRequestBody() {
-        }
-        
-        public SignInRequestBody(string userName, string pass) {
-            this.userName = userName;
-            this.pass = pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1260,13 +792,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SignInResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.SignInResponseBody Body;
-        
-        public SignInResponse() {
-        }
-        
-        public SignInResponse(NORVOVANPublish.SignInResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1277,13 +802,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string SignInResult;
-        
-        public SignInResponseBody() {
-        }
-        
-        public SignInResponseBody(string SignInResult) {
-            this.SignInResult = SignInResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1294,13 +812,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="resetPassword", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.resetPasswordRequestBody Body;
-        
-        public resetPasswordRequest() {
-        }
-        
-        public resetPasswordRequest(NORVOVANPublish.resetPasswordRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1317,15 +828,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string newPass;
-        
-        public resetPasswordRequestBody() {
-        }
-        
-        public resetPasswordRequestBody(string Account, string oldPass, string newPass) {
-            this.Account = Account;
-            this.oldPass = oldPass;
-            this.newPass = newPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1336,13 +838,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="resetPasswordResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.resetPasswordResponseBody Body;
-        
-        public resetPasswordResponse() {
-        }
-        
-        public resetPasswordResponse(NORVOVANPublish.resetPasswordResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1353,13 +848,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string resetPasswordResult;
-        
-        public resetPasswordResponseBody() {
-        }
-        
-        public resetPasswordResponseBody(string resetPasswordResult) {
-            this.resetPasswordResult = resetPasswordResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1370,13 +858,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AppClientSyncInfoSystem", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.AppClientSyncInfoSystemRequestBody Body;
-        
-        public AppClientSyncInfoSystemRequest() {
-        }
-        
-        public AppClientSyncInfoSystemRequest(NORVOVANPublish.AppClientSyncInfoSystemRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1393,15 +874,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string req;
-        
-        public AppClientSyncInfoSystemRequestBody() {
-        }
-        
-        public AppClientSyncInfoSystemRequestBody(string Account, string ACpass, string req) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.req = req;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1412,13 +884,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AppClientSyncInfoSystemResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.AppClientSyncInfoSystemResponseBody Body;
-        
-        public AppClientSyncInfoSystemResponse() {
-        }
-        
-        public AppClientSyncInfoSystemResponse(NORVOVANPublish.AppClientSyncInfoSystemResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1429,13 +894,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AppClientSyncInfoSystemResult;
-        
-        public AppClientSyncInfoSystemResponseBody() {
-        }
-        
-        public AppClientSyncInfoSystemResponseBody(string AppClientSyncInfoSystemResult) {
-            this.AppClientSyncInfoSystemResult = AppClientSyncInfoSystemResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1446,13 +904,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCurrentNo", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getCurrentNoRequestBody Body;
-        
-        public getCurrentNoRequest() {
-        }
-        
-        public getCurrentNoRequest(NORVOVANPublish.getCurrentNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1472,16 +923,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string serial;
-        
-        public getCurrentNoRequestBody() {
-        }
-        
-        public getCurrentNoRequestBody(string account, string pass, string pattern, string serial) {
-            this.account = account;
-            this.pass = pass;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1492,13 +933,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getCurrentNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getCurrentNoResponseBody Body;
-        
-        public getCurrentNoResponse() {
-        }
-        
-        public getCurrentNoResponse(NORVOVANPublish.getCurrentNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1509,13 +943,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getCurrentNoResult;
-        
-        public getCurrentNoResponseBody() {
-        }
-        
-        public getCurrentNoResponseBody(string getCurrentNoResult) {
-            this.getCurrentNoResult = getCurrentNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1526,13 +953,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncClientInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncClientInvRequestBody Body;
-        
-        public syncClientInvRequest() {
-        }
-        
-        public syncClientInvRequest(NORVOVANPublish.syncClientInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1552,16 +972,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=3)]
         public int convert;
-        
-        public syncClientInvRequestBody() {
-        }
-        
-        public syncClientInvRequestBody(string username, string password, string xmlInvData, int convert) {
-            this.username = username;
-            this.password = password;
-            this.xmlInvData = xmlInvData;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1572,13 +982,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncClientInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncClientInvResponseBody Body;
-        
-        public syncClientInvResponse() {
-        }
-        
-        public syncClientInvResponse(NORVOVANPublish.syncClientInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1589,13 +992,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncClientInvResult;
-        
-        public syncClientInvResponseBody() {
-        }
-        
-        public syncClientInvResponseBody(string syncClientInvResult) {
-            this.syncClientInvResult = syncClientInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1606,13 +1002,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="updateInvoice", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.updateInvoiceRequestBody Body;
-        
-        public updateInvoiceRequest() {
-        }
-        
-        public updateInvoiceRequest(NORVOVANPublish.updateInvoiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1629,15 +1018,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlInvData;
-        
-        public updateInvoiceRequestBody() {
-        }
-        
-        public updateInvoiceRequestBody(string username, string password, string xmlInvData) {
-            this.username = username;
-            this.password = password;
-            this.xmlInvData = xmlInvData;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1648,13 +1028,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="updateInvoiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.updateInvoiceResponseBody Body;
-        
-        public updateInvoiceResponse() {
-        }
-        
-        public updateInvoiceResponse(NORVOVANPublish.updateInvoiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1665,13 +1038,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string updateInvoiceResult;
-        
-        public updateInvoiceResponseBody() {
-        }
-        
-        public updateInvoiceResponseBody(string updateInvoiceResult) {
-            this.updateInvoiceResult = updateInvoiceResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1682,13 +1048,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncDecision", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncDecisionRequestBody Body;
-        
-        public syncDecisionRequest() {
-        }
-        
-        public syncDecisionRequest(NORVOVANPublish.syncDecisionRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1705,15 +1064,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlDecision;
-        
-        public syncDecisionRequestBody() {
-        }
-        
-        public syncDecisionRequestBody(string Account, string Pass, string xmlDecision) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.xmlDecision = xmlDecision;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1724,13 +1074,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncDecisionResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncDecisionResponseBody Body;
-        
-        public syncDecisionResponse() {
-        }
-        
-        public syncDecisionResponse(NORVOVANPublish.syncDecisionResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1741,13 +1084,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncDecisionResult;
-        
-        public syncDecisionResponseBody() {
-        }
-        
-        public syncDecisionResponseBody(string syncDecisionResult) {
-            this.syncDecisionResult = syncDecisionResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1758,13 +1094,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncPublish", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncPublishRequestBody Body;
-        
-        public syncPublishRequest() {
-        }
-        
-        public syncPublishRequest(NORVOVANPublish.syncPublishRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1781,15 +1110,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlPublish;
-        
-        public syncPublishRequestBody() {
-        }
-        
-        public syncPublishRequestBody(string Account, string Pass, string xmlPublish) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.xmlPublish = xmlPublish;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1800,13 +1120,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncPublishResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncPublishResponseBody Body;
-        
-        public syncPublishResponse() {
-        }
-        
-        public syncPublishResponse(NORVOVANPublish.syncPublishResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1817,13 +1130,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncPublishResult;
-        
-        public syncPublishResponseBody() {
-        }
-        
-        public syncPublishResponseBody(string syncPublishResult) {
-            this.syncPublishResult = syncPublishResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1834,13 +1140,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetPublishInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetPublishInvRequestBody Body;
-        
-        public GetPublishInvRequest() {
-        }
-        
-        public GetPublishInvRequest(NORVOVANPublish.GetPublishInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1857,15 +1156,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string comtaxCode;
-        
-        public GetPublishInvRequestBody() {
-        }
-        
-        public GetPublishInvRequestBody(string account, string pass, string comtaxCode) {
-            this.account = account;
-            this.pass = pass;
-            this.comtaxCode = comtaxCode;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1876,13 +1166,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetPublishInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetPublishInvResponseBody Body;
-        
-        public GetPublishInvResponse() {
-        }
-        
-        public GetPublishInvResponse(NORVOVANPublish.GetPublishInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1893,13 +1176,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetPublishInvResult;
-        
-        public GetPublishInvResponseBody() {
-        }
-        
-        public GetPublishInvResponseBody(string GetPublishInvResult) {
-            this.GetPublishInvResult = GetPublishInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1910,13 +1186,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvCancel", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvCancelRequestBody Body;
-        
-        public syncInvCancelRequest() {
-        }
-        
-        public syncInvCancelRequest(NORVOVANPublish.syncInvCancelRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1933,15 +1202,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlInvCancel;
-        
-        public syncInvCancelRequestBody() {
-        }
-        
-        public syncInvCancelRequestBody(string Account, string Pass, string xmlInvCancel) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.xmlInvCancel = xmlInvCancel;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1952,13 +1212,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvCancelResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvCancelResponseBody Body;
-        
-        public syncInvCancelResponse() {
-        }
-        
-        public syncInvCancelResponse(NORVOVANPublish.syncInvCancelResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1969,13 +1222,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncInvCancelResult;
-        
-        public syncInvCancelResponseBody() {
-        }
-        
-        public syncInvCancelResponseBody(string syncInvCancelResult) {
-            this.syncInvCancelResult = syncInvCancelResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1986,13 +1232,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getDateTimeServer", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getDateTimeServerRequestBody Body;
-        
-        public getDateTimeServerRequest() {
-        }
-        
-        public getDateTimeServerRequest(NORVOVANPublish.getDateTimeServerRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2006,14 +1245,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string Pass;
-        
-        public getDateTimeServerRequestBody() {
-        }
-        
-        public getDateTimeServerRequestBody(string Account, string Pass) {
-            this.Account = Account;
-            this.Pass = Pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2024,13 +1255,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getDateTimeServerResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getDateTimeServerResponseBody Body;
-        
-        public getDateTimeServerResponse() {
-        }
-        
-        public getDateTimeServerResponse(NORVOVANPublish.getDateTimeServerResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2041,13 +1265,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getDateTimeServerResult;
-        
-        public getDateTimeServerResponseBody() {
-        }
-        
-        public getDateTimeServerResponseBody(string getDateTimeServerResult) {
-            this.getDateTimeServerResult = getDateTimeServerResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2058,13 +1275,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncClientInvoiceCancel", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncClientInvoiceCancelRequestBody Body;
-        
-        public syncClientInvoiceCancelRequest() {
-        }
-        
-        public syncClientInvoiceCancelRequest(NORVOVANPublish.syncClientInvoiceCancelRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2081,15 +1291,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlInvoiceCancel;
-        
-        public syncClientInvoiceCancelRequestBody() {
-        }
-        
-        public syncClientInvoiceCancelRequestBody(string Account, string Pass, string xmlInvoiceCancel) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.xmlInvoiceCancel = xmlInvoiceCancel;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2100,13 +1301,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncClientInvoiceCancelResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncClientInvoiceCancelResponseBody Body;
-        
-        public syncClientInvoiceCancelResponse() {
-        }
-        
-        public syncClientInvoiceCancelResponse(NORVOVANPublish.syncClientInvoiceCancelResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2117,13 +1311,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncClientInvoiceCancelResult;
-        
-        public syncClientInvoiceCancelResponseBody() {
-        }
-        
-        public syncClientInvoiceCancelResponseBody(string syncClientInvoiceCancelResult) {
-            this.syncClientInvoiceCancelResult = syncClientInvoiceCancelResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2134,13 +1321,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ConvertForVerify", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ConvertForVerifyRequestBody Body;
-        
-        public ConvertForVerifyRequest() {
-        }
-        
-        public ConvertForVerifyRequest(NORVOVANPublish.ConvertForVerifyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2157,15 +1337,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=2)]
         public int Id;
-        
-        public ConvertForVerifyRequestBody() {
-        }
-        
-        public ConvertForVerifyRequestBody(string Account, string Pass, int Id) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.Id = Id;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2176,13 +1347,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ConvertForVerifyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ConvertForVerifyResponseBody Body;
-        
-        public ConvertForVerifyResponse() {
-        }
-        
-        public ConvertForVerifyResponse(NORVOVANPublish.ConvertForVerifyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2193,13 +1357,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ConvertForVerifyResult;
-        
-        public ConvertForVerifyResponseBody() {
-        }
-        
-        public ConvertForVerifyResponseBody(string ConvertForVerifyResult) {
-            this.ConvertForVerifyResult = ConvertForVerifyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2210,13 +1367,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="sendEmail", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.sendEmailRequestBody Body;
-        
-        public sendEmailRequest() {
-        }
-        
-        public sendEmailRequest(NORVOVANPublish.sendEmailRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2227,13 +1377,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string username;
-        
-        public sendEmailRequestBody() {
-        }
-        
-        public sendEmailRequestBody(string username) {
-            this.username = username;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2244,13 +1387,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="sendEmailResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.sendEmailResponseBody Body;
-        
-        public sendEmailResponse() {
-        }
-        
-        public sendEmailResponse(NORVOVANPublish.sendEmailResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2261,13 +1397,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string sendEmailResult;
-        
-        public sendEmailResponseBody() {
-        }
-        
-        public sendEmailResponseBody(string sendEmailResult) {
-            this.sendEmailResult = sendEmailResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2278,13 +1407,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncCert", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncCertRequestBody Body;
-        
-        public syncCertRequest() {
-        }
-        
-        public syncCertRequest(NORVOVANPublish.syncCertRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2301,15 +1423,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlCert;
-        
-        public syncCertRequestBody() {
-        }
-        
-        public syncCertRequestBody(string Account, string Pass, string xmlCert) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.xmlCert = xmlCert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2320,13 +1433,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncCertResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncCertResponseBody Body;
-        
-        public syncCertResponse() {
-        }
-        
-        public syncCertResponse(NORVOVANPublish.syncCertResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2337,13 +1443,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncCertResult;
-        
-        public syncCertResponseBody() {
-        }
-        
-        public syncCertResponseBody(string syncCertResult) {
-            this.syncCertResult = syncCertResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2354,13 +1453,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvoicev2", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvoicev2RequestBody Body;
-        
-        public syncInvoicev2Request() {
-        }
-        
-        public syncInvoicev2Request(NORVOVANPublish.syncInvoicev2RequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2383,17 +1475,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string lastSync;
-        
-        public syncInvoicev2RequestBody() {
-        }
-        
-        public syncInvoicev2RequestBody(string username, string password, string comtaxCode, string currentYear, string lastSync) {
-            this.username = username;
-            this.password = password;
-            this.comtaxCode = comtaxCode;
-            this.currentYear = currentYear;
-            this.lastSync = lastSync;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2404,13 +1485,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvoicev2Response", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvoicev2ResponseBody Body;
-        
-        public syncInvoicev2Response() {
-        }
-        
-        public syncInvoicev2Response(NORVOVANPublish.syncInvoicev2ResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2421,13 +1495,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncInvoicev2Result;
-        
-        public syncInvoicev2ResponseBody() {
-        }
-        
-        public syncInvoicev2ResponseBody(string syncInvoicev2Result) {
-            this.syncInvoicev2Result = syncInvoicev2Result;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2438,13 +1505,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvoice", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvoiceRequestBody Body;
-        
-        public syncInvoiceRequest() {
-        }
-        
-        public syncInvoiceRequest(NORVOVANPublish.syncInvoiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2464,16 +1524,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string lastSync;
-        
-        public syncInvoiceRequestBody() {
-        }
-        
-        public syncInvoiceRequestBody(string username, string password, string comtaxCode, string lastSync) {
-            this.username = username;
-            this.password = password;
-            this.comtaxCode = comtaxCode;
-            this.lastSync = lastSync;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2484,13 +1534,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="syncInvoiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.syncInvoiceResponseBody Body;
-        
-        public syncInvoiceResponse() {
-        }
-        
-        public syncInvoiceResponse(NORVOVANPublish.syncInvoiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2501,13 +1544,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string syncInvoiceResult;
-        
-        public syncInvoiceResponseBody() {
-        }
-        
-        public syncInvoiceResponseBody(string syncInvoiceResult) {
-            this.syncInvoiceResult = syncInvoiceResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2518,13 +1554,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetSingleInvoice", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetSingleInvoiceRequestBody Body;
-        
-        public GetSingleInvoiceRequest() {
-        }
-        
-        public GetSingleInvoiceRequest(NORVOVANPublish.GetSingleInvoiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2553,19 +1582,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
         public int isReSync;
-        
-        public GetSingleInvoiceRequestBody() {
-        }
-        
-        public GetSingleInvoiceRequestBody(string username, string password, string comtaxcode, string pattern, string serial, string notax, int isReSync) {
-            this.username = username;
-            this.password = password;
-            this.comtaxcode = comtaxcode;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.notax = notax;
-            this.isReSync = isReSync;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2576,13 +1592,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetSingleInvoiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetSingleInvoiceResponseBody Body;
-        
-        public GetSingleInvoiceResponse() {
-        }
-        
-        public GetSingleInvoiceResponse(NORVOVANPublish.GetSingleInvoiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2593,13 +1602,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetSingleInvoiceResult;
-        
-        public GetSingleInvoiceResponseBody() {
-        }
-        
-        public GetSingleInvoiceResponseBody(string GetSingleInvoiceResult) {
-            this.GetSingleInvoiceResult = GetSingleInvoiceResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2610,13 +1612,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PaymentForVerify", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PaymentForVerifyRequestBody Body;
-        
-        public PaymentForVerifyRequest() {
-        }
-        
-        public PaymentForVerifyRequest(NORVOVANPublish.PaymentForVerifyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2639,17 +1634,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string note;
-        
-        public PaymentForVerifyRequestBody() {
-        }
-        
-        public PaymentForVerifyRequestBody(string Account, string Pass, int Id, int payment, string note) {
-            this.Account = Account;
-            this.Pass = Pass;
-            this.Id = Id;
-            this.payment = payment;
-            this.note = note;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2660,13 +1644,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="PaymentForVerifyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.PaymentForVerifyResponseBody Body;
-        
-        public PaymentForVerifyResponse() {
-        }
-        
-        public PaymentForVerifyResponse(NORVOVANPublish.PaymentForVerifyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2677,13 +1654,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string PaymentForVerifyResult;
-        
-        public PaymentForVerifyResponseBody() {
-        }
-        
-        public PaymentForVerifyResponseBody(string PaymentForVerifyResult) {
-            this.PaymentForVerifyResult = PaymentForVerifyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2694,13 +1664,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="sendEmailAgain", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.sendEmailAgainRequestBody Body;
-        
-        public sendEmailAgainRequest() {
-        }
-        
-        public sendEmailAgainRequest(NORVOVANPublish.sendEmailAgainRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2717,15 +1680,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string xmlInvData;
-        
-        public sendEmailAgainRequestBody() {
-        }
-        
-        public sendEmailAgainRequestBody(string username, string pattern, string xmlInvData) {
-            this.username = username;
-            this.pattern = pattern;
-            this.xmlInvData = xmlInvData;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2736,13 +1690,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="sendEmailAgainResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.sendEmailAgainResponseBody Body;
-        
-        public sendEmailAgainResponse() {
-        }
-        
-        public sendEmailAgainResponse(NORVOVANPublish.sendEmailAgainResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2753,13 +1700,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string sendEmailAgainResult;
-        
-        public sendEmailAgainResponseBody() {
-        }
-        
-        public sendEmailAgainResponseBody(string sendEmailAgainResult) {
-            this.sendEmailAgainResult = sendEmailAgainResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2770,13 +1710,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getHashInvWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getHashInvWithTokenRequestBody Body;
-        
-        public getHashInvWithTokenRequest() {
-        }
-        
-        public getHashInvWithTokenRequest(NORVOVANPublish.getHashInvWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2817,23 +1750,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=10)]
         public int convert;
-        
-        public getHashInvWithTokenRequestBody() {
-        }
-        
-        public getHashInvWithTokenRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, string serialCert, int type, string invToken, string pattern, string serial, int convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.serialCert = serialCert;
-            this.type = type;
-            this.invToken = invToken;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2844,13 +1760,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getHashInvWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getHashInvWithTokenResponseBody Body;
-        
-        public getHashInvWithTokenResponse() {
-        }
-        
-        public getHashInvWithTokenResponse(NORVOVANPublish.getHashInvWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2861,13 +1770,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getHashInvWithTokenResult;
-        
-        public getHashInvWithTokenResponseBody() {
-        }
-        
-        public getHashInvWithTokenResponseBody(string getHashInvWithTokenResult) {
-            this.getHashInvWithTokenResult = getHashInvWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2878,13 +1780,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="publishInvWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.publishInvWithTokenRequestBody Body;
-        
-        public publishInvWithTokenRequest() {
-        }
-        
-        public publishInvWithTokenRequest(NORVOVANPublish.publishInvWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2913,19 +1808,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=6)]
         public string serial;
-        
-        public publishInvWithTokenRequestBody() {
-        }
-        
-        public publishInvWithTokenRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2936,13 +1818,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="publishInvWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.publishInvWithTokenResponseBody Body;
-        
-        public publishInvWithTokenResponse() {
-        }
-        
-        public publishInvWithTokenResponse(NORVOVANPublish.publishInvWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2953,13 +1828,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string publishInvWithTokenResult;
-        
-        public publishInvWithTokenResponseBody() {
-        }
-        
-        public publishInvWithTokenResponseBody(string publishInvWithTokenResult) {
-            this.publishInvWithTokenResult = publishInvWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2970,13 +1838,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustReplaceInvWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.AdjustReplaceInvWithTokenRequestBody Body;
-        
-        public AdjustReplaceInvWithTokenRequest() {
-        }
-        
-        public AdjustReplaceInvWithTokenRequest(NORVOVANPublish.AdjustReplaceInvWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3008,20 +1869,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=7)]
         public string serial;
-        
-        public AdjustReplaceInvWithTokenRequestBody() {
-        }
-        
-        public AdjustReplaceInvWithTokenRequestBody(string Account, string ACpass, string xmlInvData, string username, string password, int type, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.password = password;
-            this.type = type;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3032,13 +1879,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustReplaceInvWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.AdjustReplaceInvWithTokenResponseBody Body;
-        
-        public AdjustReplaceInvWithTokenResponse() {
-        }
-        
-        public AdjustReplaceInvWithTokenResponse(NORVOVANPublish.AdjustReplaceInvWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3049,13 +1889,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustReplaceInvWithTokenResult;
-        
-        public AdjustReplaceInvWithTokenResponseBody() {
-        }
-        
-        public AdjustReplaceInvWithTokenResponseBody(string AdjustReplaceInvWithTokenResult) {
-            this.AdjustReplaceInvWithTokenResult = AdjustReplaceInvWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3066,13 +1899,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="CancelInvoiceWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.CancelInvoiceWithTokenRequestBody Body;
-        
-        public CancelInvoiceWithTokenRequest() {
-        }
-        
-        public CancelInvoiceWithTokenRequest(NORVOVANPublish.CancelInvoiceWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3098,18 +1924,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string pattern;
-        
-        public CancelInvoiceWithTokenRequestBody() {
-        }
-        
-        public CancelInvoiceWithTokenRequestBody(string Account, string ACpass, string xmlData, string username, string password, string pattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlData = xmlData;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3120,13 +1934,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="CancelInvoiceWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.CancelInvoiceWithTokenResponseBody Body;
-        
-        public CancelInvoiceWithTokenResponse() {
-        }
-        
-        public CancelInvoiceWithTokenResponse(NORVOVANPublish.CancelInvoiceWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3137,13 +1944,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string CancelInvoiceWithTokenResult;
-        
-        public CancelInvoiceWithTokenResponseBody() {
-        }
-        
-        public CancelInvoiceWithTokenResponseBody(string CancelInvoiceWithTokenResult) {
-            this.CancelInvoiceWithTokenResult = CancelInvoiceWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3154,13 +1954,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="rolBackWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.rolBackWithTokenRequestBody Body;
-        
-        public rolBackWithTokenRequest() {
-        }
-        
-        public rolBackWithTokenRequest(NORVOVANPublish.rolBackWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3186,18 +1979,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string pattern;
-        
-        public rolBackWithTokenRequestBody() {
-        }
-        
-        public rolBackWithTokenRequestBody(string Account, string ACpass, string id, string username, string password, string pattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.id = id;
-            this.username = username;
-            this.password = password;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3208,13 +1989,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="rolBackWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.rolBackWithTokenResponseBody Body;
-        
-        public rolBackWithTokenResponse() {
-        }
-        
-        public rolBackWithTokenResponse(NORVOVANPublish.rolBackWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3225,13 +1999,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string rolBackWithTokenResult;
-        
-        public rolBackWithTokenResponseBody() {
-        }
-        
-        public rolBackWithTokenResponseBody(string rolBackWithTokenResult) {
-            this.rolBackWithTokenResult = rolBackWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3242,13 +2009,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="importCertWithToken", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.importCertWithTokenRequestBody Body;
-        
-        public importCertWithTokenRequest() {
-        }
-        
-        public importCertWithTokenRequest(NORVOVANPublish.importCertWithTokenRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3271,17 +2031,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string certStr;
-        
-        public importCertWithTokenRequestBody() {
-        }
-        
-        public importCertWithTokenRequestBody(string Account, string ACpass, string username, string password, string certStr) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.username = username;
-            this.password = password;
-            this.certStr = certStr;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3292,13 +2041,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="importCertWithTokenResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.importCertWithTokenResponseBody Body;
-        
-        public importCertWithTokenResponse() {
-        }
-        
-        public importCertWithTokenResponse(NORVOVANPublish.importCertWithTokenResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3309,13 +2051,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string importCertWithTokenResult;
-        
-        public importCertWithTokenResponseBody() {
-        }
-        
-        public importCertWithTokenResponseBody(string importCertWithTokenResult) {
-            this.importCertWithTokenResult = importCertWithTokenResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3326,13 +2061,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getStatusInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getStatusInvRequestBody Body;
-        
-        public getStatusInvRequest() {
-        }
-        
-        public getStatusInvRequest(NORVOVANPublish.getStatusInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3358,18 +2086,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string pattern;
-        
-        public getStatusInvRequestBody() {
-        }
-        
-        public getStatusInvRequestBody(string Account, string ACpass, string username, string password, string xmlFkeyInv, string pattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.username = username;
-            this.password = password;
-            this.xmlFkeyInv = xmlFkeyInv;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3380,13 +2096,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getStatusInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getStatusInvResponseBody Body;
-        
-        public getStatusInvResponse() {
-        }
-        
-        public getStatusInvResponse(NORVOVANPublish.getStatusInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3397,13 +2106,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getStatusInvResult;
-        
-        public getStatusInvResponseBody() {
-        }
-        
-        public getStatusInvResponseBody(string getStatusInvResult) {
-            this.getStatusInvResult = getStatusInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3414,13 +2116,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getHashInv", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getHashInvRequestBody Body;
-        
-        public getHashInvRequest() {
-        }
-        
-        public getHashInvRequest(NORVOVANPublish.getHashInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3449,19 +2144,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=6)]
         public string pattern;
-        
-        public getHashInvRequestBody() {
-        }
-        
-        public getHashInvRequestBody(string Account, string ACpass, string username, string password, string serialCert, string xmlFkeyInv, string pattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.username = username;
-            this.password = password;
-            this.serialCert = serialCert;
-            this.xmlFkeyInv = xmlFkeyInv;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3472,13 +2154,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getHashInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.getHashInvResponseBody Body;
-        
-        public getHashInvResponse() {
-        }
-        
-        public getHashInvResponse(NORVOVANPublish.getHashInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3489,13 +2164,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getHashInvResult;
-        
-        public getHashInvResponseBody() {
-        }
-        
-        public getHashInvResponseBody(string getHashInvResult) {
-            this.getHashInvResult = getHashInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3506,13 +2174,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvoiceByFkey", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInvoiceByFkeyRequestBody Body;
-        
-        public GetInvoiceByFkeyRequest() {
-        }
-        
-        public GetInvoiceByFkeyRequest(NORVOVANPublish.GetInvoiceByFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3541,19 +2202,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=6)]
         public string fkey;
-        
-        public GetInvoiceByFkeyRequestBody() {
-        }
-        
-        public GetInvoiceByFkeyRequestBody(string username, string password, string comtaxcode, string pattern, string serial, string notax, string fkey) {
-            this.username = username;
-            this.password = password;
-            this.comtaxcode = comtaxcode;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.notax = notax;
-            this.fkey = fkey;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3564,13 +2212,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvoiceByFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInvoiceByFkeyResponseBody Body;
-        
-        public GetInvoiceByFkeyResponse() {
-        }
-        
-        public GetInvoiceByFkeyResponse(NORVOVANPublish.GetInvoiceByFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3581,13 +2222,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetInvoiceByFkeyResult;
-        
-        public GetInvoiceByFkeyResponseBody() {
-        }
-        
-        public GetInvoiceByFkeyResponseBody(string GetInvoiceByFkeyResult) {
-            this.GetInvoiceByFkeyResult = GetInvoiceByFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3598,13 +2232,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvoiceByFkeys", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInvoiceByFkeysRequestBody Body;
-        
-        public GetInvoiceByFkeysRequest() {
-        }
-        
-        public GetInvoiceByFkeysRequest(NORVOVANPublish.GetInvoiceByFkeysRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3624,16 +2251,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public NORVOVANPublish.ArrayOfString fkeys;
-        
-        public GetInvoiceByFkeysRequestBody() {
-        }
-        
-        public GetInvoiceByFkeysRequestBody(string username, string password, string comtaxcode, NORVOVANPublish.ArrayOfString fkeys) {
-            this.username = username;
-            this.password = password;
-            this.comtaxcode = comtaxcode;
-            this.fkeys = fkeys;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3644,13 +2261,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvoiceByFkeysResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInvoiceByFkeysResponseBody Body;
-        
-        public GetInvoiceByFkeysResponse() {
-        }
-        
-        public GetInvoiceByFkeysResponse(NORVOVANPublish.GetInvoiceByFkeysResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3661,13 +2271,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetInvoiceByFkeysResult;
-        
-        public GetInvoiceByFkeysResponseBody() {
-        }
-        
-        public GetInvoiceByFkeysResponseBody(string GetInvoiceByFkeysResult) {
-            this.GetInvoiceByFkeysResult = GetInvoiceByFkeysResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3678,13 +2281,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInForPublishCom", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInForPublishComRequestBody Body;
-        
-        public GetInForPublishComRequest() {
-        }
-        
-        public GetInForPublishComRequest(NORVOVANPublish.GetInForPublishComRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3695,13 +2291,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInForPublishComResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetInForPublishComResponseBody Body;
-        
-        public GetInForPublishComResponse() {
-        }
-        
-        public GetInForPublishComResponse(NORVOVANPublish.GetInForPublishComResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3712,13 +2301,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetInForPublishComResult;
-        
-        public GetInForPublishComResponseBody() {
-        }
-        
-        public GetInForPublishComResponseBody(string GetInForPublishComResult) {
-            this.GetInForPublishComResult = GetInForPublishComResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3729,13 +2311,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SendAgainEmailServ", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.SendAgainEmailServRequestBody Body;
-        
-        public SendAgainEmailServRequest() {
-        }
-        
-        public SendAgainEmailServRequest(NORVOVANPublish.SendAgainEmailServRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3746,13 +2321,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SendAgainEmailServResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.SendAgainEmailServResponseBody Body;
-        
-        public SendAgainEmailServResponse() {
-        }
-        
-        public SendAgainEmailServResponse(NORVOVANPublish.SendAgainEmailServResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3763,13 +2331,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string SendAgainEmailServResult;
-        
-        public SendAgainEmailServResponseBody() {
-        }
-        
-        public SendAgainEmailServResponseBody(string SendAgainEmailServResult) {
-            this.SendAgainEmailServResult = SendAgainEmailServResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3780,13 +2341,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetDataInvHsm", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetDataInvHsmRequestBody Body;
-        
-        public GetDataInvHsmRequest() {
-        }
-        
-        public GetDataInvHsmRequest(NORVOVANPublish.GetDataInvHsmRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3797,13 +2351,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetDataInvHsmResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.GetDataInvHsmResponseBody Body;
-        
-        public GetDataInvHsmResponse() {
-        }
-        
-        public GetDataInvHsmResponse(NORVOVANPublish.GetDataInvHsmResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3814,13 +2361,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetDataInvHsmResult;
-        
-        public GetDataInvHsmResponseBody() {
-        }
-        
-        public GetDataInvHsmResponseBody(string GetDataInvHsmResult) {
-            this.GetDataInvHsmResult = GetDataInvHsmResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3831,13 +2371,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishInvSignService", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishInvSignServiceRequestBody Body;
-        
-        public ImportAndPublishInvSignServiceRequest() {
-        }
-        
-        public ImportAndPublishInvSignServiceRequest(NORVOVANPublish.ImportAndPublishInvSignServiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3848,13 +2381,6 @@ namespace NORVOVANPublish {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAndPublishInvSignServiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public NORVOVANPublish.ImportAndPublishInvSignServiceResponseBody Body;
-        
-        public ImportAndPublishInvSignServiceResponse() {
-        }
-        
-        public ImportAndPublishInvSignServiceResponse(NORVOVANPublish.ImportAndPublishInvSignServiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3865,13 +2391,6 @@ namespace NORVOVANPublish {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportAndPublishInvSignServiceResult;
-        
-        public ImportAndPublishInvSignServiceResponseBody() {
-        }
-        
-        public ImportAndPublishInvSignServiceResponseBody(string ImportAndPublishInvSignServiceResult) {
-            this.ImportAndPublishInvSignServiceResult = ImportAndPublishInvSignServiceResult;
-        }
     }
 }
 

@@ -16,13 +16,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="replaceInv", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.replaceInvRequestBody Body;
-        
-        public replaceInvRequest() {
-        }
-        
-        public replaceInvRequest(ValdaZa.replaceInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -51,19 +44,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
         public System.Nullable<int> convert;
-        
-        public replaceInvRequestBody() {
-        }
-        
-        public replaceInvRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, System.Nullable<int> convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -74,13 +54,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="replaceInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.replaceInvResponseBody Body;
-        
-        public replaceInvResponse() {
-        }
-        
-        public replaceInvResponse(ValdaZa.replaceInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -91,13 +64,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string replaceInvResult;
-        
-        public replaceInvResponseBody() {
-        }
-        
-        public replaceInvResponseBody(string replaceInvResult) {
-            this.replaceInvResult = replaceInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -108,13 +74,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceAction", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceActionRequestBody Body;
-        
-        public ReplaceInvoiceActionRequest() {
-        }
-        
-        public ReplaceInvoiceActionRequest(ValdaZa.ReplaceInvoiceActionRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -152,22 +111,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string serial;
-        
-        public ReplaceInvoiceActionRequestBody() {
-        }
-        
-        public ReplaceInvoiceActionRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string Attachfile, System.Nullable<int> convert, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.Attachfile = Attachfile;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -178,13 +121,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceActionResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceActionResponseBody Body;
-        
-        public ReplaceInvoiceActionResponse() {
-        }
-        
-        public ReplaceInvoiceActionResponse(ValdaZa.ReplaceInvoiceActionResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -195,13 +131,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceInvoiceActionResult;
-        
-        public ReplaceInvoiceActionResponseBody() {
-        }
-        
-        public ReplaceInvoiceActionResponseBody(string ReplaceInvoiceActionResult) {
-            this.ReplaceInvoiceActionResult = ReplaceInvoiceActionResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -212,13 +141,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceActionAssignedNo", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceActionAssignedNoRequestBody Body;
-        
-        public ReplaceActionAssignedNoRequest() {
-        }
-        
-        public ReplaceActionAssignedNoRequest(ValdaZa.ReplaceActionAssignedNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -256,22 +178,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string serial;
-        
-        public ReplaceActionAssignedNoRequestBody() {
-        }
-        
-        public ReplaceActionAssignedNoRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string Attachfile, System.Nullable<int> convert, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.Attachfile = Attachfile;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -282,13 +188,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceActionAssignedNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceActionAssignedNoResponseBody Body;
-        
-        public ReplaceActionAssignedNoResponse() {
-        }
-        
-        public ReplaceActionAssignedNoResponse(ValdaZa.ReplaceActionAssignedNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -299,13 +198,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceActionAssignedNoResult;
-        
-        public ReplaceActionAssignedNoResponseBody() {
-        }
-        
-        public ReplaceActionAssignedNoResponseBody(string ReplaceActionAssignedNoResult) {
-            this.ReplaceActionAssignedNoResult = ReplaceActionAssignedNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -316,13 +208,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoice", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceRequestBody Body;
-        
-        public ReplaceInvoiceRequest() {
-        }
-        
-        public ReplaceInvoiceRequest(ValdaZa.ReplaceInvoiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -354,20 +239,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
         public System.Nullable<int> convert;
-        
-        public ReplaceInvoiceRequestBody() {
-        }
-        
-        public ReplaceInvoiceRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string AttachFile, System.Nullable<int> convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.AttachFile = AttachFile;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -378,13 +249,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceResponseBody Body;
-        
-        public ReplaceInvoiceResponse() {
-        }
-        
-        public ReplaceInvoiceResponse(ValdaZa.ReplaceInvoiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -395,13 +259,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceInvoiceResult;
-        
-        public ReplaceInvoiceResponseBody() {
-        }
-        
-        public ReplaceInvoiceResponseBody(string ReplaceInvoiceResult) {
-            this.ReplaceInvoiceResult = ReplaceInvoiceResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -412,13 +269,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="adjustInv", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.adjustInvRequestBody Body;
-        
-        public adjustInvRequest() {
-        }
-        
-        public adjustInvRequest(ValdaZa.adjustInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -447,19 +297,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=6)]
         public System.Nullable<int> convert;
-        
-        public adjustInvRequestBody() {
-        }
-        
-        public adjustInvRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, System.Nullable<int> convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -470,13 +307,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="adjustInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.adjustInvResponseBody Body;
-        
-        public adjustInvResponse() {
-        }
-        
-        public adjustInvResponse(ValdaZa.adjustInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -487,13 +317,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string adjustInvResult;
-        
-        public adjustInvResponseBody() {
-        }
-        
-        public adjustInvResponseBody(string adjustInvResult) {
-            this.adjustInvResult = adjustInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -504,13 +327,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceAction", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceActionRequestBody Body;
-        
-        public AdjustInvoiceActionRequest() {
-        }
-        
-        public AdjustInvoiceActionRequest(ValdaZa.AdjustInvoiceActionRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -548,22 +364,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string serial;
-        
-        public AdjustInvoiceActionRequestBody() {
-        }
-        
-        public AdjustInvoiceActionRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string AttachFile, System.Nullable<int> convert, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.AttachFile = AttachFile;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -574,13 +374,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceActionResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceActionResponseBody Body;
-        
-        public AdjustInvoiceActionResponse() {
-        }
-        
-        public AdjustInvoiceActionResponse(ValdaZa.AdjustInvoiceActionResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -591,13 +384,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustInvoiceActionResult;
-        
-        public AdjustInvoiceActionResponseBody() {
-        }
-        
-        public AdjustInvoiceActionResponseBody(string AdjustInvoiceActionResult) {
-            this.AdjustInvoiceActionResult = AdjustInvoiceActionResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -608,13 +394,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustActionAssignedNo", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustActionAssignedNoRequestBody Body;
-        
-        public AdjustActionAssignedNoRequest() {
-        }
-        
-        public AdjustActionAssignedNoRequest(ValdaZa.AdjustActionAssignedNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -652,22 +431,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string serial;
-        
-        public AdjustActionAssignedNoRequestBody() {
-        }
-        
-        public AdjustActionAssignedNoRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string AttachFile, System.Nullable<int> convert, string pattern, string serial) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.AttachFile = AttachFile;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -678,13 +441,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustActionAssignedNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustActionAssignedNoResponseBody Body;
-        
-        public AdjustActionAssignedNoResponse() {
-        }
-        
-        public AdjustActionAssignedNoResponse(ValdaZa.AdjustActionAssignedNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -695,13 +451,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustActionAssignedNoResult;
-        
-        public AdjustActionAssignedNoResponseBody() {
-        }
-        
-        public AdjustActionAssignedNoResponseBody(string AdjustActionAssignedNoResult) {
-            this.AdjustActionAssignedNoResult = AdjustActionAssignedNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -712,13 +461,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoice", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceRequestBody Body;
-        
-        public AdjustInvoiceRequest() {
-        }
-        
-        public AdjustInvoiceRequest(ValdaZa.AdjustInvoiceRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -750,20 +492,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(Order=7)]
         public System.Nullable<int> convert;
-        
-        public AdjustInvoiceRequestBody() {
-        }
-        
-        public AdjustInvoiceRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, string AttachFile, System.Nullable<int> convert) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.AttachFile = AttachFile;
-            this.convert = convert;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -774,13 +502,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceResponseBody Body;
-        
-        public AdjustInvoiceResponse() {
-        }
-        
-        public AdjustInvoiceResponse(ValdaZa.AdjustInvoiceResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -791,13 +512,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustInvoiceResult;
-        
-        public AdjustInvoiceResponseBody() {
-        }
-        
-        public AdjustInvoiceResponseBody(string AdjustInvoiceResult) {
-            this.AdjustInvoiceResult = AdjustInvoiceResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -808,13 +522,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInv", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvRequestBody Body;
-        
-        public cancelInvRequest() {
-        }
-        
-        public cancelInvRequest(ValdaZa.cancelInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -837,17 +544,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string userPass;
-        
-        public cancelInvRequestBody() {
-        }
-        
-        public cancelInvRequestBody(string Account, string ACpass, string fkey, string userName, string userPass) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -858,13 +554,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvResponseBody Body;
-        
-        public cancelInvResponse() {
-        }
-        
-        public cancelInvResponse(ValdaZa.cancelInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -875,13 +564,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string cancelInvResult;
-        
-        public cancelInvResponseBody() {
-        }
-        
-        public cancelInvResponseBody(string cancelInvResult) {
-            this.cancelInvResult = cancelInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -892,13 +574,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvNoPay", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvNoPayRequestBody Body;
-        
-        public cancelInvNoPayRequest() {
-        }
-        
-        public cancelInvNoPayRequest(ValdaZa.cancelInvNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -921,17 +596,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string userPass;
-        
-        public cancelInvNoPayRequestBody() {
-        }
-        
-        public cancelInvNoPayRequestBody(string Account, string ACpass, string fkey, string userName, string userPass) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -942,13 +606,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvNoPayResponseBody Body;
-        
-        public cancelInvNoPayResponse() {
-        }
-        
-        public cancelInvNoPayResponse(ValdaZa.cancelInvNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -959,13 +616,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string cancelInvNoPayResult;
-        
-        public cancelInvNoPayResponseBody() {
-        }
-        
-        public cancelInvNoPayResponseBody(string cancelInvNoPayResult) {
-            this.cancelInvNoPayResult = cancelInvNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -976,13 +626,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvSignFile", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvSignFileRequestBody Body;
-        
-        public cancelInvSignFileRequest() {
-        }
-        
-        public cancelInvSignFileRequest(ValdaZa.cancelInvSignFileRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1008,18 +651,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string note;
-        
-        public cancelInvSignFileRequestBody() {
-        }
-        
-        public cancelInvSignFileRequestBody(string Account, string ACpass, string fkey, string userName, string userPass, string note) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-            this.note = note;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1030,13 +661,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvSignFileResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvSignFileResponseBody Body;
-        
-        public cancelInvSignFileResponse() {
-        }
-        
-        public cancelInvSignFileResponse(ValdaZa.cancelInvSignFileResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1047,13 +671,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string cancelInvSignFileResult;
-        
-        public cancelInvSignFileResponseBody() {
-        }
-        
-        public cancelInvSignFileResponseBody(string cancelInvSignFileResult) {
-            this.cancelInvSignFileResult = cancelInvSignFileResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1064,13 +681,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvSignFileNoPay", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvSignFileNoPayRequestBody Body;
-        
-        public cancelInvSignFileNoPayRequest() {
-        }
-        
-        public cancelInvSignFileNoPayRequest(ValdaZa.cancelInvSignFileNoPayRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1096,18 +706,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=5)]
         public string note;
-        
-        public cancelInvSignFileNoPayRequestBody() {
-        }
-        
-        public cancelInvSignFileNoPayRequestBody(string Account, string ACpass, string fkey, string userName, string userPass, string note) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.fkey = fkey;
-            this.userName = userName;
-            this.userPass = userPass;
-            this.note = note;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1118,13 +716,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="cancelInvSignFileNoPayResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.cancelInvSignFileNoPayResponseBody Body;
-        
-        public cancelInvSignFileNoPayResponse() {
-        }
-        
-        public cancelInvSignFileNoPayResponse(ValdaZa.cancelInvSignFileNoPayResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1135,13 +726,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string cancelInvSignFileNoPayResult;
-        
-        public cancelInvSignFileNoPayResponseBody() {
-        }
-        
-        public cancelInvSignFileNoPayResponseBody(string cancelInvSignFileNoPayResult) {
-            this.cancelInvSignFileNoPayResult = cancelInvSignFileNoPayResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1152,13 +736,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="poolingInv", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.poolingInvRequestBody Body;
-        
-        public poolingInvRequest() {
-        }
-        
-        public poolingInvRequest(ValdaZa.poolingInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1178,16 +755,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string pattern;
-        
-        public poolingInvRequestBody() {
-        }
-        
-        public poolingInvRequestBody(string userName, string passWord, byte[] invData, string pattern) {
-            this.userName = userName;
-            this.passWord = passWord;
-            this.invData = invData;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1198,13 +765,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="poolingInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.poolingInvResponseBody Body;
-        
-        public poolingInvResponse() {
-        }
-        
-        public poolingInvResponse(ValdaZa.poolingInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1215,13 +775,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string poolingInvResult;
-        
-        public poolingInvResponseBody() {
-        }
-        
-        public poolingInvResponseBody(string poolingInvResult) {
-            this.poolingInvResult = poolingInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1232,13 +785,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvbyFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.GetInvbyFkeyRequestBody Body;
-        
-        public GetInvbyFkeyRequest() {
-        }
-        
-        public GetInvbyFkeyRequest(ValdaZa.GetInvbyFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1255,15 +801,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string pass;
-        
-        public GetInvbyFkeyRequestBody() {
-        }
-        
-        public GetInvbyFkeyRequestBody(string fkey, string username, string pass) {
-            this.fkey = fkey;
-            this.username = username;
-            this.pass = pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1274,13 +811,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetInvbyFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.GetInvbyFkeyResponseBody Body;
-        
-        public GetInvbyFkeyResponse() {
-        }
-        
-        public GetInvbyFkeyResponse(ValdaZa.GetInvbyFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1291,13 +821,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetInvbyFkeyResult;
-        
-        public GetInvbyFkeyResponseBody() {
-        }
-        
-        public GetInvbyFkeyResponseBody(string GetInvbyFkeyResult) {
-            this.GetInvbyFkeyResult = GetInvbyFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1308,13 +831,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="reportInvUsed", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.reportInvUsedRequestBody Body;
-        
-        public reportInvUsedRequest() {
-        }
-        
-        public reportInvUsedRequest(ValdaZa.reportInvUsedRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1337,17 +853,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public string pass;
-        
-        public reportInvUsedRequestBody() {
-        }
-        
-        public reportInvUsedRequestBody(int year, int quarter, int currentQuater, string username, string pass) {
-            this.year = year;
-            this.quarter = quarter;
-            this.currentQuater = currentQuater;
-            this.username = username;
-            this.pass = pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1358,13 +863,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="reportInvUsedResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.reportInvUsedResponseBody Body;
-        
-        public reportInvUsedResponse() {
-        }
-        
-        public reportInvUsedResponse(ValdaZa.reportInvUsedResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1375,13 +873,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string reportInvUsedResult;
-        
-        public reportInvUsedResponseBody() {
-        }
-        
-        public reportInvUsedResponseBody(string reportInvUsedResult) {
-            this.reportInvUsedResult = reportInvUsedResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1392,13 +883,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="reportMonth", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.reportMonthRequestBody Body;
-        
-        public reportMonthRequest() {
-        }
-        
-        public reportMonthRequest(ValdaZa.reportMonthRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1418,16 +902,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string pass;
-        
-        public reportMonthRequestBody() {
-        }
-        
-        public reportMonthRequestBody(int year, int month, string username, string pass) {
-            this.year = year;
-            this.month = month;
-            this.username = username;
-            this.pass = pass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1438,13 +912,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="reportMonthResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.reportMonthResponseBody Body;
-        
-        public reportMonthResponse() {
-        }
-        
-        public reportMonthResponse(ValdaZa.reportMonthResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1455,13 +922,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string reportMonthResult;
-        
-        public reportMonthResponseBody() {
-        }
-        
-        public reportMonthResponseBody(string reportMonthResult) {
-            this.reportMonthResult = reportMonthResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1472,13 +932,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deliverInvFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.deliverInvFkeyRequestBody Body;
-        
-        public deliverInvFkeyRequest() {
-        }
-        
-        public deliverInvFkeyRequest(ValdaZa.deliverInvFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1495,15 +948,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public deliverInvFkeyRequestBody() {
-        }
-        
-        public deliverInvFkeyRequestBody(string lstFkey, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1514,13 +958,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deliverInvFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.deliverInvFkeyResponseBody Body;
-        
-        public deliverInvFkeyResponse() {
-        }
-        
-        public deliverInvFkeyResponse(ValdaZa.deliverInvFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1531,13 +968,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string deliverInvFkeyResult;
-        
-        public deliverInvFkeyResponseBody() {
-        }
-        
-        public deliverInvFkeyResponseBody(string deliverInvFkeyResult) {
-            this.deliverInvFkeyResult = deliverInvFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1548,13 +978,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deliverInv", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.deliverInvRequestBody Body;
-        
-        public deliverInvRequest() {
-        }
-        
-        public deliverInvRequest(ValdaZa.deliverInvRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1571,15 +994,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public deliverInvRequestBody() {
-        }
-        
-        public deliverInvRequestBody(string lstInvToken, string userName, string userPass) {
-            this.lstInvToken = lstInvToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1590,13 +1004,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="deliverInvResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.deliverInvResponseBody Body;
-        
-        public deliverInvResponse() {
-        }
-        
-        public deliverInvResponse(ValdaZa.deliverInvResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1607,13 +1014,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string deliverInvResult;
-        
-        public deliverInvResponseBody() {
-        }
-        
-        public deliverInvResponseBody(string deliverInvResult) {
-            this.deliverInvResult = deliverInvResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1624,13 +1024,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPayment", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentRequestBody Body;
-        
-        public confirmPaymentRequest() {
-        }
-        
-        public confirmPaymentRequest(ValdaZa.confirmPaymentRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1647,15 +1040,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public confirmPaymentRequestBody() {
-        }
-        
-        public confirmPaymentRequestBody(string lstInvToken, string userName, string userPass) {
-            this.lstInvToken = lstInvToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1666,13 +1050,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentResponseBody Body;
-        
-        public confirmPaymentResponse() {
-        }
-        
-        public confirmPaymentResponse(ValdaZa.confirmPaymentResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1683,13 +1060,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string confirmPaymentResult;
-        
-        public confirmPaymentResponseBody() {
-        }
-        
-        public confirmPaymentResponseBody(string confirmPaymentResult) {
-            this.confirmPaymentResult = confirmPaymentResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1700,13 +1070,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentDetail", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentDetailRequestBody Body;
-        
-        public confirmPaymentDetailRequest() {
-        }
-        
-        public confirmPaymentDetailRequest(ValdaZa.confirmPaymentDetailRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1723,15 +1086,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public confirmPaymentDetailRequestBody() {
-        }
-        
-        public confirmPaymentDetailRequestBody(string lstInvToken, string userName, string userPass) {
-            this.lstInvToken = lstInvToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1742,13 +1096,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentDetailResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentDetailResponseBody Body;
-        
-        public confirmPaymentDetailResponse() {
-        }
-        
-        public confirmPaymentDetailResponse(ValdaZa.confirmPaymentDetailResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1759,13 +1106,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string confirmPaymentDetailResult;
-        
-        public confirmPaymentDetailResponseBody() {
-        }
-        
-        public confirmPaymentDetailResponseBody(string confirmPaymentDetailResult) {
-            this.confirmPaymentDetailResult = confirmPaymentDetailResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1776,13 +1116,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="unConfirmPayment", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.unConfirmPaymentRequestBody Body;
-        
-        public unConfirmPaymentRequest() {
-        }
-        
-        public unConfirmPaymentRequest(ValdaZa.unConfirmPaymentRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1799,15 +1132,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public unConfirmPaymentRequestBody() {
-        }
-        
-        public unConfirmPaymentRequestBody(string lstInvToken, string userName, string userPass) {
-            this.lstInvToken = lstInvToken;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1818,13 +1142,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="unConfirmPaymentResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.unConfirmPaymentResponseBody Body;
-        
-        public unConfirmPaymentResponse() {
-        }
-        
-        public unConfirmPaymentResponse(ValdaZa.unConfirmPaymentResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1835,13 +1152,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string unConfirmPaymentResult;
-        
-        public unConfirmPaymentResponseBody() {
-        }
-        
-        public unConfirmPaymentResponseBody(string unConfirmPaymentResult) {
-            this.unConfirmPaymentResult = unConfirmPaymentResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1852,13 +1162,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentFkeyRequestBody Body;
-        
-        public confirmPaymentFkeyRequest() {
-        }
-        
-        public confirmPaymentFkeyRequest(ValdaZa.confirmPaymentFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1875,15 +1178,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public confirmPaymentFkeyRequestBody() {
-        }
-        
-        public confirmPaymentFkeyRequestBody(string lstFkey, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1894,13 +1188,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentFkeyResponseBody Body;
-        
-        public confirmPaymentFkeyResponse() {
-        }
-        
-        public confirmPaymentFkeyResponse(ValdaZa.confirmPaymentFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1911,13 +1198,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string confirmPaymentFkeyResult;
-        
-        public confirmPaymentFkeyResponseBody() {
-        }
-        
-        public confirmPaymentFkeyResponseBody(string confirmPaymentFkeyResult) {
-            this.confirmPaymentFkeyResult = confirmPaymentFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1928,13 +1208,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentDetailFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentDetailFkeyRequestBody Body;
-        
-        public confirmPaymentDetailFkeyRequest() {
-        }
-        
-        public confirmPaymentDetailFkeyRequest(ValdaZa.confirmPaymentDetailFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1951,15 +1224,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public confirmPaymentDetailFkeyRequestBody() {
-        }
-        
-        public confirmPaymentDetailFkeyRequestBody(string lstFkey, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1970,13 +1234,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentDetailFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentDetailFkeyResponseBody Body;
-        
-        public confirmPaymentDetailFkeyResponse() {
-        }
-        
-        public confirmPaymentDetailFkeyResponse(ValdaZa.confirmPaymentDetailFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1987,13 +1244,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string confirmPaymentDetailFkeyResult;
-        
-        public confirmPaymentDetailFkeyResponseBody() {
-        }
-        
-        public confirmPaymentDetailFkeyResponseBody(string confirmPaymentDetailFkeyResult) {
-            this.confirmPaymentDetailFkeyResult = confirmPaymentDetailFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2004,13 +1254,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentFkeyVNP", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentFkeyVNPRequestBody Body;
-        
-        public confirmPaymentFkeyVNPRequest() {
-        }
-        
-        public confirmPaymentFkeyVNPRequest(ValdaZa.confirmPaymentFkeyVNPRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2030,16 +1273,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=3)]
         public string userPass;
-        
-        public confirmPaymentFkeyVNPRequestBody() {
-        }
-        
-        public confirmPaymentFkeyVNPRequestBody(string lstFkey, bool isEmail, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.isEmail = isEmail;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2050,13 +1283,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="confirmPaymentFkeyVNPResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.confirmPaymentFkeyVNPResponseBody Body;
-        
-        public confirmPaymentFkeyVNPResponse() {
-        }
-        
-        public confirmPaymentFkeyVNPResponse(ValdaZa.confirmPaymentFkeyVNPResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2067,13 +1293,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string confirmPaymentFkeyVNPResult;
-        
-        public confirmPaymentFkeyVNPResponseBody() {
-        }
-        
-        public confirmPaymentFkeyVNPResponseBody(string confirmPaymentFkeyVNPResult) {
-            this.confirmPaymentFkeyVNPResult = confirmPaymentFkeyVNPResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2084,13 +1303,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UnConfirmPaymentFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.UnConfirmPaymentFkeyRequestBody Body;
-        
-        public UnConfirmPaymentFkeyRequest() {
-        }
-        
-        public UnConfirmPaymentFkeyRequest(ValdaZa.UnConfirmPaymentFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2107,15 +1319,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public UnConfirmPaymentFkeyRequestBody() {
-        }
-        
-        public UnConfirmPaymentFkeyRequestBody(string lstFkey, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2126,13 +1329,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UnConfirmPaymentFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.UnConfirmPaymentFkeyResponseBody Body;
-        
-        public UnConfirmPaymentFkeyResponse() {
-        }
-        
-        public UnConfirmPaymentFkeyResponse(ValdaZa.UnConfirmPaymentFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2143,13 +1339,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string UnConfirmPaymentFkeyResult;
-        
-        public UnConfirmPaymentFkeyResponseBody() {
-        }
-        
-        public UnConfirmPaymentFkeyResponseBody(string UnConfirmPaymentFkeyResult) {
-            this.UnConfirmPaymentFkeyResult = UnConfirmPaymentFkeyResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2160,13 +1349,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UnConfirmPaymentFkeyVNP", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.UnConfirmPaymentFkeyVNPRequestBody Body;
-        
-        public UnConfirmPaymentFkeyVNPRequest() {
-        }
-        
-        public UnConfirmPaymentFkeyVNPRequest(ValdaZa.UnConfirmPaymentFkeyVNPRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2183,15 +1365,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string userPass;
-        
-        public UnConfirmPaymentFkeyVNPRequestBody() {
-        }
-        
-        public UnConfirmPaymentFkeyVNPRequestBody(string lstFkey, string userName, string userPass) {
-            this.lstFkey = lstFkey;
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2202,13 +1375,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="UnConfirmPaymentFkeyVNPResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.UnConfirmPaymentFkeyVNPResponseBody Body;
-        
-        public UnConfirmPaymentFkeyVNPResponse() {
-        }
-        
-        public UnConfirmPaymentFkeyVNPResponse(ValdaZa.UnConfirmPaymentFkeyVNPResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2219,13 +1385,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string UnConfirmPaymentFkeyVNPResult;
-        
-        public UnConfirmPaymentFkeyVNPResponseBody() {
-        }
-        
-        public UnConfirmPaymentFkeyVNPResponseBody(string UnConfirmPaymentFkeyVNPResult) {
-            this.UnConfirmPaymentFkeyVNPResult = UnConfirmPaymentFkeyVNPResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2236,13 +1395,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ResetTem", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ResetTemRequestBody Body;
-        
-        public ResetTemRequest() {
-        }
-        
-        public ResetTemRequest(ValdaZa.ResetTemRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2256,14 +1408,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string password;
-        
-        public ResetTemRequestBody() {
-        }
-        
-        public ResetTemRequestBody(string username, string password) {
-            this.username = username;
-            this.password = password;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2274,13 +1418,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ResetTemResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ResetTemResponseBody Body;
-        
-        public ResetTemResponse() {
-        }
-        
-        public ResetTemResponse(ValdaZa.ResetTemResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2291,13 +1428,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ResetTemResult;
-        
-        public ResetTemResponseBody() {
-        }
-        
-        public ResetTemResponseBody(string ResetTemResult) {
-            this.ResetTemResult = ResetTemResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2308,13 +1438,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetAllRolesbyAcc", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.GetAllRolesbyAccRequestBody Body;
-        
-        public GetAllRolesbyAccRequest() {
-        }
-        
-        public GetAllRolesbyAccRequest(ValdaZa.GetAllRolesbyAccRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2328,14 +1451,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string passwordService;
-        
-        public GetAllRolesbyAccRequestBody() {
-        }
-        
-        public GetAllRolesbyAccRequestBody(string usernameService, string passwordService) {
-            this.usernameService = usernameService;
-            this.passwordService = passwordService;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2346,13 +1461,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="GetAllRolesbyAccResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.GetAllRolesbyAccResponseBody Body;
-        
-        public GetAllRolesbyAccResponse() {
-        }
-        
-        public GetAllRolesbyAccResponse(ValdaZa.GetAllRolesbyAccResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2363,13 +1471,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string GetAllRolesbyAccResult;
-        
-        public GetAllRolesbyAccResponseBody() {
-        }
-        
-        public GetAllRolesbyAccResponseBody(string GetAllRolesbyAccResult) {
-            this.GetAllRolesbyAccResult = GetAllRolesbyAccResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2380,13 +1481,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="CreateNewUserbyAcc", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.CreateNewUserbyAccRequestBody Body;
-        
-        public CreateNewUserbyAccRequest() {
-        }
-        
-        public CreateNewUserbyAccRequest(ValdaZa.CreateNewUserbyAccRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2427,23 +1521,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=10)]
         public string roles;
-        
-        public CreateNewUserbyAccRequestBody() {
-        }
-        
-        public CreateNewUserbyAccRequestBody(string usernameService, string passwordService, string username, string password, string usernew, string passnew, string retypepassnew, string email, bool IsApproved, bool IsLockedOut, string roles) {
-            this.usernameService = usernameService;
-            this.passwordService = passwordService;
-            this.username = username;
-            this.password = password;
-            this.usernew = usernew;
-            this.passnew = passnew;
-            this.retypepassnew = retypepassnew;
-            this.email = email;
-            this.IsApproved = IsApproved;
-            this.IsLockedOut = IsLockedOut;
-            this.roles = roles;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2454,13 +1531,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="CreateNewUserbyAccResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.CreateNewUserbyAccResponseBody Body;
-        
-        public CreateNewUserbyAccResponse() {
-        }
-        
-        public CreateNewUserbyAccResponse(ValdaZa.CreateNewUserbyAccResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2471,13 +1541,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string CreateNewUserbyAccResult;
-        
-        public CreateNewUserbyAccResponseBody() {
-        }
-        
-        public CreateNewUserbyAccResponseBody(string CreateNewUserbyAccResult) {
-            this.CreateNewUserbyAccResult = CreateNewUserbyAccResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2488,13 +1551,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getSerialByPattern", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.getSerialByPatternRequestBody Body;
-        
-        public getSerialByPatternRequest() {
-        }
-        
-        public getSerialByPatternRequest(ValdaZa.getSerialByPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2511,15 +1567,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=2)]
         public string pattern;
-        
-        public getSerialByPatternRequestBody() {
-        }
-        
-        public getSerialByPatternRequestBody(string userName, string userPass, string pattern) {
-            this.userName = userName;
-            this.userPass = userPass;
-            this.pattern = pattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2530,13 +1577,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getSerialByPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.getSerialByPatternResponseBody Body;
-        
-        public getSerialByPatternResponse() {
-        }
-        
-        public getSerialByPatternResponse(ValdaZa.getSerialByPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2547,13 +1587,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getSerialByPatternResult;
-        
-        public getSerialByPatternResponseBody() {
-        }
-        
-        public getSerialByPatternResponseBody(string getSerialByPatternResult) {
-            this.getSerialByPatternResult = getSerialByPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2564,13 +1597,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getPublishInvs", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.getPublishInvsRequestBody Body;
-        
-        public getPublishInvsRequest() {
-        }
-        
-        public getPublishInvsRequest(ValdaZa.getPublishInvsRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2584,14 +1610,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=1)]
         public string userPass;
-        
-        public getPublishInvsRequestBody() {
-        }
-        
-        public getPublishInvsRequestBody(string userName, string userPass) {
-            this.userName = userName;
-            this.userPass = userPass;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2602,13 +1620,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="getPublishInvsResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.getPublishInvsResponseBody Body;
-        
-        public getPublishInvsResponse() {
-        }
-        
-        public getPublishInvsResponse(ValdaZa.getPublishInvsResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2619,13 +1630,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string getPublishInvsResult;
-        
-        public getPublishInvsResponseBody() {
-        }
-        
-        public getPublishInvsResponseBody(string getPublishInvsResult) {
-            this.getPublishInvsResult = getPublishInvsResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2636,13 +1640,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceNoPublish", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceNoPublishRequestBody Body;
-        
-        public ReplaceInvoiceNoPublishRequest() {
-        }
-        
-        public ReplaceInvoiceNoPublishRequest(ValdaZa.ReplaceInvoiceNoPublishRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2680,22 +1677,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string OldPattern;
-        
-        public ReplaceInvoiceNoPublishRequestBody() {
-        }
-        
-        public ReplaceInvoiceNoPublishRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, System.Nullable<int> convert, string pattern, string serial, string OldPattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.OldPattern = OldPattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2706,13 +1687,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceNoPublishResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceNoPublishResponseBody Body;
-        
-        public ReplaceInvoiceNoPublishResponse() {
-        }
-        
-        public ReplaceInvoiceNoPublishResponse(ValdaZa.ReplaceInvoiceNoPublishResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2723,13 +1697,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceInvoiceNoPublishResult;
-        
-        public ReplaceInvoiceNoPublishResponseBody() {
-        }
-        
-        public ReplaceInvoiceNoPublishResponseBody(string ReplaceInvoiceNoPublishResult) {
-            this.ReplaceInvoiceNoPublishResult = ReplaceInvoiceNoPublishResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2740,13 +1707,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceNoPublish", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceNoPublishRequestBody Body;
-        
-        public AdjustInvoiceNoPublishRequest() {
-        }
-        
-        public AdjustInvoiceNoPublishRequest(ValdaZa.AdjustInvoiceNoPublishRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2784,22 +1744,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
         public string OldPattern;
-        
-        public AdjustInvoiceNoPublishRequestBody() {
-        }
-        
-        public AdjustInvoiceNoPublishRequestBody(string Account, string ACpass, string xmlInvData, string username, string pass, string fkey, System.Nullable<int> convert, string pattern, string serial, string OldPattern) {
-            this.Account = Account;
-            this.ACpass = ACpass;
-            this.xmlInvData = xmlInvData;
-            this.username = username;
-            this.pass = pass;
-            this.fkey = fkey;
-            this.convert = convert;
-            this.pattern = pattern;
-            this.serial = serial;
-            this.OldPattern = OldPattern;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2810,13 +1754,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceNoPublishResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceNoPublishResponseBody Body;
-        
-        public AdjustInvoiceNoPublishResponse() {
-        }
-        
-        public AdjustInvoiceNoPublishResponse(ValdaZa.AdjustInvoiceNoPublishResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2827,13 +1764,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustInvoiceNoPublishResult;
-        
-        public AdjustInvoiceNoPublishResponseBody() {
-        }
-        
-        public AdjustInvoiceNoPublishResponseBody(string AdjustInvoiceNoPublishResult) {
-            this.AdjustInvoiceNoPublishResult = AdjustInvoiceNoPublishResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2844,13 +1774,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceMulti", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceMultiRequestBody Body;
-        
-        public AdjustInvoiceMultiRequest() {
-        }
-        
-        public AdjustInvoiceMultiRequest(ValdaZa.AdjustInvoiceMultiRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2861,13 +1784,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceMultiResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceMultiResponseBody Body;
-        
-        public AdjustInvoiceMultiResponse() {
-        }
-        
-        public AdjustInvoiceMultiResponse(ValdaZa.AdjustInvoiceMultiResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2878,13 +1794,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustInvoiceMultiResult;
-        
-        public AdjustInvoiceMultiResponseBody() {
-        }
-        
-        public AdjustInvoiceMultiResponseBody(string AdjustInvoiceMultiResult) {
-            this.AdjustInvoiceMultiResult = AdjustInvoiceMultiResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2895,13 +1804,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAttachmentByNo", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ImportAttachmentByNoRequestBody Body;
-        
-        public ImportAttachmentByNoRequest() {
-        }
-        
-        public ImportAttachmentByNoRequest(ValdaZa.ImportAttachmentByNoRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2912,13 +1814,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAttachmentByNoResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ImportAttachmentByNoResponseBody Body;
-        
-        public ImportAttachmentByNoResponse() {
-        }
-        
-        public ImportAttachmentByNoResponse(ValdaZa.ImportAttachmentByNoResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2929,13 +1824,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportAttachmentByNoResult;
-        
-        public ImportAttachmentByNoResponseBody() {
-        }
-        
-        public ImportAttachmentByNoResponseBody(string ImportAttachmentByNoResult) {
-            this.ImportAttachmentByNoResult = ImportAttachmentByNoResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2946,13 +1834,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceAssignedNoNewPattern", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceAssignedNoNewPatternRequestBody Body;
-        
-        public ReplaceAssignedNoNewPatternRequest() {
-        }
-        
-        public ReplaceAssignedNoNewPatternRequest(ValdaZa.ReplaceAssignedNoNewPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2963,13 +1844,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceAssignedNoNewPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceAssignedNoNewPatternResponseBody Body;
-        
-        public ReplaceAssignedNoNewPatternResponse() {
-        }
-        
-        public ReplaceAssignedNoNewPatternResponse(ValdaZa.ReplaceAssignedNoNewPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2980,13 +1854,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceAssignedNoNewPatternResult;
-        
-        public ReplaceAssignedNoNewPatternResponseBody() {
-        }
-        
-        public ReplaceAssignedNoNewPatternResponseBody(string ReplaceAssignedNoNewPatternResult) {
-            this.ReplaceAssignedNoNewPatternResult = ReplaceAssignedNoNewPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -2997,13 +1864,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustAssignedNoNewPattern", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustAssignedNoNewPatternRequestBody Body;
-        
-        public AdjustAssignedNoNewPatternRequest() {
-        }
-        
-        public AdjustAssignedNoNewPatternRequest(ValdaZa.AdjustAssignedNoNewPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3014,13 +1874,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustAssignedNoNewPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustAssignedNoNewPatternResponseBody Body;
-        
-        public AdjustAssignedNoNewPatternResponse() {
-        }
-        
-        public AdjustAssignedNoNewPatternResponse(ValdaZa.AdjustAssignedNoNewPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3031,13 +1884,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustAssignedNoNewPatternResult;
-        
-        public AdjustAssignedNoNewPatternResponseBody() {
-        }
-        
-        public AdjustAssignedNoNewPatternResponseBody(string AdjustAssignedNoNewPatternResult) {
-            this.AdjustAssignedNoNewPatternResult = AdjustAssignedNoNewPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3048,13 +1894,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceNewPattern", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceNewPatternRequestBody Body;
-        
-        public AdjustInvoiceNewPatternRequest() {
-        }
-        
-        public AdjustInvoiceNewPatternRequest(ValdaZa.AdjustInvoiceNewPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3065,13 +1904,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="AdjustInvoiceNewPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.AdjustInvoiceNewPatternResponseBody Body;
-        
-        public AdjustInvoiceNewPatternResponse() {
-        }
-        
-        public AdjustInvoiceNewPatternResponse(ValdaZa.AdjustInvoiceNewPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3082,13 +1914,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string AdjustInvoiceNewPatternResult;
-        
-        public AdjustInvoiceNewPatternResponseBody() {
-        }
-        
-        public AdjustInvoiceNewPatternResponseBody(string AdjustInvoiceNewPatternResult) {
-            this.AdjustInvoiceNewPatternResult = AdjustInvoiceNewPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3099,13 +1924,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceNewPattern", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceNewPatternRequestBody Body;
-        
-        public ReplaceInvoiceNewPatternRequest() {
-        }
-        
-        public ReplaceInvoiceNewPatternRequest(ValdaZa.ReplaceInvoiceNewPatternRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3116,13 +1934,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ReplaceInvoiceNewPatternResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ReplaceInvoiceNewPatternResponseBody Body;
-        
-        public ReplaceInvoiceNewPatternResponse() {
-        }
-        
-        public ReplaceInvoiceNewPatternResponse(ValdaZa.ReplaceInvoiceNewPatternResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3133,13 +1944,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ReplaceInvoiceNewPatternResult;
-        
-        public ReplaceInvoiceNewPatternResponseBody() {
-        }
-        
-        public ReplaceInvoiceNewPatternResponseBody(string ReplaceInvoiceNewPatternResult) {
-            this.ReplaceInvoiceNewPatternResult = ReplaceInvoiceNewPatternResult;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3150,13 +1954,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAttachmentByFkey", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ImportAttachmentByFkeyRequestBody Body;
-        
-        public ImportAttachmentByFkeyRequest() {
-        }
-        
-        public ImportAttachmentByFkeyRequest(ValdaZa.ImportAttachmentByFkeyRequestBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3167,13 +1964,6 @@ namespace ValdaZa {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="ImportAttachmentByFkeyResponse", Namespace="http://tempuri.org/", Order=0)]
         public ValdaZa.ImportAttachmentByFkeyResponseBody Body;
-        
-        public ImportAttachmentByFkeyResponse() {
-        }
-        
-        public ImportAttachmentByFkeyResponse(ValdaZa.ImportAttachmentByFkeyResponseBody Body) {
-            this.Body = Body;
-        }
     }
     
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -3184,13 +1974,6 @@ namespace ValdaZa {
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
         public string ImportAttachmentByFkeyResult;
-        
-        public ImportAttachmentByFkeyResponseBody() {
-        }
-        
-        public ImportAttachmentByFkeyResponseBody(string ImportAttachmentByFkeyResult) {
-            this.ImportAttachmentByFkeyResult = ImportAttachmentByFkeyResult;
-        }
     }
 }
 

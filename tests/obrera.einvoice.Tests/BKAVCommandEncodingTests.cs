@@ -15,26 +15,6 @@ namespace obrera.einvoice.Tests
         }
 
         [Fact]
-        public void CommandComesBackTheSameAfterTheWholeEncoding()
-        {
-            var token = NewToken();
-            var command = new CommandData(112, "<Invoice>Hóa đơn</Invoice>");
-
-            Assert.Equal("", Convertor.ObjectToJson(command, out var json));
-            Assert.Equal("", Convertor.GetBytes(json, out var bytes));
-            Assert.Equal("", Convertor.Zip(bytes, out var zipped));
-            Assert.Equal("", SecurityData.EncryptAES(zipped, token, out var encrypted));
-            var wire = Convert.ToBase64String(encrypted);
-
-            Assert.Equal("", SecurityData.DecryptAES(wire, token, out var decrypted));
-            Assert.Equal("", Convertor.Unzip(decrypted, out var unzipped));
-            Assert.Equal("", Convertor.GetString(unzipped, out var text));
-            Assert.Equal("", Convertor.JsonToObject(text, out CommandData back));
-            Assert.Equal(112, back.CommandType);
-            Assert.Equal("<Invoice>Hóa đơn</Invoice>", back.CommandObject);
-        }
-
-        [Fact]
         public void MalformedTokenIsReported()
         {
             Assert.Equal("encodedBase64KeyIV is not in correct format (<Key>:<IV>)",

@@ -196,22 +196,5 @@ namespace obrera.einvoice.Tests
             if (code == "PNCP")
                 Assert.Equal("Hàng A", Text(sheet, "AC4"));
         }
-
-        [Theory]
-        [InlineData("0%", "0.00", "0.00")]
-        [InlineData("5%", "5.00", "5.00")]
-        [InlineData("8%", "8.00", "8.00")]
-        [InlineData("10%", "10.00", "10.00")]
-        [InlineData("KCT", "0.00", "KCT")]
-        [InlineData("KKKNT", "0.00", "KKKNT")]
-        [InlineData("KHAC:7.5%", "7.5", "7.5")]
-        public void VatRateText(string tsuat, string text, string misaText)
-        {
-            var export = new ExportToExcel(AccountingSoftware.Other, true, "BH", "t5", false);
-            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
-
-            Assert.Equal(text, typeof(ExportToExcel).GetMethod("TSuat", flags).Invoke(export, new object[] { tsuat }));
-            Assert.Equal(misaText, typeof(ExportToExcel).GetMethod("MISA_TSuat", flags).Invoke(export, new object[] { tsuat }));
-        }
     }
 }

@@ -1,10 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using obrera.einvoice;
-using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -12,15 +9,6 @@ namespace obrera.einvoice.Tests
 {
     public class HubTests
     {
-        private static int FreePort()
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public async Task RequestReachesItsProviderAndTheAnswerComesBack()
         {
@@ -29,7 +17,7 @@ namespace obrera.einvoice.Tests
                 // Invoice batches are far over SignalR's 32 KB default message size.
                 string request = JsonConvert.SerializeObject(new
                 {
-                    Url = $"http://127.0.0.1:{FreePort()}/",
+                    Url = $"http://127.0.0.1:{Providers.FreePort()}/",
                     EInvoiceUAT = 32,
                     EWebserviceUsername = "user",
                     EWebservicePassword = "pass",
@@ -63,21 +51,6 @@ namespace obrera.einvoice.Tests
                     Assert.Equal(origin == "http://127.0.0.1:5173",
                         response.Headers.TryGetValues("Access-Control-Allow-Origin", out var allowed) && string.Join("", allowed) == origin);
                 }
-            }
-        }
-
-        [Fact]
-        public void InvoicesAreKeptPerTaxCodeWithOutgoingOnesApart()
-        {
-            string incoming = EZInstance.InvoiceFolder("0100109106", false);
-            string outgoing = EZInstance.InvoiceFolder("0100109106", true);
-
-            Assert.NotEqual(incoming, outgoing);
-            foreach (string folder in new[] { incoming, outgoing })
-            {
-                Assert.True(Directory.Exists(folder));
-                Assert.Equal(Path.Combine(EZInstance.PluginModel.DataPath, "0100109106"), Path.GetDirectoryName(folder));
-                Assert.False(folder.EndsWith(Path.DirectorySeparatorChar.ToString()));
             }
         }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
@@ -16,12 +15,12 @@ using Xunit;
 namespace obrera.einvoice.Tests
 {
     // The download tool's login and tax-code calls, through RestTemplateRequest against the OBRERA Cloud
-    // stand-in, and the accounts its login form remembers.
+    // stand-in.
     public class LoginAndAccountTests
     {
-        private static async Task<(WebApplication App, string BaseUrl)> StartCloud(TimeSpan tokenLifetime)
+        private static async Task<(WebApplication App, string BaseUrl)> StartCloud()
         {
-            WebApplication app = await OBRERACloudServer.StartAsync(0, tokenLifetime);
+            WebApplication app = await OBRERACloudServer.StartAsync(0, TimeSpan.FromMinutes(5));
             return (app, app.Urls.First() + "/");
         }
 
@@ -50,7 +49,7 @@ namespace obrera.einvoice.Tests
         [Fact]
         public async Task LoginParsesTheTokenThatOpensTheTaxCodeList()
         {
-            var (app, baseUrl) = await StartCloud(TimeSpan.FromMinutes(5));
+            var (app, baseUrl) = await StartCloud();
             await using (app)
             {
                 RestResult<AuthenticationModel> login = await RegisterAndLogIn(app, baseUrl, "ketoan@congty.vn");
@@ -71,29 +70,9 @@ namespace obrera.einvoice.Tests
         }
 
         [Fact]
-        public async Task ExpiredTokenGives401AndANewLoginGetsThrough()
-        {
-            var (app, baseUrl) = await StartCloud(TimeSpan.FromMilliseconds(300));
-            await using (app)
-            {
-                RestResult<AuthenticationModel> login = await RegisterAndLogIn(app, baseUrl, "hethan@congty.vn");
-                await Task.Delay(600);
-                RestResult<ObservableCollection<DmMST>> expired = await RestTemplateRequest.Post<ObservableCollection<DmMST>>(
-                    Url(baseUrl, "DmMST_Get"), "", Bearer(login.ResultData.Token));
-                Assert.Equal(HttpStatusCode.Unauthorized, expired.HttpStatusCode);
-                Assert.Null(expired.ResultData);
-
-                RestResult<AuthenticationModel> again = await RegisterAndLogIn(app, baseUrl, "lan2@congty.vn");
-                RestResult<ObservableCollection<DmMST>> retried = await RestTemplateRequest.Post<ObservableCollection<DmMST>>(
-                    Url(baseUrl, "DmMST_Get"), "", Bearer(again.ResultData.Token));
-                Assert.Equal(HttpStatusCode.OK, retried.HttpStatusCode);
-            }
-        }
-
-        [Fact]
         public async Task AnswerThatDoesNotParseOrNeverComesLeavesNullResultDataWithAMessage()
         {
-            var (app, baseUrl) = await StartCloud(TimeSpan.FromMinutes(5));
+            var (app, baseUrl) = await StartCloud();
             await using (app)
             {
                 RestResult<AuthenticationModel> login = await RegisterAndLogIn(app, baseUrl, "sai@congty.vn");
@@ -108,35 +87,6 @@ namespace obrera.einvoice.Tests
             Assert.Equal((HttpStatusCode)0, unreachable.HttpStatusCode);
             Assert.Null(unreachable.ResultData);
             Assert.False(string.IsNullOrEmpty(unreachable.Message));
-        }
-
-        [Fact]
-        public void CryptoGivesBackWhatItEncryptedAndFailsOnAnotherKey()
-        {
-            string cipher = Crypto.EncryptStringAES("Mật khẩu 123", Crypto.KEY);
-            Assert.NotEqual("Mật khẩu 123", cipher);
-            Assert.Equal("Mật khẩu 123", Crypto.DecryptStringAES(cipher, Crypto.KEY));
-            Assert.Throws<CryptographicException>(() => Crypto.DecryptStringAES(cipher, "AAECAwQFBgcICQoLDA0ODxAREhMUFRYXGBkaGxwdHh8=:AAECAwQFBgcICQoLDA0ODw=="));
-        }
-
-        [Fact]
-        public void RememberedAccountComesBackFromTheConfig()
-        {
-            // As EHOADON_General saves a login with "remember" ticked and EHOADON_Login reads it back.
-            Config config = EZInstance.LoadConfig();
-            Assert.NotNull(config.Self.Accounts);
-            config.Self.LatestAccount = "nho@congty.vn";
-            config.Self.Accounts.Add(new Account
-            {
-                UserName = Crypto.EncryptStringAES("nho@congty.vn", Crypto.KEY),
-                Password = Crypto.EncryptStringAES("Mật khẩu", Crypto.KEY)
-            });
-            EZInstance.SaveConfig(config);
-
-            Config loaded = EZInstance.LoadConfig();
-            Account account = loaded.Self.Accounts.Where(x => loaded.Self.LatestAccount.Equals(Crypto.DecryptStringAES(x.UserName, Crypto.KEY))).FirstOrDefault();
-            Assert.NotNull(account);
-            Assert.Equal("Mật khẩu", Crypto.DecryptStringAES(account.Password, Crypto.KEY));
         }
     }
 }

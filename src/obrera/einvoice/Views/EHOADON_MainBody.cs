@@ -68,12 +68,15 @@ namespace obrera.einvoice.Views
                 // Views with no invoices are left out, so reloading restores only populated views.
                 if (grid.InvoiceModel.Invoices.Count > 0)
                 {
-                    var dat = SessionFile.List((grid as FrameworkElement).Tag, grid._TextTitle, grid.CTKTIsTrue, grid.GroupByVAT, grid.InvoiceModel.Invoices);
+                    // Invoice lists are serialized to strings first, so the file nests JSON text
+                    // inside JSON.
+                    var dat = new { Code = (grid as FrameworkElement).Tag, Name = grid._TextTitle, CTKTIsTrue = grid.CTKTIsTrue, GroupByVAT = grid.GroupByVAT, Invoices = JsonConvert.SerializeObject(grid.InvoiceModel.Invoices) };
                     ExcelData.Add(dat);
                 }
             }
 
-            File.WriteAllText(DataFile, SessionFile.Write(m_Account.Ms_Thue, FilterModel, InvoiceModel.Invoices, ExcelData));
+            var data = new { Code = m_Account.Ms_Thue, FromDate = FilterModel.StartTime, ToDate = FilterModel.EndTime, InvoiceType = FilterModel.Type, Software = FilterModel.ACSoftType, Invoices = JsonConvert.SerializeObject(InvoiceModel.Invoices), Details = JsonConvert.SerializeObject(ExcelData) };
+            File.WriteAllText(DataFile, JsonConvert.SerializeObject(data));
 
             System.Windows.MessageBox.Show("Đã thực hiện xong.", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Information);
         }
