@@ -186,18 +186,30 @@ namespace obrera.einvoice.Tests
         public async Task VIETTELUsbTokenPublishWithALoginToken()
         {
             JObject answer = await Providers.Send("VIETTEL", new { Type = 0, USBToken = 1, EInvoiceUAT = 78, XMLData = ViettelInvoice() });
+            // While a mode 32 publish at another service runs, the call keeps its own service and mode.
+            JObject held = await Providers.SendWhile("VIETTEL", new { Type = 0, USBToken = 1, EInvoiceUAT = 78, XMLData = ViettelInvoice() },
+                "{\"access_token\":\"t\",\"result\":{\"hashString\":\"" + Convert.ToBase64String(new byte[32]) + "\",\"invoiceNo\":\"K1\"}}",
+                () => VIETTELApi.SendVIETTEL(Providers.Request("VIETTEL", new { Type = 0, XMLData = ViettelInvoice() }).ToString()));
 
             Assert.True((bool)answer["Type"], answer.ToString());
             Assert.Matches("^K25TAA[0-9]+$", (string)answer["Invoice"]["invoiceNo"]);
+            Assert.True((bool)held["Type"], held.ToString());
+            Assert.Equal("K1", (string)held["Invoice"]["invoiceNo"]);
         }
 
         [Fact]
         public async Task CYBERBILLUsbTokenPublish()
         {
             JObject answer = await Providers.Send("CYBERBILL", new { Type = 0, USBToken = 1, XMLData = ViettelInvoice() });
+            // While a publish at another service runs, the call keeps its own service and token.
+            JObject held = await Providers.SendWhile("CYBERBILL", new { Type = 0, XMLData = ViettelInvoice() },
+                "{\"success\":true,\"result\":{\"access_token\":\"t\",\"magiaodich\":\"m1\",\"sohoadon\":\"1\"}}",
+                () => CYBERBILLApi.SendCYBERBILL(Providers.Request("CYBERBILL", new { Type = 0, XMLData = ViettelInvoice() }).ToString()));
 
             Assert.True((bool)answer["success"], answer.ToString());
             Assert.True((int)answer["data"]["ishd"] > 0);
+            Assert.True((bool)held["success"], held.ToString());
+            Assert.Equal("m1", (string)held["data"]["transactionID"]);
         }
 
         [Fact]
@@ -205,9 +217,15 @@ namespace obrera.einvoice.Tests
         {
             string key = Key();
             JObject answer = await Providers.Send("EASYINVOICE", new { Type = 0, USBToken = 1, XMLData = Tt78Invoice(), OriginalKey = key });
+            // While a publish at another service runs, the call keeps its own service.
+            JObject held = await Providers.SendWhile("EASYINVOICE", new { Type = 0, USBToken = 1, XMLData = Tt78Invoice(), OriginalKey = "k1" },
+                "{\"Status\":2,\"Data\":{\"DigestData\":{\"k1\":\"" + Convert.ToBase64String(new byte[32]) + "\"},\"KeyInvoiceNo\":{\"k1\":\"1\"}}}",
+                () => EASYINVOICEApi.SendEASYINVOICE(Providers.Request("EASYINVOICE", new { Type = 0, XMLData = Tt78Invoice(), IKey = Key() }).ToString()));
 
             Assert.True((bool)answer["Success"], answer.ToString());
             Assert.True((int)answer["Data"]["KeyInvoiceNo"][key] > 0);
+            Assert.True((bool)held["Success"], held.ToString());
+            Assert.Equal(1, (int)held["Data"]["KeyInvoiceNo"]["k1"]);
         }
 
         [Fact]

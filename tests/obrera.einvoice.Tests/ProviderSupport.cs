@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
@@ -18,8 +19,8 @@ using Xunit;
 namespace obrera.einvoice.Tests
 {
     /// <summary>
-    /// The provider tests run one after another and alone: the provider classes keep their settings
-    /// in static fields, and all of them talk to one hub and one set of stand-in services.
+    /// The provider tests run one after another and alone: all of them talk to one hub and one set
+    /// of stand-in services.
     /// </summary>
     [CollectionDefinition("Providers", DisableParallelization = true)]
     public class ProvidersCollection { }
@@ -93,8 +94,7 @@ namespace obrera.einvoice.Tests
                 _ => (object)new { EWebserviceUsername = user, EWebservicePassword = password, TaxCode = Setting(provider + ":TaxCode") ?? "", Pattern = "1C25TAA", Serial = "C25TAA" },
             };
             JObject request = JObject.FromObject(common);
-            // CYBERBILL's paths are appended to Url, which therefore has no trailing slash.
-            request["Url"] = provider == "CYBERBILL" ? Url(provider).TrimEnd('/') : Url(provider);
+            request["Url"] = Url(provider);
             request["USBToken"] = 0;
             request.Merge(JObject.FromObject(fields));
             return request;
@@ -110,6 +110,31 @@ namespace obrera.einvoice.Tests
             LocalHub local = await hub.Value;
             string hubName = provider == "FPT" ? "FPTINVOICE" : provider;
             return JObject.Parse(await local.SendAsync("Send" + hubName, "Receive" + hubName, JsonConvert.SerializeObject(request)));
+        }
+
+        /// <summary>
+        /// Two calls of a provider at once: sends the request through the hub to a service that holds
+        /// its first request, runs other (the provider called directly, as a second page's hub call
+        /// would run) meanwhile, then lets the service answer every request with answer.
+        /// </summary>
+        public static async Task<JObject> SendWhile(string provider, object fields, string answer, Func<Task> other)
+        {
+            TaskCompletionSource asked = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously), go = new TaskCompletionSource();
+            await using (WebApplication held = Misbehaving(false, async ctx =>
+            {
+                asked.TrySetResult();
+                await go.Task;
+                await ctx.Response.WriteAsync(answer);
+            }))
+            {
+                JObject request = Request(provider, fields);
+                request["Url"] = held.Urls.First() + "/";
+                Task<JObject> sent = Send(provider, request);
+                await Task.WhenAny(asked.Task, sent);
+                await Task.Run(other);
+                go.SetResult();
+                return await sent;
+            }
         }
 
         public static bool IsPdf(string base64) => Encoding.ASCII.GetString(Convert.FromBase64String(base64)).StartsWith("%PDF-");

@@ -6,23 +6,23 @@ using Newtonsoft.Json.Linq;
 namespace obrera.einvoice
 {
     /// <summary>
-    /// Static facade over the provider's web service; URL, credentials and mode live in static
-    /// fields, so concurrent calls with different settings overwrite each other.
+    /// Static facade over the provider's web service; URL, credentials, mode and command sender
+    /// live in thread-static fields: a call runs whole on its caller's thread (nothing in it is
+    /// awaited), so concurrent calls with different settings each keep their own.
     /// </summary>
     public static class BKAVApi
     {
-        public static string URL;
-        private static string BkavPartnerGUID;
-        private static string BkavPartnerToken;
+        [ThreadStatic] public static string URL;
+        [ThreadStatic] private static string BkavPartnerGUID;
+        [ThreadStatic] private static string BkavPartnerToken;
 
         static string EXMLTagToBeESigned = "inv:invoiceData";
 
-        private static int Invoice_UAT_32_78 = 32;
-        static RemoteCommand remoteCmd = null;
+        [ThreadStatic] private static int Invoice_UAT_32_78;
+        [ThreadStatic] static RemoteCommand remoteCmd;
 
         /// <summary>
-        /// Created lazily on first use with whatever credentials are set at that moment; later
-        /// credential changes do not rebuild it.
+        /// Built by SendBKAV for each call with that call's credentials.
         /// </summary>
         static RemoteCommand RemoteCmd
         {
@@ -52,6 +52,7 @@ namespace obrera.einvoice
             URL = new Uri(new Uri(jData["Url"].ToString()), "WSPublicEHoaDon.asmx").ToString();
             BkavPartnerGUID = jData["EWebserviceUsername"].ToString();
             BkavPartnerToken = jData["EWebservicePassword"].ToString();
+            RemoteCmd = new RemoteCommand(BkavPartnerGUID, BkavPartnerToken);
 
             // Throws if EInvoiceUAT is missing or not an integer.
             Invoice_UAT_32_78  = int.Parse(jData["EInvoiceUAT"].ToString());

@@ -40,7 +40,7 @@ namespace obrera.einvoice
 
         /// </summary>
 
-        static string URL;
+        [ThreadStatic] static string URL;
 
 
 
@@ -50,7 +50,7 @@ namespace obrera.einvoice
 
         /// </summary>
 
-        static string MST;
+        [ThreadStatic] static string MST;
 
 
 
@@ -60,7 +60,7 @@ namespace obrera.einvoice
 
         /// </summary>
 
-        static string UserName = "";
+        [ThreadStatic] static string UserName;
 
 
 
@@ -70,7 +70,7 @@ namespace obrera.einvoice
 
         /// </summary>
 
-        static string Password = "";
+        [ThreadStatic] static string Password;
 
 
 
@@ -80,7 +80,7 @@ namespace obrera.einvoice
 
         /// </summary>
 
-        static string access_Token;
+        [ThreadStatic] static string access_Token;
 
 
 
@@ -94,8 +94,8 @@ namespace obrera.einvoice
 
         {
 
-            // The token is fetched lazily and kept for later calls; a failed login returns null,
-            // so the next read tries to log in again.
+            // The token is fetched lazily and kept for the rest of the call (SendCYBERBILL clears
+            // it); a failed login returns null, so the next read tries to log in again.
             get
 
             {
@@ -136,8 +136,8 @@ namespace obrera.einvoice
 
         {
 
-            // The connection settings are static and are overwritten on every call, so concurrent
-            // calls share whichever values were set last.
+            // The connection settings are thread-static and set on every call, which runs whole on
+            // its caller's thread (nothing in it is awaited), so concurrent calls keep their own.
             string response = "";
 
             JObject mau78 = JsonConvert.DeserializeObject<JObject>(data);
@@ -149,6 +149,9 @@ namespace obrera.einvoice
             UserName = ((string)mau78["EWebserviceUsername"]);
 
             Password = ((string)mau78["EWebservicePassword"]);
+
+            // Each call logs in afresh, so another account or an expired token is never reused.
+            access_Token = null;
 
             // A missing or non-numeric Type throws here before any request is sent. Type 9
             // downloads a PDF, -1 cancels, and every other value publishes.
@@ -336,9 +339,7 @@ namespace obrera.einvoice
 
                         });
 
-                        // This is built by string concatenation, so unlike the Uri-combined calls
-                        // any path part of URL is kept.
-                        jo2 = PostApi(URL + "/api/services/hddtws/XuLyHoaDon/GuiXmlDaKy", body2, out text);
+                        jo2 = PostApi(new Uri(new Uri(URL), "/api/services/hddtws/XuLyHoaDon/GuiXmlDaKy").ToString(), body2, out text);
 
                     }
 
@@ -350,7 +351,7 @@ namespace obrera.einvoice
 
                     //Server ký luôn /api/services/hddtws/GuiHoaDon/KyHoaDon
 
-                    jo2 = PostApi(URL + "/api/services/hddtws/GuiHoaDon/KyHoaDon", body2, out text);
+                    jo2 = PostApi(new Uri(new Uri(URL), "/api/services/hddtws/GuiHoaDon/KyHoaDon").ToString(), body2, out text);
 
                 }
 
@@ -560,7 +561,7 @@ namespace obrera.einvoice
 
                         });
 
-                        jo2 = PostApi(URL + "/api/services/hddtws/XuLyHoaDon/GuiXmlDaKy", body2, out text);
+                        jo2 = PostApi(new Uri(new Uri(URL), "/api/services/hddtws/XuLyHoaDon/GuiXmlDaKy").ToString(), body2, out text);
 
                     }
 
@@ -572,7 +573,7 @@ namespace obrera.einvoice
 
                     //Server ký luôn /api/services/hddtws/GuiHoaDon/KyHoaDon
 
-                    jo2 = PostApi(URL + "/api/services/hddtws/GuiHoaDon/KyHoaDon", body2, out text);
+                    jo2 = PostApi(new Uri(new Uri(URL), "/api/services/hddtws/GuiHoaDon/KyHoaDon").ToString(), body2, out text);
 
                 }
 

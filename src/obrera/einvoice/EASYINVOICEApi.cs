@@ -11,9 +11,9 @@ namespace obrera.einvoice
 {
     public static class EASYINVOICEApi
     {
-        private static string URL = "";
-        private static string UserName = "";
-        private static string Password = "";
+        [ThreadStatic] private static string URL;
+        [ThreadStatic] private static string UserName;
+        [ThreadStatic] private static string Password;
         private static string Access_Token
         {
             get
@@ -32,8 +32,8 @@ namespace obrera.einvoice
         {
             string rs = "";
             JObject input = JsonConvert.DeserializeObject<JObject>(data);
-            // These values are kept in static fields that every later request reads, so two
-            // concurrent calls with different settings would overwrite each other's endpoint and
+            // These values are kept in thread-static fields that every later request reads; the
+            // call runs whole on this thread, so concurrent calls keep their own endpoint and
             // credentials.
             URL = new Uri(input["Url"].ToString()).ToString();
             UserName = input["EWebserviceUsername"].ToString();
@@ -268,9 +268,11 @@ namespace obrera.einvoice
             result = response.Content;
             if (response.StatusCode != HttpStatusCode.OK)
             {
-                // The error body may be empty or not JSON. Deserializing an empty string yields
-                // null, so a default output is used and the message falls back to "Code = 0".
-                EInvoiceOutput op = JsonConvert.DeserializeObject <EInvoiceOutput>(response.Content ?? string.Empty) ?? new EInvoiceOutput();
+                // The error body may be empty or not JSON (an error page). Either way the default
+                // output is kept and the message falls back to "Code = 0".
+                EInvoiceOutput op = new EInvoiceOutput();
+                try { op = JsonConvert.DeserializeObject <EInvoiceOutput>(response.Content ?? string.Empty) ?? op; }
+                catch (JsonException) { }
                 if(!string.IsNullOrEmpty(op.Message))
                     return op.Message + " (Code = " + op.Status + ")!";
                 return "Đã có lỗi trong quá trình thực hiện (Code = " + op.Status + ")!";
@@ -295,7 +297,9 @@ namespace obrera.einvoice
             result = response.RawBytes == null ? string.Empty : Convert.ToBase64String(response.RawBytes); 
             if (response.StatusCode != HttpStatusCode.OK)
             {
-                EInvoiceOutput op = JsonConvert.DeserializeObject<EInvoiceOutput>(response.Content ?? string.Empty) ?? new EInvoiceOutput();
+                EInvoiceOutput op = new EInvoiceOutput();
+                try { op = JsonConvert.DeserializeObject<EInvoiceOutput>(response.Content ?? string.Empty) ?? op; }
+                catch (JsonException) { }
                 if (!string.IsNullOrEmpty(op.Message))
                     return op.Message + " (Code = " + op.Status + ")!";
                 return "Đã có lỗi trong quá trình thực hiện (Code = " + op.Status + ")!";

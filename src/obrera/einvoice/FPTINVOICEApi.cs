@@ -11,11 +11,13 @@ namespace obrera.einvoice
     /// <summary>
     /// Publishes, cancels and downloads FPT e-invoices over the provider's JSON API, with Basic
     /// authentication. Every answer of the service is {code, message, data}, code 0 meaning success.
-    /// As in the sibling providers, the settings live in static fields that every call overwrites.
+    /// As in the sibling providers, the settings live in thread-static fields that every call sets:
+    /// a call runs whole on its caller's thread (nothing in it is awaited), so concurrent calls keep
+    /// their own.
     /// </summary>
     public static class FPTINVOICEApi
     {
-        static string URL = "", UserName = "", Password = "", TaxCode = "";
+        [ThreadStatic] static string URL, UserName, Password, TaxCode;
 
         /// <summary>
         /// Type 9 downloads the PDF, -1 cancels, and every other value publishes. For cancel and

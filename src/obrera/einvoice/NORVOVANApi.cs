@@ -341,7 +341,7 @@ namespace obrera.einvoice
                             // the whole batch.
                             if (signvalue.Contains("ERR:-") || "".Equals(signvalue))
                             {
-                                Rollback(
+                                await Rollback(
                                     client,
                                     data["ECadminUsername"].ToString(),
                                     data["ECadminPassword"].ToString(),
@@ -404,7 +404,7 @@ namespace obrera.einvoice
                                 }
                                 else
                                 {
-                                    Rollback(
+                                    await Rollback(
                                         client,
                                         data["ECadminUsername"].ToString(),
                                         data["ECadminPassword"].ToString(),
@@ -498,7 +498,7 @@ namespace obrera.einvoice
                             // signature stops signing the batch.
                             if (signvalue.Contains("ERR:-") || "".Equals(signvalue))
                             {
-                                Rollback(
+                                await Rollback(
                                     client,
                                     data["ECadminUsername"].ToString(),
                                     data["ECadminPassword"].ToString(),
@@ -559,7 +559,7 @@ namespace obrera.einvoice
                                 }
                                 else
                                 {
-                                    Rollback(
+                                    await Rollback(
                                         client,
                                         data["ECadminUsername"].ToString(),
                                         data["ECadminPassword"].ToString(),
@@ -662,9 +662,9 @@ namespace obrera.einvoice
             }
         }
 
-        private static void Rollback(PublishServiceSoapClient client, string Account, string ACpass, string id, string username, string pass, string pattern)
+        private static Task Rollback(PublishServiceSoapClient client, string Account, string ACpass, string id, string username, string pass, string pattern)
         {
-            client.rolBackWithTokenAsync(Account, ACpass, id, username, pass, pattern);
+            return client.rolBackWithTokenAsync(Account, ACpass, id, username, pass, pattern);
         }
 
         public static Dictionary<string, string> EInvoiceErrorDictionary

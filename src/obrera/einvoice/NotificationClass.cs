@@ -56,8 +56,8 @@ namespace obrera.einvoice
         /// </summary>
         private async Task ForceDownloadAsync()
         {
-            // The check uses a blocking request with no await, so each attempt can hold the
-            // calling thread for up to the 10 second timeout.
+            // Each attempt awaits its request (up to the 10 second timeout), so the UI thread is
+            // not held while it waits.
             while (!await IsNetworkAlive())
             {
                 await Task.Delay(30000);
@@ -74,7 +74,7 @@ namespace obrera.einvoice
                 var request = (HttpWebRequest)WebRequest.Create("https://www.google.com/");
                 request.KeepAlive = false;
                 request.Timeout = 10000;
-                using (var response = (HttpWebResponse)request.GetResponse())
+                using (var response = (HttpWebResponse)await request.GetResponseAsync())
                 {
                     return true;
                 }

@@ -40,11 +40,11 @@ namespace obrera.einvoice
 
         public void SendXmlInvoice(string datain)
         {
-            try
+            Thread thread = new Thread(() =>
             {
-                Thread thread = new Thread(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
-                    Application.Current.Dispatcher.Invoke(() =>
+                    try
                     {
                         string id_content = "";
                         System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
@@ -71,15 +71,15 @@ namespace obrera.einvoice
                             x.Activate();
                             x.Focus();
                         }
-                    });
+                    }
+                    catch (Exception ex)
+                    {
+                        EZInstance.LogInfo("ButtonRestore_Click: " + ex.Message);
+                    }
                 });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
-            }
-            catch (Exception ex)
-            {
-                EZInstance.LogInfo("ButtonRestore_Click: " + ex.Message);
-            }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
         }
     }
 }

@@ -8,13 +8,14 @@ using System.Net.Security;
 
 namespace obrera.einvoice {
     /// <summary>
-    /// Static state is shared by every call: SendVIETTEL overwrites the credentials, URLs and mode
-    /// on each request, so concurrent calls with different settings can mix values.
+    /// The state is thread-static: SendVIETTEL sets the credentials, URLs and mode on each request,
+    /// which runs whole on its caller's thread (nothing in it is awaited), so concurrent calls with
+    /// different settings keep their own.
     /// </summary>
     public static class VIETTELApi {
-        static string URL = "", URL_Token = "", UserName = "", Password = "";
-        static string access_Token = "";
-        static int Invoice_UAT_32_78 = 32;
+        [ThreadStatic] static string URL, URL_Token, UserName, Password;
+        [ThreadStatic] static string access_Token;
+        [ThreadStatic] static int Invoice_UAT_32_78;
 
         /// <summary>
         /// Mode 32 yields a Base64 "user:password" string for Basic auth; any other mode performs a
@@ -41,15 +42,14 @@ namespace obrera.einvoice {
                 request.Proxy = new WebProxy();
 
                 JObject infoparam;
+                // Runs before the request stream is opened, which may already connect and perform
+                // the TLS handshake, so the protocol and validation settings are in place for it.
+                InitiateSSLTrust();
                 using (StreamWriter swJSONPayload = new StreamWriter(request.GetRequestStream())) {
                     swJSONPayload.Write(JsonConvert.SerializeObject(new { username = UserName, password = Password }));
                     swJSONPayload.Flush();
                     swJSONPayload.Close();
                 }
-                // Runs after the body is written but before GetResponse, which is when the TLS
-                // handshake is performed, so the protocol and validation settings are in place for
-                // it.
-                InitiateSSLTrust();
                 using (StreamReader srResponse = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream())) {
                     Result = srResponse.ReadToEnd();
                 }
@@ -116,7 +116,8 @@ namespace obrera.einvoice {
                     // res stays null when the first call failed; the later block only reads it
                     // while Type_Execute is still true.
                     res = JsonConvert.DeserializeObject<Vresult>(statusCode);
-                    if (res.errorCode != null) {
+                    // A reply without a result has no hash to sign and is a failure too.
+                    if (res.errorCode != null || res.result == null) {
                         Type_Execute = false;
                         result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi phát hành hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!"};
                     }
@@ -220,6 +221,7 @@ namespace obrera.einvoice {
                 else
                     request.Headers.Add("Cookie", pzAuthorization);
                 request.Proxy = new WebProxy();
+                InitiateSSLTrust();
                 // No request stream is opened for empty data, so the request goes without a body.
                 if (!string.IsNullOrEmpty(pzData)) {
                     using (StreamWriter swJSONPayload = new StreamWriter(request.GetRequestStream())) {
@@ -229,7 +231,6 @@ namespace obrera.einvoice {
                         swJSONPayload.Close();
                     }
                 }
-                InitiateSSLTrust();
                 using (StreamReader srResponse = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream())) {
                     result = srResponse.ReadToEnd();
                 }
