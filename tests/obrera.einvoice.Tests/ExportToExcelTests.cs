@@ -123,6 +123,8 @@ namespace obrera.einvoice.Tests
             export.Export2Excel_Start();
             export.BKHD_Header("Bán ra (1)");
             export.BKHD_Running(new HoaDon { ngayhd = new DateTime(2024, 3, 15), shdon = 123, khhdon = "C24TAA", nmten = "Công ty Mua", nmmst = "0100000002", nbten = "Công ty Bán", tgtcthue = 1000, tgtthue = 100, tgtttbso = 1100 }, "X");
+            // The invoice's XML writes no row of another layout under the listing's header.
+            export.Export2Excel_Running(Sale);
             export.Export2Excel_Stop();
             var sheet = Saved("t5 BKHD");
 
@@ -133,6 +135,7 @@ namespace obrera.einvoice.Tests
             Assert.Equal(new DateTime(2024, 3, 15), sheet.Cell("B5").GetDateTime());
             Assert.Equal(new[] { "00000123", "C24TAA", "Công ty Mua", "0100000002" }, new[] { Text(sheet, "C5"), Text(sheet, "D5"), Text(sheet, "E5"), Text(sheet, "F5") });
             Assert.Equal(new[] { 1000.0, 100, 1100 }, new[] { sheet.Cell("G5").GetDouble(), sheet.Cell("H5").GetDouble(), sheet.Cell("I5").GetDouble() });
+            Assert.True(sheet.Row(6).IsEmpty());
             Assert.False(sheet.IsProtected);
         }
 
@@ -149,6 +152,43 @@ namespace obrera.einvoice.Tests
             Assert.Equal(new[] { 34.0, 33, 33 }, new[] { sheet.Cell("Z3").GetDouble(), sheet.Cell("Z4").GetDouble(), sheet.Cell("Z5").GetDouble() });
             Assert.Equal(new[] { 97.0, 97, 96 }, new[] { sheet.Cell("U3").GetDouble(), sheet.Cell("U4").GetDouble(), sheet.Cell("U5").GetDouble() });
             Assert.True(sheet.Cell("A6").IsEmpty());
+
+            // A discount of 1 over three equal lines rounds every share to 0; the 1 goes to the first line.
+            var small = Invoice("9", Line("1", "a", "A", "1000", "100") + Line("1", "b", "B", "1000", "100") + Line("1", "c", "C", "1000", "100")
+                + Line("3", "ck", "Chiết khấu", "1", "0"), "3000", "300").Replace("<TgTCThue>", "<TTCKTMai>1</TTCKTMai><TgTCThue>");
+            sheet = Export(AccountingSoftware.OBRERACloud, "HDBH", "t5 Cloud discount", small);
+
+            Assert.Equal(1, sheet.Cell("AD4").GetDouble());
+            Assert.True(sheet.Cell("AD5").IsEmpty() && sheet.Cell("AD6").IsEmpty());
+            Assert.Equal(new[] { 100.0, 100, 100 }, new[] { sheet.Cell("Y4").GetDouble(), sheet.Cell("Y5").GetDouble(), sheet.Cell("Y6").GetDouble() });
+        }
+
+        // An invoice that can't be read (here a line without TChat) stops the export with its error,
+        // instead of leaving the sheet short of its lines.
+        [Theory]
+        [InlineData("OBRERACloud", "HDBH")]
+        [InlineData("Other", "VT")]
+        public void UnreadableInvoiceStopsTheExportWithItsError(string software, string code)
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            var export = new ExportToExcel(Enum.Parse<AccountingSoftware>(software), true, code, "t5 unreadable " + software, false);
+            export.Export2Excel_Start();
+
+            Assert.Throws<NullReferenceException>(() => export.Export2Excel_Running(Sale.Replace("<TChat>1</TChat><MHHDVu>hh02", "<MHHDVu>hh02")));
+        }
+
+        // Other: an extra field (TTKhac) without a value on a goods line leaves its cell empty, and the
+        // invoice's later lines are still listed.
+        [Fact]
+        public void OtherItemListKeepsAnExtraFieldWithoutValue()
+        {
+            var invoice = Invoice("10", Line("1", "a", "A", "1000", "100", "<TTKhac><TTin><TTruong>Lô</TTruong><KDLieu>string</KDLieu></TTin></TTKhac>")
+                + Line("1", "b", "B", "1000", "100"), "2000", "200");
+            var sheet = Export(AccountingSoftware.Other, "DMVT", "t5 Other DMVT extra", invoice);
+
+            Assert.Equal(new[] { "THHDVu", "A", "B" }, new[] { Text(sheet, "C1"), Text(sheet, "C2"), Text(sheet, "C3") });
+            Assert.Equal("Lô", Text(sheet, "J1"));
+            Assert.True(sheet.Cell("J2").IsEmpty());
         }
 
         // Other: an invoice with a discount line keeps its general and party fields on every goods row,

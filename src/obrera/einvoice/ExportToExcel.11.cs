@@ -9,8 +9,8 @@ namespace obrera.einvoice
         private void MISA_CTMH_Running(string datainvoice)
         {
 
-            // Any exception, such as a missing TChat or unparsable number, ends processing here.
-            // Rows already written stay in the sheet.
+            // Any exception, such as a missing TChat or unparsable number, is passed on to the
+            // caller, which ends the export.
             try
             {
                 XmlDocument xmlDoc2 = new XmlDocument();
@@ -40,7 +40,7 @@ namespace obrera.einvoice
                     // Only lines whose TChat text passes this check become spreadsheet rows. Lines
                     // passing the "3" check below add up into discountOfRow and get no row of
                     // their own.
-                    if ("1,2".Contains(node.SelectSingleNode("TChat").InnerText))
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         m_Sheet.Cells[m_LastRow, 3] = (xmlDoc2.SelectSingleNode(".//DLHDon//TTChung//HTTToan") != null) ? xmlDoc2.SelectSingleNode(".//DLHDon//TTChung//HTTToan").InnerText : "";
                         // NLap is parsed with DateTime.Parse and written as MM/dd/yyyy. The same
@@ -89,7 +89,7 @@ namespace obrera.einvoice
                         // below. It keeps its value after this method returns.
                         m_LastRow++;
                     }
-                    else if ("3".Contains(node.SelectSingleNode("TChat").InnerText))
+                    else if (node.SelectSingleNode("TChat").InnerText == "3")
                     {
                         // This adds ThTien of the "3" lines into one total, which is then
                         // subtracted from v_invSumary before Allocate.
@@ -121,6 +121,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

@@ -10,8 +10,8 @@ namespace obrera.einvoice
     {
         /// <summary>
         /// Writes one spreadsheet row per goods or service line of the invoice, starting at
-        /// m_LastRow and advancing it. The whole body sits in a try with an empty catch, so a parse
-        /// failure stops output partway with no report and leaves earlier rows already written.
+        /// m_LastRow and advancing it. A parse failure is passed on to the caller, which ends the
+        /// export.
         /// </summary>
         private void MISA_CTBH_Running(string datainvoice)
         {
@@ -36,10 +36,9 @@ namespace obrera.einvoice
                 IList<ItemRow> rows = new List<ItemRow>();
                 foreach (XmlNode node in invoice_doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // String Contains, not equality: "1", "2" and also "," or "1,2" match. An
-                    // empty TChat matches too, because every string contains "". A line without a
-                    // TChat node throws and aborts the whole invoice.
-                    if ("1,2".Contains(node.SelectSingleNode("TChat").InnerText))
+                    // Only TChat "1" and "2" match. A line without a TChat node throws to the
+                    // caller.
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         m_Sheet.Cells[m_LastRow, 3] = invoice_doc.SelectSingleNode(".//DLHDon//TTChung//HTTToan") != null ? invoice_doc.SelectSingleNode(".//DLHDon//TTChung//HTTToan").InnerText : "";
                         // NLap is parsed with the current culture and written as MM/dd/yyyy.
@@ -91,8 +90,8 @@ namespace obrera.einvoice
                         decimal tienThue = node.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : 0;
                         decimal tienChietKhau = node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : 0;
                         // The rate is parsed from TSuat(...) output, while column 45 shows
-                        // MISA_TSuat(...). A rate string that does not parse as decimal throws and
-                        // ends the invoice.
+                        // MISA_TSuat(...). A rate string that does not parse as decimal throws to
+                        // the caller.
                         decimal vatRate = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : 0;
                         totalPromotionAmount += tienThue;
                         // The row index is captured so allocated amounts can be written back to
@@ -100,11 +99,10 @@ namespace obrera.einvoice
                         rows.Add(new ItemRow(m_LastRow, thanhTien, tienChietKhau, vatRate, tienThue));
                         m_LastRow += 1;
                     }
-                    else if ("3".Contains(node.SelectSingleNode("TChat").InnerText))
+                    else if (node.SelectSingleNode("TChat").InnerText == "3")
                     {
-                        // Amounts from TChat 3 lines are not written as rows. They reduce the
-                        // document-level discount that Allocate spreads, as TTCKTMai minus this
-                        // sum.
+                        // Amounts from TChat 3 lines are not written as rows. Allocate spreads
+                        // their sum over the rows; TTCKTMai minus this sum is what the lines carry.
                         discountAmountRate += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
                     }
                 }
@@ -128,7 +126,7 @@ namespace obrera.einvoice
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>

@@ -20,17 +20,17 @@ namespace obrera.einvoice
             {
                 XmlDocument xmldocument = new XmlDocument();
                 xmldocument.LoadXml(datainvoice);
-                // Duplicates are detected by name (Ten), not by tax code. Two parties with the
-                // same name but different codes end up as one row. If Ten is missing, this line
-                // throws, the empty catch swallows it, and no row is written.
-                if (CodeItems.Contains(xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText))
+                // Duplicates are detected by name (Ten) and tax code. Two parties with the same
+                // name but different codes get a row each. If Ten is missing, this line throws to
+                // the caller and no row is written.
+                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
+                if (CodeItems.Contains(key))
                 {
                     return;
                 }
-                // The name is recorded before any cell is written. If a later write throws, the
-                // name stays in the list and any cells already written stay on the sheet. Because
-                // the row counter does not advance, the next party overwrites that row.
-                CodeItems.Add(xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText);
+                // The key is recorded before any cell is written. If a later write throws, the
+                // error is passed on to the caller and ends the export.
+                CodeItems.Add(key);
                 // Column 1 prefers MKHang in upper case, falls back to MST, and is left empty when
                 // neither node exists.
                 m_Sheet.Cells[m_LastRow, 1] = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang").InnerText.ToUpper() : (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
@@ -47,12 +47,12 @@ namespace obrera.einvoice
                 m_Sheet.Cells[m_LastRow, 15] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang").InnerText : "");
                 // Writes "1" for outgoing invoices and "2" for incoming ones.
                 m_Sheet.Cells[m_LastRow, 17] = (Excel_OutInvoice ? "1" : "2");
-                // Advances only after every cell has been written, so a row that throws partway is
-                // reused.
+                // Advances only after every cell has been written.
                 m_LastRow++;
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
         /// <summary>

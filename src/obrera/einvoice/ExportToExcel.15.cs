@@ -18,10 +18,8 @@ namespace obrera.einvoice
                 XmlNodeList dsHHDVu = invoiceXml.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu");
                 foreach (XmlNode item in dsHHDVu)
                 {
-                    // A substring test, not a list lookup: TChat "1" or "2" passes. A missing
-                    // TChat node throws, which the catch below swallows, so the rest of the
-                    // invoice's lines are skipped.
-                    if (!"1,2".Contains(item.SelectSingleNode("TChat").InnerText))
+                    // Only TChat "1" or "2" passes. A missing TChat node throws to the caller.
+                    if (item.SelectSingleNode("TChat").InnerText is not ("1" or "2"))
                     {
                         continue;
                     }
@@ -35,8 +33,8 @@ namespace obrera.einvoice
                     {
                         continue;
                     }
-                    // The key is recorded before the cells are written, so a line that fails
-                    // mid-write is never retried.
+                    // The key is recorded before the cells are written; a line that fails
+                    // mid-write throws to the caller and ends the export.
                     CodeItems.Add(code);
 
                     m_Sheet.Cells[m_LastRow, 1] = (item.SelectSingleNode("MHHDVu") != null ? item.SelectSingleNode("MHHDVu").InnerText.ToUpper() : "");
@@ -65,7 +63,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
-                // ignored
+                throw;
             }
         }
     }

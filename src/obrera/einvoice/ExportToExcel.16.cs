@@ -10,8 +10,7 @@ namespace obrera.einvoice
         /// Writes at most two journal rows for one invoice XML starting at m_LastRow, which
         /// advances once per row written. Excel_OutInvoice picks the sales layout (buyer NMua,
         /// debit 131) or the purchase layout (seller NBan, credit 331). Any parse or XPath failure
-        /// is swallowed, so a bad invoice writes nothing further and the next invoice continues at
-        /// the current m_LastRow.
+        /// is passed on to the caller.
         /// </summary>
         private void S3TSOFT_CTKT_Running(string datainvoice)
         {
@@ -19,8 +18,8 @@ namespace obrera.einvoice
             {
                 XmlDocument document = new XmlDocument();
                 document.LoadXml(datainvoice);
-                // A missing TgTTTBSo node makes InnerText throw, which the catch turns into a
-                // silent skip, as does an empty or zero total.
+                // A missing TgTTTBSo node makes InnerText throw to the caller; an empty or zero
+                // total skips the invoice.
                 if (string.IsNullOrEmpty(document.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) || decimal.Parse(document.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) == decimal.Zero)
                 {
                     return;
@@ -44,14 +43,13 @@ namespace obrera.einvoice
                     {
                         m_Sheet.Cells[m_LastRow, 1] = Excel_Code;
                         // NLap is parsed with the current culture and rewritten as MM/dd/yyyy; an
-                        // unparseable date throws and drops the rest of the invoice.
+                        // unparseable date throws to the caller.
                         m_Sheet.Cells[m_LastRow, 2] = ((document.SelectSingleNode(".//DLHDon//TTChung//NLap") != null) ? DateTime.Parse(document.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "");
                         // Invoice numbers are left-padded to 8 digits, e.g. "123" becomes
                         // "00000123"; longer numbers are kept whole.
                         m_Sheet.Cells[m_LastRow, 3] = ((document.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null) ? document.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "");
-                        // The customer code wins over the tax code MST; only this row upper-cases
-                        // it, so the VAT row below can carry different casing for the same
-                        // partner.
+                        // The customer code wins over the tax code MST, upper-cased here and in
+                        // the VAT row below.
                         m_Sheet.Cells[m_LastRow, 7] = ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : ""));
                         m_Sheet.Cells[m_LastRow, 8] = ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null) ? ("Bán hàng cho " + document.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText) : "");
                         m_Sheet.Cells[m_LastRow, 9] = "131";
@@ -60,7 +58,7 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 12] = rate.ToString();
                         // Column 13 converts back to the original currency, e.g. 950,000 / 23,500
                         // = 40.425531... rounds to 40.43. A TGia of "0" makes this divide by zero
-                        // and abandon the invoice.
+                        // and throw to the caller.
                         m_Sheet.Cells[m_LastRow, 13] = Math.Round((amount - discount) / rate, 2, MidpointRounding.AwayFromZero).ToString();
                         m_Sheet.Cells[m_LastRow, 14] = (amount - discount).ToString();
                         // The row counter moves only after all cells are set, so the VAT row lands
@@ -74,7 +72,7 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 1] = Excel_Code;
                         m_Sheet.Cells[m_LastRow, 2] = ((document.SelectSingleNode(".//DLHDon//TTChung//NLap") != null) ? DateTime.Parse(document.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "");
                         m_Sheet.Cells[m_LastRow, 3] = ((document.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null) ? document.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "");
-                        m_Sheet.Cells[m_LastRow, 7] = ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText : ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : ""));
+                        m_Sheet.Cells[m_LastRow, 7] = ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null) ? document.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : ""));
                         m_Sheet.Cells[m_LastRow, 8] = ((document.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null) ? ("Bán hàng cho " + document.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText) : "");
                         m_Sheet.Cells[m_LastRow, 9] = "131";
                         m_Sheet.Cells[m_LastRow, 10] = "33311";
@@ -124,7 +122,7 @@ namespace obrera.einvoice
                     m_LastRow++;
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
         #endregion
     }

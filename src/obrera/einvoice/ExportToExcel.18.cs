@@ -14,8 +14,8 @@ namespace obrera.einvoice
 
 
         /// <summary>
-        /// Any exception is swallowed, so a malformed invoice produces partial or no output with no
-        /// error shown.
+        /// Any exception is passed on to the caller, so a malformed invoice ends the export with
+        /// its error.
         /// </summary>
         private void S3TSOFT_CTMH_Running(string datainvoice)
         {
@@ -37,16 +37,14 @@ namespace obrera.einvoice
                 decimal TThueTotal = decimal.Zero;
                 decimal SumTchat3 = decimal.Zero;
                 IList<ItemRow> list = new List<ItemRow>();
-                // The TChat tests use string.Contains, so a value such as "," or "2,3" would also
-                // match the goods branch.
+                // Only TChat "1" and "2" take the goods branch, and "3" the discount branch.
                 foreach (XmlNode itemNode in docClient.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
                     //HANG HOA
-                    if (("1,2".Contains(itemNode.SelectSingleNode("TChat").InnerText)))
+                    if (itemNode.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         // Missing or empty money nodes count as zero, but text that is present and
-                        // not numeric makes decimal.Parse throw, and the catch below then stops
-                        // the whole invoice silently. Rows already written stay in the sheet.
+                        // not numeric makes decimal.Parse throw to the caller.
                         decimal thTien = itemNode.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(itemNode.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(itemNode.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
                         decimal tThue = itemNode.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(itemNode.SelectSingleNode("TThue").InnerText) ? decimal.Parse(itemNode.SelectSingleNode("TThue").InnerText) : decimal.Zero;
                         decimal sTCKhau = itemNode.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(itemNode.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(itemNode.SelectSingleNode("STCKhau").InnerText) : decimal.Zero;
@@ -94,7 +92,7 @@ namespace obrera.einvoice
                         m_LastRow++;
                     }
                     //khac
-                    else if ("3".Contains(itemNode.SelectSingleNode("TChat").InnerText))
+                    else if (itemNode.SelectSingleNode("TChat").InnerText == "3")
                     {
                         // TChat 3 lines are only summed; they reduce the discount amount handed to
                         // Allocate as its second discount figure.
@@ -127,6 +125,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

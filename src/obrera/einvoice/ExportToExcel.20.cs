@@ -10,8 +10,7 @@ namespace obrera.einvoice
         /// <summary>
         /// Converts one sales e-invoice XML into voucher rows on m_Sheet starting at m_LastRow, one
         /// row per goods or service line, then fills discount and VAT columns once all lines are
-        /// known. Any parse or sheet failure is swallowed, so rows written before the failure stay
-        /// on the sheet.
+        /// known. Any parse or sheet failure is passed on to the caller, which ends the export.
         /// </summary>
         private void S3TSOFT_CTBH_Running(string datainvoice)
         {
@@ -41,10 +40,9 @@ namespace obrera.einvoice
 				IList<ItemRow> itemrows = new List<ItemRow>();
 				foreach (XmlNode hitem in xdoc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
 				{
-                    // TChat 1 and 2 become voucher rows and TChat 3 lines are summed as discount.
-                    // This is a substring test, so "12" or an empty TChat also match; a missing
-                    // TChat node throws and ends the whole invoice.
-                    if ("1,2".Contains(hitem.SelectSingleNode("TChat").InnerText))
+                    // TChat 1 and 2 become voucher rows and TChat 3 lines are summed as discount;
+                    // a missing TChat node throws to the caller.
+                    if (hitem.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         decimal tt = (hitem.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(hitem.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(hitem.SelectSingleNode("ThTien").InnerText) : 0;
                         decimal tv = (hitem.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(hitem.SelectSingleNode("TThue").InnerText)) ? decimal.Parse(hitem.SelectSingleNode("TThue").InnerText) : 0;
@@ -83,7 +81,7 @@ namespace obrera.einvoice
                         // m_LastRow is left past the last written row so the next invoice appends
                         // below it.
                         m_LastRow++;
-                    } else if ("3".Contains(hitem.SelectSingleNode("TChat").InnerText))
+                    } else if (hitem.SelectSingleNode("TChat").InnerText == "3")
                     {
                         decimal ckhau = (hitem.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(hitem.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(hitem.SelectSingleNode("ThTien").InnerText) : 0;
                         // Discount lines are only totalled here; they produce no row of their own.
@@ -108,6 +106,7 @@ namespace obrera.einvoice
             }
 			catch(Exception)
             {
+                throw;
             }
         }
 

@@ -17,10 +17,12 @@ namespace obrera.einvoice
             {
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(datainvoice);
-                if (CodeItems.Contains(doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten").InnerText)) { return; }
+                // A party is known by its name and tax code together.
+                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten").InnerText + "|" + (doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST").InnerText : "");
+                if (CodeItems.Contains(key)) { return; }
                 else
                 {
-                    CodeItems.Add(doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten").InnerText);
+                    CodeItems.Add(key);
                 }
                 m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MKHang") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MKHang").InnerText.ToUpper() : doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST").InnerText : "";
                 m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten").InnerText : "";
@@ -37,7 +39,7 @@ namespace obrera.einvoice
                 m_LastRow++;
 
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
     }
 }

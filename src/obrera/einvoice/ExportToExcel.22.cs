@@ -95,19 +95,17 @@ namespace obrera.einvoice
 
         private void S3TCLOUD_DMVT_Running(string datainvoice)
         {
-            // Any failure, including malformed XML, is swallowed, and rows written before the
-            // failure stay on the sheet.
+            // Any failure, including malformed XML, is passed on to the caller, which ends the
+            // export.
             try
             {
                 var xmlelement = new XmlDocument();
                 xmlelement.LoadXml(datainvoice);
                 foreach (XmlNode xmlnodeHHDVu in xmlelement.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // "1,2".Contains is a substring test on the joined string, so TChat values 1,
-                    // 2, "," and "1,2" all pass, and an empty TChat also passes because every
-                    // string contains the empty string. A line without a TChat node throws here
-                    // and the catch below ends the whole invoice.
-                    if ("1,2".Contains(xmlnodeHHDVu.SelectSingleNode("TChat").InnerText))
+                    // Only TChat values 1 and 2 pass. A line without a TChat node throws here to
+                    // the caller.
+                    if (xmlnodeHHDVu.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         // The dedup key is code plus name joined with no separator, so an item
                         // with code "A" and name "BC" collides with code "AB" and name "C", and
@@ -137,9 +135,8 @@ namespace obrera.einvoice
                             m_Sheet.Cells[m_LastRow, 31] = "5311";   // Tài khoản hàng bán bị trả lại
                             m_Sheet.Cells[m_LastRow, 34] = xmlnodeHHDVu.SelectSingleNode("TSuat") != null ? TSuat(xmlnodeHHDVu.SelectSingleNode("TSuat").InnerText) : ""; // Thuế suất
                             m_Sheet.Cells[m_LastRow, 35] = xmlnodeHHDVu.SelectSingleNode("TLCKhau") != null ? xmlnodeHHDVu.SelectSingleNode("TLCKhau").InnerText : ""; // Chiết khấu
-                            // m_LastRow advances only after a row is fully written, so an
-                            // exception in the middle leaves a partly filled row that the next
-                            // invoice overwrites.
+                            // m_LastRow advances only after a row is fully written; an exception
+                            // in the middle is passed on to the caller.
                             m_LastRow++;
                         }
                     }
@@ -147,7 +144,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
-                
+                throw;
             }
         }
     }

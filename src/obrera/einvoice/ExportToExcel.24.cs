@@ -8,24 +8,23 @@ namespace obrera.einvoice
     {
         private void S3TCLOUD_CTKT_Running(string datainvoice)
         {
-            // Any exception from parsing or from Excel is swallowed. Rows written before the
-            // failure stay in the sheet, and m_LastRow keeps the value it had after the last
-            // completed row.
+            // Any exception from parsing or from Excel is passed on to the caller, which ends the
+            // export.
             try
             {
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
 
                 doc.LoadXml(datainvoice);
 
-                // A missing total node throws here, and the catch below swallows it. So an invoice
-                // with no total, an empty total or a zero total writes no rows.
+                // A missing total node throws here to the caller. An invoice with an empty or a
+                // zero total writes no rows.
                 if (string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) || decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) == 0)
                 {
                     return;
                 }
                 // The rate defaults to 1 when absent or empty, so local-currency invoices divide
-                // by 1. A rate of 0 throws at the division after columns 1 to 11 are filled. That
-                // row is then left partly written and m_LastRow does not advance.
+                // by 1. A rate of 0 throws to the caller at the division after columns 1 to 11 are
+                // filled.
                 decimal TGia = doc.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : 1;
                 // This is the goods amount, taken in order of preference. If there is no tax node
                 // (TgTThue), it uses the grand total (TgTTTBSo), because nothing has to be split
@@ -76,7 +75,7 @@ namespace obrera.einvoice
                     {
                         m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
-                        m_Sheet.Cells[m_LastRow, 5] = doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText : doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 5] = doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : "";
                         m_Sheet.Cells[m_LastRow, 6] = doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null ? "Bán hàng cho " + doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText : "";
                         m_Sheet.Cells[m_LastRow, 8] = "131";
                         m_Sheet.Cells[m_LastRow, 9] = "33311";
@@ -127,7 +126,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
     }

@@ -163,7 +163,7 @@ namespace obrera.einvoice
             m_Sheet.Rows[1].Hidden = true;
             m_Sheet.Rows[1].Locked = true;
             // Locks the header captions in rows 2-3.
-            m_Sheet.Range["A2:AE3"].Locked = true;
+            m_Sheet.Range["A2:AF3"].Locked = true;
             // The first data row, directly below the two caption rows.
             m_LastRow = 4;
         }

@@ -10,9 +10,8 @@ namespace obrera.einvoice
     {
         private void S3TCLOUD_PNMH_Running(string datainvoice)
         {
-            // Any exception, from parsing, a missing node or Excel, is swallowed here. Rows
-            // already written stay in the sheet and m_LastRow stays advanced, but the amount
-            // columns are never filled for them.
+            // Any exception, from parsing, a missing node or Excel, is passed on to the caller,
+            // which ends the export.
             try
             {
                 XmlDocument _doc = new XmlDocument();
@@ -20,8 +19,8 @@ namespace obrera.einvoice
                 // and date formats in the XML must match it.
                 _doc.LoadXml(datainvoice);
                 // The exchange rate defaults to 1, so dividing by it leaves amounts unchanged when
-                // no rate is given. A rate of 0 throws DivideByZeroException at the first
-                // division, which ends the import.
+                // no rate is given. A rate of 0 throws DivideByZeroException to the caller at the
+                // first division.
                 var gia = _doc.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
                 // When TgTThue is missing or empty, TgTTTBSo is used instead; otherwise TgTCThue
                 // is used. A zero result skips the allocation step entirely.
@@ -35,10 +34,9 @@ namespace obrera.einvoice
                 IList<ItemRow> list = new List<ItemRow>();
                 foreach (XmlNode item in _doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // The match is a substring test, so a TChat of "1", "2", "1,2", "," or an
-                    // empty string is all treated as a goods line. A missing TChat node throws,
-                    // and the catch below then ends the whole import.
-                    if ("1,2".Contains(item.SelectSingleNode("TChat").InnerText))
+                    // Only a TChat of "1" or "2" is treated as a goods line. A missing TChat node
+                    // throws to the caller.
+                    if (item.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         decimal revenue = item.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(item.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(item.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
                         decimal vatAmount = item.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(item.SelectSingleNode("TThue").InnerText) ? decimal.Parse(item.SelectSingleNode("TThue").InnerText) : decimal.Zero;
@@ -76,7 +74,7 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 32] = item.SelectSingleNode("THHDVu") != null ? item.SelectSingleNode("THHDVu").InnerText : "";
                         m_LastRow++;
                     }
-                    else if ("3".Contains(item.SelectSingleNode("TChat").InnerText))
+                    else if (item.SelectSingleNode("TChat").InnerText == "3")
                     {
                         // Lines with TChat "3" add nothing to the sheet; only their ThTien is
                         // summed here.
@@ -103,6 +101,7 @@ namespace obrera.einvoice
                 }
             }catch (Exception)
             {
+                throw;
             }
         }
     }

@@ -157,7 +157,7 @@ namespace obrera.einvoice
             m_Sheet.Columns.EntireColumn.Locked = false;
             m_Sheet.Rows[1, Type.Missing].Hidden = true;
             m_Sheet.Rows[1, Type.Missing].Locked = true;
-            m_Sheet.Range["A2:Z3", Type.Missing].Locked = true;
+            m_Sheet.Range["A2:AC3", Type.Missing].Locked = true;
             // Data entry starts right below the two header rows, at row 4.
             m_LastRow = 4;
         }

@@ -48,9 +48,8 @@ namespace obrera.einvoice
                 {
                     // Only TChat 1 or 2 produce a sheet row. TChat 3 lines only add to discount,
                     // and any other value is ignored. If a line has no TChat node, the exception
-                    // is swallowed below, so rows already written stay on the sheet without
-                    // amounts.
-                    if ("1,2".Contains(x.SelectSingleNode("TChat").InnerText))
+                    // is passed on to the caller.
+                    if (x.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         decimal revenue = x.SelectSingleNode("ThTien") != null
                                     && !string.IsNullOrEmpty(x.SelectSingleNode("ThTien").InnerText)
@@ -116,7 +115,7 @@ namespace obrera.einvoice
                         // leave no gap.
                         m_LastRow++;
                     }
-                    else if ("3".Contains(x.SelectSingleNode("TChat").InnerText))
+                    else if (x.SelectSingleNode("TChat").InnerText == "3")
                     {
                         discount += x.SelectSingleNode("ThTien") != null
                             && !string.IsNullOrEmpty(x.SelectSingleNode("ThTien").InnerText)
@@ -154,6 +153,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

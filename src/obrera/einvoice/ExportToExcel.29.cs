@@ -131,7 +131,7 @@ namespace obrera.einvoice
             m_Sheet.Columns.EntireColumn.Locked = false;
             ((Excel.Range)m_Sheet.Rows[1]).Hidden = true;
             ((Excel.Range)m_Sheet.Rows[1]).Locked = true;
-            m_Sheet.Range["A2:AD3"].Locked = true;
+            m_Sheet.Range["A2:AE3"].Locked = true;
             // Data rows begin right below the two header rows.
             m_LastRow = 4;
         }

@@ -11,8 +11,7 @@ namespace obrera.einvoice
     {
         public void BKHD_Running(HoaDon row, string success)
         {
-            // Any failure while writing cells is swallowed. m_LastRow is then not advanced, so the
-            // next invoice overwrites this row.
+            // A failure while writing cells is passed on to the caller, which ends the export.
             try
             {
                 m_Sheet.Cells[m_LastRow, 1] = success;
@@ -34,6 +33,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -63,13 +63,14 @@ namespace obrera.einvoice
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(datainvoice);
 
-                // Partners are deduplicated by name alone, so two partners with the same Ten but
-                // different tax codes produce only the first row.
-                if (this.CodeItems.Contains(xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten").InnerText))
+                // Partners are deduplicated by name and tax code, so two partners with the same Ten
+                // but different tax codes each get a row.
+                string key = xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten").InnerText + "|" + (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST") != null ? xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST").InnerText : "");
+                if (this.CodeItems.Contains(key))
                     return;
-                // The key is recorded before any cell is written, so if a later step throws, this
-                // partner is still skipped on every later invoice.
-                this.CodeItems.Add(xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten").InnerText);
+                // The key is recorded before any cell is written; a later failure is passed on to
+                // the caller and ends the export.
+                this.CodeItems.Add(key);
 
                 foreach (XmlNode xn in xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat).ChildNodes)
                 {
@@ -118,20 +119,21 @@ namespace obrera.einvoice
                     }
                 }
 
-                // This runs only when the whole invoice is processed. After an exception the row
-                // counter stays put and the next call writes over any partly filled row.
+                // This runs only when the whole invoice is processed; an exception is passed on to
+                // the caller.
                 m_LastRow++;
             }
             catch (Exception)
-            { }
+            { throw; }
         }
 
         void DMDT_Stop()
         {
             // The header row spans the plain and TTKhac columns together, because both kinds are
             // laid out in one block from column 1.
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, this.Columns.Count + this.Others.Count]).VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignCenter;
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, this.Columns.Count + this.Others.Count]).HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter;
+            // With no partner written there are no columns, and the range stays on column 1.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Math.Max(1, this.Columns.Count + this.Others.Count)]).VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Math.Max(1, this.Columns.Count + this.Others.Count)]).HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter;
             this.Excel2Close();
         }
 
@@ -151,14 +153,13 @@ namespace obrera.einvoice
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(datainvoice);
                 // Invoices whose TgTTTBSo total is empty or zero add no goods. A value that
-                // decimal.Parse rejects throws, and the catch below skips the invoice.
+                // decimal.Parse rejects throws to the caller.
                 if (string.IsNullOrEmpty(xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) || decimal.Parse(xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) == decimal.Zero)
                     return;
                 foreach (XmlNode node in xmlDoc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // This is a substring test on the literal "1,2", so TChat values "1" and "2"
-                    // pass.
-                    if (("1,2").Contains(node.SelectSingleNode("TChat").InnerText))
+                    // Only TChat values "1" and "2" pass.
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         // The dedup key joins the code and the name, so the same code with a
                         // different name counts as a separate item.
@@ -201,7 +202,7 @@ namespace obrera.einvoice
                                             else
                                                 (m_Sheet.Columns[ColumnCount + this.Others[xn.SelectSingleNode("TTruong").InnerText]] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "@";
                                         }
-                                        m_Sheet.Cells[m_LastRow, ColumnCount + this.Others[xn.SelectSingleNode("TTruong").InnerText]] = xn.SelectSingleNode("DLieu").InnerText;
+                                        m_Sheet.Cells[m_LastRow, ColumnCount + this.Others[xn.SelectSingleNode("TTruong").InnerText]] = xn.SelectSingleNode("DLieu") != null ? xn.SelectSingleNode("DLieu").InnerText : "";
                                     }
                                 }
                                 // The row advances per goods line, so one invoice can add several
@@ -214,13 +215,14 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
         void DMVT_Stop()
         {
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Columns.Count + Others.Count]).VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignCenter;
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Columns.Count + Others.Count]).HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Math.Max(1, Columns.Count + Others.Count)]).VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, Math.Max(1, Columns.Count + Others.Count)]).HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignCenter;
             this.Excel2Close();
         }
 

@@ -34,9 +34,9 @@ namespace obrera.einvoice
 
                 foreach (XmlNode node in temp.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // Substring test against "1,2", so "1" and "2" both match. TChat must exist,
-                    // or the catch below ends this invoice.
-                    if ("1,2".Contains(node.SelectSingleNode("TChat").InnerText))
+                    // Only "1" and "2" match. TChat must exist, or the error is passed on to the
+                    // caller.
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         decimal m_TTien = node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
                         decimal m_TThue = node.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : decimal.Zero;
@@ -75,7 +75,7 @@ namespace obrera.einvoice
                         // discount sum.
                         m_LastRow++;
                     }
-                    else if ("3".Contains(node.SelectSingleNode("TChat").InnerText))
+                    else if (node.SelectSingleNode("TChat").InnerText == "3")
                     {
                         // Type 3 lines are summed, not exported; their total is subtracted from
                         // the invoice discount before allocation.
@@ -102,6 +102,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -175,15 +176,15 @@ namespace obrera.einvoice
                 // revenues, each row gets 33.
                 item.Discount2 = m__TTien4 != decimal.Zero ? Math.Round((item.Discount * m_TTien4) / m__TTien4, 0) : Math.Round((item.Revenue * m_TTien4) / m_TTien2, 0);
                 total += item.Discount2;
-                if (item.Discount2 > max)
+                if (itemMax == null || item.Discount2 > max)
                 {
                     itemMax = item;
                     max = item.Discount2;
                 }
             }
             // Rounding residue goes to the first row holding the largest share. In the example
-            // above, 99 was given out, so that row gets the missing 1. itemMax stays null if no
-            // share is positive.
+            // above, 99 was given out, so that row gets the missing 1. That share may be 0, as
+            // when every share rounds to 0.
             if (total != m_TTien4)
             {
                 itemMax.Discount2 += m_TTien4 - total;
@@ -223,13 +224,15 @@ namespace obrera.einvoice
                 {
                     item.Discount2 = m__TTien4 != decimal.Zero ? Math.Round((item.Discount * m_TTien4) / m__TTien4, 0) : Math.Round((item.Revenue * m_TTien4) / m_TTien2, 0);
                     total += item.Discount2;
-                    if (item.Discount2 > max)
+                    if (itemMax == null || item.Discount2 > max)
                     {
                         itemMax = item;
                         max = item.Discount2;
                     }
                 }
-                if (total != m_TTien4)
+                // With no goods rows, as on an invoice of discount lines only, there is nothing
+                // to spread over.
+                if (total != m_TTien4 && itemMax != null)
                 {
                     itemMax.Discount2 += m_TTien4 - total;
                 }
@@ -257,13 +260,13 @@ namespace obrera.einvoice
                     total += item.VatAmount2;
                     // >= makes the last row with the largest VAT absorb the rounding residue,
                     // unlike the discount step, which picks the first.
-                    if (item.VatAmount >= max)
+                    if (itemMax == null || item.VatAmount >= max)
                     {
                         itemMax = item;
                         max = item.VatAmount;
                     }
                 }
-                if (total != m_TTien3)
+                if (total != m_TTien3 && itemMax != null)
                 {
                     itemMax.VatAmount2 += m_TTien3 - total;
                 }

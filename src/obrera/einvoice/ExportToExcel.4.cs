@@ -17,9 +17,9 @@ namespace obrera.einvoice
                 XmlDocument datainvoiceXml = new XmlDocument();
                 datainvoiceXml.LoadXml(datainvoice);
 
-                // Invoices whose total is missing, empty or zero are skipped, so they add no row.
-                // decimal.Parse uses the current culture. Any parse or lookup failure lands in the
-                // empty catch below, and cells already written for this invoice stay on the sheet.
+                // Invoices whose total is empty or zero are skipped, so they add no row.
+                // decimal.Parse uses the current culture. Any parse or lookup failure, a missing
+                // total among them, is passed on to the caller.
                 if (string.IsNullOrEmpty(datainvoiceXml.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) || decimal.Parse(datainvoiceXml.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) == 0)
                     return;
                 var rows = 0;
@@ -192,7 +192,8 @@ namespace obrera.einvoice
                 
             }
             catch (Exception)
-            {                
+            {
+                throw;
             }
         }
 

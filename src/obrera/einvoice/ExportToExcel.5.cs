@@ -40,7 +40,7 @@ namespace obrera.einvoice
                 doc.LoadXml(datainvoice);
 
                 // Invoices whose total is empty or zero produce no rows. A missing total node
-                // throws and is absorbed by the catch below, so that invoice is skipped too.
+                // throws to the caller.
                 if(string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) || decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) == 0)
                         return;
 
@@ -52,7 +52,7 @@ namespace obrera.einvoice
                 {
                     // Lines with a TChat of 1 or 2 each get their own sheet row. TChat 3 lines get
                     // no row and only add to the totals.
-                    if ("1,2".Contains(node.SelectSingleNode("TChat").InnerText))
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         // Goods columns sit right after the general and party sections, so their
                         // start is the count of those four maps. With 3 general, 1 general extra,
@@ -122,7 +122,7 @@ namespace obrera.einvoice
                         TChat1thTien += (node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
                         TChat3stckhau += (node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText)) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : 0;
                     }
-                    else if ("3".Contains(node.SelectSingleNode("TChat").InnerText))
+                    else if (node.SelectSingleNode("TChat").InnerText == "3")
                     {
                         TChat3thTien += (node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
                         TChat3stckhau += (node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
@@ -257,13 +257,13 @@ namespace obrera.einvoice
                         PushColumnData(m_LastRow, rowCounter, (offset) + Others[node.SelectSingleNode("TTruong").InnerText], (node.SelectSingleNode("DLieu") != null) ? node.SelectSingleNode("DLieu").InnerText : "");
                     }
                 }
-                // m_LastRow only moves forward after the whole invoice is written. If an exception
-                // occurs part way, rows already written stay in place and the next invoice starts
-                // on the same rows.
+                // m_LastRow only moves forward after the whole invoice is written. An exception part
+                // way is passed on to the caller, which ends the export.
                 m_LastRow += rowCounter;
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

@@ -48,9 +48,9 @@ namespace obrera.einvoice
             }
 
             // Alignment covers the two header rows across the sum of every group's column counts;
-            // with all counts zero the range ends at column 0.
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count]).VerticalAlignment = XlVAlign.xlVAlignCenter;
-            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count]).HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            // with all counts zero the range stays on column 1.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, Math.Max(1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count)]).VerticalAlignment = XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, Math.Max(1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count)]).HorizontalAlignment = XlHAlign.xlHAlignCenter;
 
             // Closing comes last, after all header formatting has been applied.
             this.Excel2Close();
@@ -121,11 +121,11 @@ namespace obrera.einvoice
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(datainvoice);
 
-                // The party name is the dedup key, so two parties with the same Ten but different
-                // MST get one row. A missing Ten node throws here and the invoice is skipped by
-                // the empty catch.
-                if (CodeItems.Contains(doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText) == true) return;
-                CodeItems.Add(doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText);
+                // The party name and MST are the dedup key, so two parties with the same Ten but
+                // different MST get a row each. A missing Ten node throws to the caller.
+                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText + "|" + ((doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null) ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
+                if (CodeItems.Contains(key) == true) return;
+                CodeItems.Add(key);
 
                 // The customer code falls back to the tax code when MKHang is absent, and to an
                 // empty string when both are missing.
@@ -140,12 +140,13 @@ namespace obrera.einvoice
                 m_Sheet.Cells[m_LastRow, 24] = (doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//STKNHang") != null) ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//STKNHang").InnerText : "";
                 m_Sheet.Cells[m_LastRow, 25] = (doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//TNHang") != null) ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//TNHang").InnerText : "";
 
-                // The row advances only after a full write; any exception in this invoice leaves
-                // m_LastRow unchanged, so the next party reuses the row.
+                // The row advances only after a full write; any exception in this invoice is passed
+                // on to the caller.
                 m_LastRow++;
             }
             catch (Exception)
             {
+                throw;
             }
         }
     }

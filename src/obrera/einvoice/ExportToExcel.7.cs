@@ -77,9 +77,8 @@ namespace obrera.einvoice
                 xmlDocument.LoadXml(datainvoice);
                 foreach (XmlNode currNode in xmlDocument.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
-                    // Only goods and service lines whose TChat text is contained in "1,2" are
-                    // listed.
-                    if ("1,2".Contains(currNode.SelectSingleNode("TChat").InnerText))
+                    // Only goods and service lines whose TChat is "1" or "2" are listed.
+                    if (currNode.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
                         // The de-duplication key is code plus name. For example, code "A1" and
                         // name "Pen" give "A1Pen". A line with neither code nor name gives an
@@ -117,6 +116,7 @@ namespace obrera.einvoice
             }
             catch (Exception)
             {
+                throw;
             }
 
         }

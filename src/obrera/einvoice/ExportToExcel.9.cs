@@ -17,8 +17,7 @@ namespace obrera.einvoice
     /// </summary>
     private void MISA_CTKT_Running(string datainvoice)
     {
-      // Any exception ends the method quietly. Rows already written for earlier rate groups stay
-      // on the sheet, and m_LastRow stays past them.
+      // Any exception is passed on to the caller, which ends the export.
       try
       {
         XmlDocument xmlDocument = new XmlDocument();
@@ -35,8 +34,9 @@ namespace obrera.einvoice
         // rates gives two rows that share the date, number and partner.
         foreach (XmlNode xnLtSuat in xmlDocument.SelectNodes(".//DLHDon//NDHDon//TToan//THTTLTSuat//LTSuat"))
         {
-          // A rate group with an empty or zero pre-tax amount gets no row, even if it carries tax.
-          if (string.IsNullOrEmpty(xnLtSuat.SelectSingleNode("ThTien").InnerText) || decimal.Parse(xnLtSuat.SelectSingleNode("ThTien").InnerText) == decimal.Zero)
+          // A rate group with a missing, empty or zero pre-tax amount gets no row, even if it
+          // carries tax.
+          if (xnLtSuat.SelectSingleNode("ThTien") == null || string.IsNullOrEmpty(xnLtSuat.SelectSingleNode("ThTien").InnerText) || decimal.Parse(xnLtSuat.SelectSingleNode("ThTien").InnerText) == decimal.Zero)
           {
             continue;
           }
@@ -137,6 +137,7 @@ namespace obrera.einvoice
       }
       catch (Exception)
       {
+          throw;
       }
     }
   }

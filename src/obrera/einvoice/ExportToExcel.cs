@@ -45,11 +45,11 @@ namespace obrera.einvoice
 
         private void Excel2Open()
         {
-            // The flag is set before the COM instance is created and nothing in this file clears
-            // it. It stays true even if creation throws.
+            // The flag is set before the COM instance is created. Only a rejected sheet name below
+            // clears it; it stays true if creation itself throws.
             this.ExcelIsRunning = true;
-            // Excel starts hidden; this instance is never quit here, and Excel2Close hands it to
-            // the user as a visible window.
+            // Excel starts hidden; this instance is quit here only if the sheet name is rejected,
+            // and Excel2Close hands it to the user as a visible window.
             this.m_Excel = new Microsoft.Office.Interop.Excel.Application();
             // Suppresses Excel prompts so the automated writes never stop on a dialog while the
             // window is hidden.
@@ -62,8 +62,18 @@ namespace obrera.einvoice
             this.m_WorkBook = this.m_Excel.Workbooks.Add(System.Reflection.Missing.Value);
             this.m_Sheet = (Microsoft.Office.Interop.Excel.Worksheet)this.m_WorkBook.Worksheets[1];
             // Excel rejects sheet names longer than 31 characters or containing characters such as
-            // / \ ? * [ ], so Excel_Name must already meet those rules or this assignment throws.
-            this.m_Sheet.Name = this.Excel_Name;
+            // / \ ? * [ ], so Excel_Name must already meet those rules or this assignment throws;
+            // the hidden instance is then quit before the error goes on.
+            try
+            {
+                this.m_Sheet.Name = this.Excel_Name;
+            }
+            catch (Exception)
+            {
+                this.m_Excel.Quit();
+                this.ExcelIsRunning = false;
+                throw;
+            }
             // Resetting the row cursor lets a second Start on the same object write from the top
             // of the new sheet again.
             this.m_LastRow = 1;
@@ -224,11 +234,15 @@ namespace obrera.einvoice
 
         /// <summary>
         /// Called once per record after Export2Excel_Start. The code chosen here must match the
-        /// layout chosen at Start, so these branches mirror the Start routing. BKHD has no branch
-        /// of its own, so its records go through the per-software routing below.
+        /// layout chosen at Start, so these branches mirror the Start routing. BKHD is checked
+        /// first, as at Start; its rows come from BKHD_Running, so an invoice XML writes none.
         /// </summary>
         public void Export2Excel_Running(string datainvoice)
         {
+            if (this.Excel_Code == "BKHD")
+            {
+                return;
+            }
             if (this.Excel_AccountingSoftware == AccountingSoftware.OBRERACloud)
             {
                 if (this.Excel_Code == "DMDT")
