@@ -170,7 +170,7 @@ namespace obrera.einvoice.Views
 
         private bool IsEmailValid(string email)
         {
-            Regex EmailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+            Regex EmailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
             Match match = EmailRegex.Match(email);
             return match.Success;
         }

@@ -49,7 +49,8 @@ namespace obrera.einvoice.Views
             InvoiceModel.IsWaiting = false;
             // The handler is registered before StartAsync so no confirmation can arrive unhandled;
             // Wait blocks the constructor until the start attempt finishes, and a failed start is
-            // swallowed, leaving the window open with no live connection.
+            // shown to the user once the window is up, the window staying open with no live
+            // connection.
             Task.Run(async () =>
             {
                 EngineXmlSending.On<string>("ReceiveXmlInvoiceComming", (data) =>
@@ -71,7 +72,7 @@ namespace obrera.einvoice.Views
                 {
                     await EngineXmlSending.StartAsync();
                 }
-                catch (Exception) { }
+                catch (Exception ex) { _ = Dispatcher.InvokeAsync(() => MessageBox.Show("Không kết nối được OBRERA Cloud!\n\nLý do: " + ex.Message, "Thông báo", MessageBoxButton.OK, MessageBoxImage.Error)); }
             }).Wait();
         }
         public void RestoreData(dynamic mData)
@@ -135,12 +136,12 @@ namespace obrera.einvoice.Views
                         };
                         string json = Newtonsoft.Json.JsonConvert.SerializeObject(obj);
                         // Sends run one at a time, and the first failure ends the whole batch,
-                        // since the catch wraps the loop.
+                        // since the catch wraps the loop; the unsent invoices stay in the list.
                         await EngineXmlSending.InvokeAsync("SendXmlInvoiceComming", json);
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show("Gửi hóa đơn không thành công!\n\nLý do: " + ex.Message, "Thông báo", MessageBoxButton.OK, MessageBoxImage.Error); }
             InvoiceModel.IsWaiting = false;
         }
 

@@ -41,37 +41,40 @@ namespace obrera.einvoice.Views
                 if (dataout.GetType().GetProperty("Status") != null && (bool)dataout.GetType().GetProperty("Status").GetValue(dataout, null))
                 {
                     BackgroundWorker ExportWorker = new BackgroundWorker();
-                    // Everything here runs off the UI thread; any exception is only logged, so the
-                    // completion handler still reports success.
+                    // Everything here runs off the UI thread; an exception is logged and handed on to
+                    // the completion handler, which reports it.
                     ExportWorker.DoWork += (object o, DoWorkEventArgs ea) =>
                     {
+                        // fix loi bi thay doi dinh dang => sai file xml
+                        string format = Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern;
+                        // These separators are captured so they can be written back after the
+                        // export.
+                        string decimalSeperator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+                        string groupSeperator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator;
+                        string negativeSign = Thread.CurrentThread.CurrentCulture.NumberFormat.NegativeSign;
+                        int negativePattern = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberNegativePattern;
+                        string currencyDecimal = Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
+                        string currencyGroup = Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator;
+
+                        CultureInfo originalCulture = Thread.CurrentThread.CurrentCulture;
+                        // The worker thread is pinned to en-US with "." as decimal and "," as
+                        // group separator, so 1234.5 always formats as "1,234.5" whatever the
+                        // user's regional settings.
+                        Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = ".";
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator = ",";
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.NegativeSign = "-";
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.NumberNegativePattern = 1;
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator = ".";
+                        Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator = ",";
+
+                        // Workbooks started and not yet stopped; a failed run stops them in the catch,
+                        // so none is left hidden.
+                        List<ExportToExcel> started = new List<ExportToExcel>();
                         try
                         {
-                            // fix loi bi thay doi dinh dang => sai file xml
-                            string format = Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern;
-                            // These separators are captured so they can be written back after the
-                            // export.
-                            string decimalSeperator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-                            string groupSeperator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator;
-                            string negativeSign = Thread.CurrentThread.CurrentCulture.NumberFormat.NegativeSign;
-                            int negativePattern = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberNegativePattern;
-                            string currencyDecimal = Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator;
-                            string currencyGroup = Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator;
-
-                            CultureInfo originalCulture = Thread.CurrentThread.CurrentCulture;
-                            // The worker thread is pinned to en-US with "." as decimal and "," as
-                            // group separator, so 1234.5 always formats as "1,234.5" whatever the
-                            // user's regional settings.
-                            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = ".";
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator = ",";
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.NegativeSign = "-";
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.NumberNegativePattern = 1;
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator = ".";
-                            Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator = ",";
-
                             // When Status is true these flags must also exist; a missing property
-                            // throws and ends up in the log.
+                            // throws and, like any error below, is logged and reported to the user.
                             bool IsDMDT = (bool)dataout.GetType().GetProperty("DMDT").GetValue(dataout, null);
                             bool IsDMVT = (bool)dataout.GetType().GetProperty("DMVT").GetValue(dataout, null);
 
@@ -106,6 +109,7 @@ namespace obrera.einvoice.Views
                             // flags.
                             ExportToExcel export2Excel_BKHD = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, "BKHD", "Tổng hợp kết quả",false);
                             export2Excel_BKHD.Export2Excel_Start();
+                            started.Add(export2Excel_BKHD);
 
                             foreach (var sheet in sheets)
                             {
@@ -113,11 +117,12 @@ namespace obrera.einvoice.Views
 
                                 // Catalogue workbooks start on the first sheet that needs them, so
                                 // a run with no lists never creates them.
-                                if (IsDMDT && !export2Excel_DMDT.ExcelIsRunning) { export2Excel_DMDT.Export2Excel_Start(); }
+                                if (IsDMDT && !export2Excel_DMDT.ExcelIsRunning) { export2Excel_DMDT.Export2Excel_Start(); started.Add(export2Excel_DMDT); }
                                 // Sheets with CTKTIsTrue set add nothing to the product catalogue;
                                 // if every sheet has it, that workbook is never started.
-                                if (IsDMVT && !sheet.CTKTIsTrue && !export2Excel_DMVT.ExcelIsRunning) { export2Excel_DMVT.Export2Excel_Start(); }
+                                if (IsDMVT && !sheet.CTKTIsTrue && !export2Excel_DMVT.ExcelIsRunning) { export2Excel_DMVT.Export2Excel_Start(); started.Add(export2Excel_DMVT); }
                                 sheet.ExcelFile.Export2Excel_Start();
+                                started.Add(sheet.ExcelFile);
 
                                 // Invoices are written by date, then seller tax code, then invoice
                                 // number; the copy keeps the loop off the live collection.
@@ -150,6 +155,7 @@ namespace obrera.einvoice.Views
                                     }
                                 }
                                 sheet.ExcelFile.Export2Excel_Stop();
+                                started.Remove(sheet.ExcelFile);
                             }
                             // Invoices still left in the main model get their own summary section
                             // with an empty status.
@@ -166,7 +172,15 @@ namespace obrera.einvoice.Views
                             if (IsDMDT && export2Excel_DMDT.ExcelIsRunning) { export2Excel_DMDT.Export2Excel_Stop(); }
                             if (IsDMVT && export2Excel_DMVT.ExcelIsRunning) { export2Excel_DMVT.Export2Excel_Stop(); }
                             export2Excel_BKHD.Export2Excel_Stop();
-
+                        }
+                        catch (Exception ex)
+                        {
+                            EZInstance.LogInfo(ex.Message);
+                            foreach (ExportToExcel workbook in started) { workbook.Export2Excel_Stop(); }
+                            throw;
+                        }
+                        finally
+                        {
                             // trả lại culture cũ
                             Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = decimalSeperator;
                             Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator = groupSeperator;
@@ -175,10 +189,6 @@ namespace obrera.einvoice.Views
                             Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator = currencyDecimal;
                             Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator = currencyGroup;
                             Thread.CurrentThread.CurrentCulture = originalCulture;
-                        }
-                        catch (Exception ex)
-                        {
-                            EZInstance.LogInfo(ex.Message);
                         }
 
                     };
@@ -189,7 +199,8 @@ namespace obrera.einvoice.Views
                         InvoiceModel.IsWaiting = false;
                         ButtonTake.IsEnabled = true;
                         ButtonExportRunning.Visibility = System.Windows.Visibility.Hidden;
-                        MessageBox.Show("Đã thực hiện xong.", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Information);
+                        MessageBox.Show(ea.Error != null ? "Kết xuất excel không thành công!\n\nLý do: " + ea.Error.Message : "Đã thực hiện xong.",
+                            "Thông báo", MessageBoxButton.OK, ea.Error != null ? MessageBoxImage.Error : MessageBoxImage.Information);
                     };
 
                     // The take button is disabled and the busy indicator shown until the worker

@@ -34,20 +34,27 @@ namespace obrera.einvoice.Views
                     MessageBox.Show("Không đúng dữ liệu của MST " + m_Account.Ms_Thue + "!", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
-                // Clearing happens only after the tax code check passes, so a rejected file leaves
-                // the current session untouched.
+                // The file's settings and lists are read before anything is cleared, and clearing
+                // happens only after the tax code check passes, so a rejected or unreadable file
+                // leaves the current session untouched.
+                var software = (AccountingSoftware)result["Software"];
+                var invoiceType = (int)result["InvoiceType"];
+                var fromDate = (DateTime)result["FromDate"];
+                var toDate = (DateTime)result["ToDate"];
+                // "Invoices" and "Details" hold JSON strings nested inside the backup, so they are
+                // deserialized a second time rather than cast.
+                var invoices = JsonConvert.DeserializeObject<ObservableCollection<HoaDon>>((string)result["Invoices"]);
+                var details = JsonConvert.DeserializeObject<List<dynamic>>((string)result["Details"]);
                 InvoiceModel.Invoices.Clear();
                 ListOfExcels.Children.Clear();
                 // Reset so the first restored lister does not try to collapse a lister that was
                 // removed from ListOfExcels.
                 CurrentExportLister = null;
-                FilterModel.ACSoftType = (AccountingSoftware)result["Software"];
-                FilterModel.Type = (int)result["InvoiceType"];
-                FilterModel.StartTime = (DateTime)result["FromDate"];
-                FilterModel.EndTime = (DateTime)result["ToDate"];
-                // "Invoices" holds a JSON string nested inside the backup, so it is deserialized a
-                // second time rather than cast.
-                InvoiceModel.Invoices = JsonConvert.DeserializeObject<ObservableCollection<HoaDon>>((string)result["Invoices"]);
+                FilterModel.ACSoftType = software;
+                FilterModel.Type = invoiceType;
+                FilterModel.StartTime = fromDate;
+                FilterModel.EndTime = toDate;
+                InvoiceModel.Invoices = invoices;
                 // Remaining shows only the main list, for example 1234 is shown as "1,234".
                 LabelRemain.Content = string.Format("{0:n0}", InvoiceModel.Invoices.Count);
                 LabelSoftName.Content = SofwareName(FilterModel.ACSoftType);
@@ -62,7 +69,7 @@ namespace obrera.einvoice.Views
                 // The total starts with the main list and each lister's count is added, for
                 // example 100 remaining plus listers of 20 and 5 gives 125.
                 var All = InvoiceModel.Invoices.Count;
-                foreach (var l in JsonConvert.DeserializeObject<List<dynamic>>((string)result["Details"]))
+                foreach (var l in details)
                 {
                     string Code = l["Code"].ToString();
                     string TitleName = l["Name"].ToString();
@@ -94,9 +101,10 @@ namespace obrera.einvoice.Views
             }
             catch (Exception ex)
             {
-                // Any read, parse or cast failure is only logged, so the restore can stop partway
-                // with the lists already cleared.
+                // A read, parse or cast failure is logged and shown; one in a list's own fields
+                // stops the restore partway, with the lists restored so far.
                 EZInstance.LogInfo("ButtonRestore_Click: " + ex.Message);
+                MessageBox.Show("Không khôi phục được dữ liệu!\n\nLý do: " + ex.Message, "Thông báo", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }

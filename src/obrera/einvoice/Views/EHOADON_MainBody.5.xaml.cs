@@ -235,35 +235,46 @@ namespace obrera.einvoice.Views
             System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator = ".";
             System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyGroupSeparator = ",";
 
-            // The flag is true only for filter Type 1, matching the column switch made in
-            // OnFilter.
-            var exportExcel = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, "BKHD", "Kết quả so sánh bảng kê", false);
-            exportExcel.Export2Excel_Start();
-
-            // The section header carries the row count, so it must be taken from the same
-            // collection that is iterated below.
-            exportExcel.BKHD_Header($"Hóa đơn có trên hệ thống của Tổng Cục Thuế nhưng chưa được kê khai ({((InvoiceViewModels)ListInvoicesXX.DataContext).Invoices.Count})");
-            // The rows are sorted by invoice date, then by nbmst, then by invoice number. Sorting
-            // into a new collection leaves the on-screen grid order as it was.
-            foreach (var row in new ObservableCollection<HoaDon>(
-                from x in ((InvoiceViewModels)ListInvoicesXX.DataContext).Invoices
-                orderby x.ngayhd, x.nbmst, x.shdon
-                select x))
+            // An error in the export is caught so the culture below is put back and the busy
+            // mask cleared all the same, and the user is told of it instead of "Đã thực hiện xong.".
+            Exception error = null;
+            try
             {
-                exportExcel.BKHD_Running(row, "");
-            }
-            exportExcel.BKHD_Header($"Hóa đơn đã được kê khai nhưng không có trên hệ thống của Tổng Cục Thuế ({((InvoiceViewModels)ListInvoicesYY.DataContext).Invoices.Count})");
-            foreach (var row in new ObservableCollection<HoaDon>(
-                from x in ((InvoiceViewModels)ListInvoicesYY.DataContext).Invoices
-                orderby x.ngayhd, x.nbmst, x.shdon
-                select x))
-            {
-                exportExcel.BKHD_Running(row, "");
-            }
+                // The flag is true only for filter Type 1, matching the column switch made in
+                // OnFilter.
+                var exportExcel = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, "BKHD", "Kết quả so sánh bảng kê", false);
+                exportExcel.Export2Excel_Start();
 
-            // Export2Excel_Stop has to follow every BKHD_Running call, and it runs before the
-            // culture is put back so the whole workbook is written under en-US.
-            exportExcel.Export2Excel_Stop();
+                // The section header carries the row count, so it must be taken from the same
+                // collection that is iterated below.
+                exportExcel.BKHD_Header($"Hóa đơn có trên hệ thống của Tổng Cục Thuế nhưng chưa được kê khai ({((InvoiceViewModels)ListInvoicesXX.DataContext).Invoices.Count})");
+                // The rows are sorted by invoice date, then by nbmst, then by invoice number. Sorting
+                // into a new collection leaves the on-screen grid order as it was.
+                foreach (var row in new ObservableCollection<HoaDon>(
+                    from x in ((InvoiceViewModels)ListInvoicesXX.DataContext).Invoices
+                    orderby x.ngayhd, x.nbmst, x.shdon
+                    select x))
+                {
+                    exportExcel.BKHD_Running(row, "");
+                }
+                exportExcel.BKHD_Header($"Hóa đơn đã được kê khai nhưng không có trên hệ thống của Tổng Cục Thuế ({((InvoiceViewModels)ListInvoicesYY.DataContext).Invoices.Count})");
+                foreach (var row in new ObservableCollection<HoaDon>(
+                    from x in ((InvoiceViewModels)ListInvoicesYY.DataContext).Invoices
+                    orderby x.ngayhd, x.nbmst, x.shdon
+                    select x))
+                {
+                    exportExcel.BKHD_Running(row, "");
+                }
+
+                // Export2Excel_Stop has to follow every BKHD_Running call, and it runs before the
+                // culture is put back so the whole workbook is written under en-US.
+                exportExcel.Export2Excel_Stop();
+            }
+            catch (Exception ex)
+            {
+                EZInstance.LogInfo(ex.Message);
+                error = ex;
+            }
 
             System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator = threadDecimalSeparator;
             System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberGroupSeparator = threadGroupSeparator;
@@ -277,7 +288,8 @@ namespace obrera.einvoice.Views
 
             // This message appears only after the export and the culture restore have both
             // finished.
-            MessageBox.Show("Đã thực hiện xong.", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBox.Show(error != null ? "Kết xuất excel không thành công!\n\nLý do: " + error.Message : "Đã thực hiện xong.",
+                "Thông báo", MessageBoxButton.OK, error != null ? MessageBoxImage.Error : MessageBoxImage.Information);
         }
 
         /// <summary>

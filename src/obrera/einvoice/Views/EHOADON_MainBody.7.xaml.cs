@@ -96,16 +96,17 @@ namespace obrera.einvoice.Views
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // The row number is reported only when the invoice-number cell has text. Otherwise
-                // the workbook is closed below and the rows read so far are still checked.
-                if (rowValues != null && !string.IsNullOrEmpty(rowValues.GetValue(1, (int)dataout.C[0] - 64).ToString().Trim()))
+                // A workbook that could not be opened or read reports why, and a failed row its
+                // number only when the invoice-number cell has text. Otherwise the workbook is
+                // closed below and the rows read so far are still checked.
+                if (rowValues == null || !string.IsNullOrEmpty(rowValues.GetValue(1, (int)dataout.C[0] - 64).ToString().Trim()))
                 {
                     application.Workbooks.Close();
                     application.Quit();
                     InvoiceModel.IsWaiting = false;
-                    MessageBox.Show("Hãy kiểm tra lại dòng số " + row.ToString() + ".\nSố hóa đơn là " + rowValues.GetValue(1, (int)dataout.C[0] - 64).ToString().Trim() + "!", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    MessageBox.Show(rowValues == null ? "Không mở được file excel bảng kê hóa đơn!\n\nLý do: " + ex.Message : "Hãy kiểm tra lại dòng số " + row.ToString() + ".\nSố hóa đơn là " + rowValues.GetValue(1, (int)dataout.C[0] - 64).ToString().Trim() + "!", "Thông báo", MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
                 }
             }

@@ -37,6 +37,9 @@ namespace obrera.einvoice.Views
 
             foreach (var inv in actual.Invoices)
             {
+                // A flag set by an earlier comparison is cleared, so only this run's differences
+                // show.
+                inv.qrcode = null;
                 var inv2 = elist.Search(inv);
                 if (inv2 == null)
                 {
