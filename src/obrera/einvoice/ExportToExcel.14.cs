@@ -21,9 +21,9 @@ namespace obrera.einvoice
                 XmlDocument xmldocument = new XmlDocument();
                 xmldocument.LoadXml(datainvoice);
                 // Duplicates are detected by name (Ten) and tax code. Two parties with the same
-                // name but different codes get a row each. If Ten is missing, this line throws to
-                // the caller and no row is written.
-                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
+                // name but different codes get a row each; a party without Ten is known by its
+                // tax code alone.
+                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten")?.InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
                 if (CodeItems.Contains(key))
                 {
                     return;

@@ -18,7 +18,7 @@ namespace obrera.einvoice
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(datainvoice);
                 // A party is known by its name and tax code together.
-                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten").InnerText + "|" + (doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST").InnerText : "");
+                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//Ten")?.InnerText + "|" + (doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + nmua + "//MST").InnerText : "");
                 if (CodeItems.Contains(key)) { return; }
                 else
                 {

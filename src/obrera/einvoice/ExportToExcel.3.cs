@@ -65,7 +65,7 @@ namespace obrera.einvoice
 
                 // Partners are deduplicated by name and tax code, so two partners with the same Ten
                 // but different tax codes each get a row.
-                string key = xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten").InnerText + "|" + (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST") != null ? xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST").InnerText : "");
+                string key = xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten")?.InnerText + "|" + (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST") != null ? xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST").InnerText : "");
                 if (this.CodeItems.Contains(key))
                     return;
                 // The key is recorded before any cell is written; a later failure is passed on to

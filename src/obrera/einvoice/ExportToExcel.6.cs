@@ -122,8 +122,8 @@ namespace obrera.einvoice
                 doc.LoadXml(datainvoice);
 
                 // The party name and MST are the dedup key, so two parties with the same Ten but
-                // different MST get a row each. A missing Ten node throws to the caller.
-                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText + "|" + ((doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null) ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
+                // different MST get a row each; a party without Ten is known by its MST alone.
+                string key = doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten")?.InnerText + "|" + ((doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null) ? doc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
                 if (CodeItems.Contains(key) == true) return;
                 CodeItems.Add(key);
 
