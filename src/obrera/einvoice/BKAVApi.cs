@@ -18,7 +18,7 @@ namespace obrera.einvoice
 
         static string EXMLTagToBeESigned = "inv:invoiceData";
 
-        [ThreadStatic] private static int Invoice_UAT_32_78;
+        [ThreadStatic] private static int InvoiceUAT;
         [ThreadStatic] static RemoteCommand remoteCmd;
 
         /// <summary>
@@ -55,7 +55,7 @@ namespace obrera.einvoice
             RemoteCmd = new RemoteCommand(BkavPartnerGUID, BkavPartnerToken);
 
             // Throws if EInvoiceUAT is missing or not an integer.
-            Invoice_UAT_32_78  = int.Parse(jData["EInvoiceUAT"].ToString());
+            InvoiceUAT  = int.Parse(jData["EInvoiceUAT"].ToString());
             if ((int)jData["Type"] == 9)
             {
                 
@@ -85,7 +85,7 @@ namespace obrera.einvoice
                 xmldoc.LoadXml(InvXmlItem.DataXML);
                 // Mode 32 signs the element named by EXMLTagToBeESigned; every other value appends
                 // a detached signature under DSCKS/NBan.
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                 {
                     // Throws if the tag is missing, since the index yields null and the cast then
                     // fails.

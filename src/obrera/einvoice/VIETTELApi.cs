@@ -15,7 +15,7 @@ namespace obrera.einvoice {
     public static class VIETTELApi {
         [ThreadStatic] static string URL, URL_Token, UserName, Password;
         [ThreadStatic] static string access_Token;
-        [ThreadStatic] static int Invoice_UAT_32_78;
+        [ThreadStatic] static int InvoiceUAT;
 
         /// <summary>
         /// Mode 32 yields a Base64 "user:password" string for Basic auth; any other mode performs a
@@ -24,7 +24,7 @@ namespace obrera.einvoice {
         /// </summary>
         static string Access_Token {
             get {
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     access_Token = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(UserName + ":" + Password));
                 else
                     access_Token = Token();
@@ -68,11 +68,11 @@ namespace obrera.einvoice {
             var json = JsonConvert.DeserializeObject<JObject>(data);
             // EInvoiceUAT selects the mode: 32 uses Basic auth and the bare base path; any other
             // value uses the cookie token and the "/services/einvoiceapplication/api" prefix.
-            Invoice_UAT_32_78 = int.Parse(json["EInvoiceUAT"].ToString());
+            InvoiceUAT = int.Parse(json["EInvoiceUAT"].ToString());
             UserName = json["EWebserviceUsername"].ToString();
             Password = json["EWebservicePassword"].ToString();
             URL_Token = json["Url"].ToString();
-            URL = new Uri(new Uri(URL_Token), (Invoice_UAT_32_78 == 32 ? "" : "/services/einvoiceapplication/api") + "/InvoiceAPI/InvoiceWS/").ToString();
+            URL = new Uri(new Uri(URL_Token), (InvoiceUAT == 32 ? "" : "/services/einvoiceapplication/api") + "/InvoiceAPI/InvoiceWS/").ToString();
 
             // Type 9 downloads a file, -1 cancels, and every other value, including unknown ones,
             // issues an invoice.
@@ -216,7 +216,7 @@ namespace obrera.einvoice {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(pzUrl);
                 request.ContentType = pzContentType;
                 request.Method = pzMethod;
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     request.Headers.Add("Authorization", "Basic " + pzAuthorization);
                 else
                     request.Headers.Add("Cookie", pzAuthorization);
@@ -272,7 +272,7 @@ namespace obrera.einvoice {
         /// </summary>
         static void InitiateSSLTrust() {
             try {
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     ServicePointManager.ServerCertificateValidationCallback = (req, cert, chain, error) => error == SslPolicyErrors.None;
                 else { 
                     ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls
