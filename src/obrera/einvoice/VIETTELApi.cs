@@ -91,22 +91,22 @@ namespace obrera.einvoice {
         }
         /// <summary>
         /// Returns JSON with Type=false and Error, or Type=true with the invoice result; PostApi
-        /// puts transport errors in its return value and the response body in statusCode.
+        /// puts transport errors in its return value and the response body in its out value.
         /// </summary>
         static string Publish(JObject data) {
             dynamic result = new { };
             var strResult = "";
-            var statusCode = "";
+            var response = "";
             var Type_Execute = true;
             // Token flow has two steps: the server hashes the invoice built with this
             // certificate's serial, the hash is signed locally, then the signature is sent back
             // for the same tax code.
             if (int.Parse(data["USBToken"].ToString()) == 1) {
-                dynamic findata = JsonConvert.DeserializeObject<JObject>(data["XMLData"].ToString());
+                dynamic invoice = JsonConvert.DeserializeObject<JObject>(data["XMLData"].ToString());
                 // The serial in the invoice must belong to the same certificate used in SignHash
                 // below, or the server's hash will not match the signature.
-                findata["generalInvoiceInfo"]["certificateSerial"] = EZInstance.UserCertificate.GetSerialNumberString();
-                strResult = PostApi(URL + $"createInvoiceUsbTokenGetHash/{data["TaxCode"].ToString()}", JsonConvert.SerializeObject(findata), Access_Token, "POST", "application/json", out statusCode);
+                invoice["generalInvoiceInfo"]["certificateSerial"] = EZInstance.UserCertificate.GetSerialNumberString();
+                strResult = PostApi(URL + $"createInvoiceUsbTokenGetHash/{data["TaxCode"].ToString()}", JsonConvert.SerializeObject(invoice), Access_Token, "POST", "application/json", out response);
                 if (!string.IsNullOrEmpty(strResult)) {
                     Type_Execute = false;
                     result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenGetHash)!"};
@@ -115,7 +115,7 @@ namespace obrera.einvoice {
                 if (Type_Execute) {
                     // res stays null when the first call failed; the later block only reads it
                     // while Type_Execute is still true.
-                    res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+                    res = JsonConvert.DeserializeObject<Vresult>(response);
                     // A reply without a result has no hash to sign and is a failure too.
                     if (res.errorCode != null || res.result == null) {
                         Type_Execute = false;
@@ -131,13 +131,13 @@ namespace obrera.einvoice {
                     };
                     strResult = PostApi(URL + $"createInvoiceUsbTokenInsertSignature/{data["TaxCode"].ToString()}",
                         JsonConvert.SerializeObject(info),
-                        Access_Token, "POST", "application/json", out statusCode);
+                        Access_Token, "POST", "application/json", out response);
                 }
             }
             else
                 strResult = PostApi(URL + $"createInvoice/{data["TaxCode"].ToString()}",
                     data["XMLData"].ToString(),
-                    Access_Token, "POST", "application/json", out statusCode);
+                    Access_Token, "POST", "application/json", out response);
 
             // Type_Execute is checked so an error from the hash step is not overwritten by this
             // one.
@@ -146,7 +146,7 @@ namespace obrera.einvoice {
                 result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenInsertSignature or createInvoice)!" };
             }
             if (Type_Execute) {
-                Vresult res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+                Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 // A missing result is treated as failure here, unlike Cancel, which only checks
                 // errorCode.
                 if (res.errorCode != null || res.result == null) {
@@ -162,20 +162,20 @@ namespace obrera.einvoice {
         static string Cancel(JObject data) {
             dynamic result = new { };
             var strResult = "";
-            var statusCode = "";
+            var response = "";
             var Type_Execute = true;
 
             // The XMLData value is sent unchanged as a form-encoded body, so it must already be
             // encoded by the caller.
             strResult = PostApi(URL + $"cancelTransactionInvoice",
                 data["XMLData"].ToString(),
-                Access_Token, "POST", "application/x-www-form-urlencoded", out statusCode);
+                Access_Token, "POST", "application/x-www-form-urlencoded", out response);
             if (!string.IsNullOrEmpty(strResult)) {
                 Type_Execute = false;
                 result = new { Type = false, Error = $"{ strResult} (cancelTransactionInvoice)!" };
             }
             if (Type_Execute) {
-                Vresult res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+                Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 if (res.errorCode != null) {
                     result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi xóa bỏ hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!" };
                 }
@@ -225,8 +225,7 @@ namespace obrera.einvoice {
                 // No request stream is opened for empty data, so the request goes without a body.
                 if (!string.IsNullOrEmpty(pzData)) {
                     using (StreamWriter swJSONPayload = new StreamWriter(request.GetRequestStream())) {
-                        var jSONPayload = pzData;
-                        swJSONPayload.Write(jSONPayload);
+                        swJSONPayload.Write(pzData);
                         swJSONPayload.Flush();
                         swJSONPayload.Close();
                     }
