@@ -47,63 +47,62 @@ namespace obrera.einvoice
             string dataout = "";
             // The request is a JSON object. See the example above for the fields; Url, Pattern and
             // Serial are also read.
-            JObject data2 = JsonConvert.DeserializeObject<JObject>(data);
+            JObject request = JsonConvert.DeserializeObject<JObject>(data);
             // HTTPS binding, so "Url" must use the https scheme.
             BasicHttpsBinding basicHttpBinding = new BasicHttpsBinding();
             basicHttpBinding.MaxBufferSize = int.MaxValue;
             basicHttpBinding.MaxBufferPoolSize = int.MaxValue;
-            // 2147483647 equals int.MaxValue, which lifts the size limit for large invoice batches
-            // and PDF downloads.
-            basicHttpBinding.MaxReceivedMessageSize = 2147483647;
+            // int.MaxValue lifts the size limit for large invoice batches and PDF downloads.
+            basicHttpBinding.MaxReceivedMessageSize = int.MaxValue;
 
             // Download (Type 9) is checked before USBToken, so it always goes to the portal
             // service whatever the token flag says. The casts here run outside any try block: a
             // missing or non-numeric Type or USBToken throws to the caller instead of becoming a
             // JSON error.
-            if ((int)data2["Type"] == 9)
+            if ((int)request["Type"] == 9)
             {
-                EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "Portalservice.asmx"));
+                EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "Portalservice.asmx"));
                 PortalServiceSoapClient client = new PortalServiceSoapClient(basicHttpBinding, edpt);
-                dataout = await DownloadPDFWithToken(client, data2);
+                dataout = await DownloadPDFWithToken(client, request);
                 await client.CloseAsync();
                 return dataout;
             }
             // USBToken 0 selects server-side operations that take the invoice XML directly. Any
             // other value selects the hash, sign and submit flow.
-            if ((int)data2["USBToken"] == 0)
+            if ((int)request["USBToken"] == 0)
             {
                 // Type 4 (paper invoice) does nothing in either branch, so it returns an empty
                 // string rather than JSON.
-                if ((int)data2["Type"] == 0)
+                if ((int)request["Type"] == 0)
                 {
                     //  - Tạo lô hóa đơn và xuất Invoice ở Windows Service
-                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "PublishService.asmx"));
+                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "PublishService.asmx"));
                     PublishServiceSoapClient client = new PublishServiceSoapClient(basicHttpBinding, edpt);
-                    dataout = await Publish(client, data2);
+                    dataout = await Publish(client, request);
                     await client.CloseAsync();
                 }
-                else if ((int)data2["Type"] == 1)
+                else if ((int)request["Type"] == 1)
                 {   // Điều chỉnh hóa đơn
-                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "BusinessService.asmx"));
+                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "BusinessService.asmx"));
                     BusinessServiceSoapClient client = new BusinessServiceSoapClient(basicHttpBinding, edpt);
-                    dataout = await Adjust(client, data2);
+                    dataout = await Adjust(client, request);
                     await client.CloseAsync();
                 }
-                else if ((int)data2["Type"] == 2 || (int)data2["Type"] == 3)
+                else if ((int)request["Type"] == 2 || (int)request["Type"] == 3)
                 {    // Thay thế hóa đơn, Thay thế hóa đơn có điều chỉnh
-                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "BusinessService.asmx"));
+                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "BusinessService.asmx"));
                     BusinessServiceSoapClient client = new BusinessServiceSoapClient(basicHttpBinding, edpt);
-                    dataout = await Replace(client, data2);
+                    dataout = await Replace(client, request);
                     await client.CloseAsync();
                 }
-                else if ((int)data2["Type"] == 4)
+                else if ((int)request["Type"] == 4)
                 {    // Bỏ qua hóa đơn giấy
                 }
-                else if ((int)data2["Type"] == -1)
+                else if ((int)request["Type"] == -1)
                 {   // Hủy hóa đơn    
-                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "BusinessService.asmx"));
+                    EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "BusinessService.asmx"));
                     BusinessServiceSoapClient client = new BusinessServiceSoapClient(basicHttpBinding, edpt);
-                    dataout = await Cancel(client, data2);
+                    dataout = await Cancel(client, request);
                     await client.CloseAsync();
                 }
             }
@@ -111,29 +110,29 @@ namespace obrera.einvoice
             {
                 // One client serves the whole token operation, including any rollback, and is
                 // closed only after the chosen operation finishes.
-                EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(data2["Url"].ToString()), "PublishService.asmx"));
+                EndpointAddress edpt = new EndpointAddress(new Uri(new Uri(request["Url"].ToString()), "PublishService.asmx"));
                 PublishServiceSoapClient client = new PublishServiceSoapClient(basicHttpBinding, edpt);
 
                 // All token operations go through the publish service, unlike the non-token path,
                 // which uses the business service for adjust and replace.
-                if ((int)data2["Type"] == 0)
+                if ((int)request["Type"] == 0)
                 {   // - Lấy giá trị hash -> Ký -> Import va publish
-                    dataout = await PublishWithToken(client, data2);
+                    dataout = await PublishWithToken(client, request);
                 }
-                else if ((int)data2["Type"] == 4)
+                else if ((int)request["Type"] == 4)
                 {    // Bỏ qua hóa đơn giấy
                 }
                 else
                 {   // Điều chỉnh|Thay thế|Thay thế có điều chỉnh    
                     // In the token branch, every Type other than 0, 4 and -1 goes to
                     // adjust/replace, including values outside 1 to 3.
-                    if ((int)data2["Type"] != -1)
+                    if ((int)request["Type"] != -1)
                     {
-                        dataout = await ReplaceAndAdjustWithToken(client, data2);
+                        dataout = await ReplaceAndAdjustWithToken(client, request);
                     }
-                    else if ((int)data2["Type"] == -1)
+                    else if ((int)request["Type"] == -1)
                     {   //hủy
-                        dataout = await CancelWithToken(client, data2);
+                        dataout = await CancelWithToken(client, request);
                     }
                 }
                 await client.CloseAsync();
