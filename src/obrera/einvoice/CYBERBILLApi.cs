@@ -140,22 +140,22 @@ namespace obrera.einvoice
             // its caller's thread (nothing in it is awaited), so concurrent calls keep their own.
             string response = "";
 
-            JObject mau78 = JsonConvert.DeserializeObject<JObject>(data);
+            JObject request = JsonConvert.DeserializeObject<JObject>(data);
 
-            URL = ((string)mau78["Url"]);
+            URL = ((string)request["Url"]);
 
-            MST = ((string)mau78["TaxCode"]);
+            MST = ((string)request["TaxCode"]);
 
-            UserName = ((string)mau78["EWebserviceUsername"]);
+            UserName = ((string)request["EWebserviceUsername"]);
 
-            Password = ((string)mau78["EWebservicePassword"]);
+            Password = ((string)request["EWebservicePassword"]);
 
             // Each call logs in afresh, so another account or an expired token is never reused.
             access_Token = null;
 
             // A missing or non-numeric Type throws here before any request is sent. Type 9
             // downloads a PDF, -1 cancels, and every other value publishes.
-            switch ((int)mau78["Type"])
+            switch ((int)request["Type"])
 
             {
 
@@ -163,7 +163,7 @@ namespace obrera.einvoice
 
                     //Tải PDF
 
-                    response = DownloadPDF(mau78);
+                    response = DownloadPDF(request);
 
                     break;
 
@@ -173,7 +173,7 @@ namespace obrera.einvoice
 
                     //Hủy
 
-                    response = Cancel(mau78);
+                    response = Cancel(request);
 
                     break;
 
@@ -183,7 +183,7 @@ namespace obrera.einvoice
 
                     //Phát hành
 
-                    response = Publish(mau78);
+                    response = Publish(request);
 
                     break;
 
