@@ -46,18 +46,18 @@ namespace obrera.einvoice
                 {
                     try
                     {
-                        string id_content = "";
+                        string fileName = "";
                         System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
                         openFileDialog.Filter = "JSON Files (*.json)|*.json";
                         if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
-                            id_content = openFileDialog.FileName;
+                            fileName = openFileDialog.FileName;
                         }
                         else
                         {
                             return;
                         }
-                        dynamic data_file = JsonConvert.DeserializeObject<object>(System.IO.File.ReadAllText(id_content));
+                        dynamic data_file = JsonConvert.DeserializeObject<object>(System.IO.File.ReadAllText(fileName));
                         if (data_file["InvoiceType"] != 0)
                         {
                             System.Windows.Forms.MessageBox.Show(new System.Windows.Forms.Form { TopMost = true }, "Chức năng chỉ thực hiện với hóa đơn điện tử đầu vào!", "Thông báo", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -65,11 +65,11 @@ namespace obrera.einvoice
                         else
                         {
                             dynamic data_send = JsonConvert.DeserializeObject<object>(datain);
-                            Views.EHOADON_InvoiceSending x = new Views.EHOADON_InvoiceSending(data_send["AccountCode"].ToString(), data_send["DatabaseName"].ToString(), data_send["SubsidiaryCode"].ToString());
-                            x.RestoreData(data_file);
-                            x.Show();
-                            x.Activate();
-                            x.Focus();
+                            Views.EHOADON_InvoiceSending window = new Views.EHOADON_InvoiceSending(data_send["AccountCode"].ToString(), data_send["DatabaseName"].ToString(), data_send["SubsidiaryCode"].ToString());
+                            window.RestoreData(data_file);
+                            window.Show();
+                            window.Activate();
+                            window.Focus();
                         }
                     }
                     catch (Exception ex)
