@@ -63,7 +63,7 @@ namespace obrera.einvoice
             dynamic result = new { };
             string status = "";
             string json = "";
-            bool flag = true;
+            bool isSuccess = true;
             if ((int)data["USBToken"] == 1) //USBToken
             {
                 //step 1 gui tinh xml tao digest
@@ -77,12 +77,12 @@ namespace obrera.einvoice
                 // appended to both endpoint paths.
                 string type = (int)data["Type"] == 0 ? "Importation" : (int)data["Type"] == 1 ? "Replacement" : "Adjustment";
                 string outjson = string.Empty;
-                // When the digest request fails, flag turns false and result carries the error, so
+                // When the digest request fails, isSuccess turns false and result carries the error, so
                 // the later steps are skipped and only that message is returned.
                 status = PostApi("/api/publish/externalGetDigestFor" + type, JsonConvert.SerializeObject(req1), out outjson);
                 if (!string.IsNullOrEmpty(status))
                 {
-                    flag = false;
+                    isSuccess = false;
                     result = new
                     {
                         Success = false,
@@ -90,7 +90,7 @@ namespace obrera.einvoice
                     };
                 }
                 EInvoiceOutput DigestOutput = null;
-                if (flag)
+                if (isSuccess)
                 {
                     DigestOutput = JsonConvert.DeserializeObject<EInvoiceOutput>(outjson) ?? new EInvoiceOutput();
                     // The provider reports success as Status 2. Any other value stops the token
@@ -98,7 +98,7 @@ namespace obrera.einvoice
                     // example "... (Code = 3)!".
                     if(DigestOutput.Status != 2)
                     {
-                        flag = false;
+                        isSuccess = false;
                         result = new
                         {
                             Success = false,
@@ -106,7 +106,7 @@ namespace obrera.einvoice
                         };
                     }
                 }
-                if (flag)
+                if (isSuccess)
                 {
                     //step 2 gui progress step 1 de tra ve ket qua
                     EInvoiceSignInput req2 = new EInvoiceSignInput(
@@ -130,18 +130,18 @@ namespace obrera.einvoice
                 status = PostApi("api/publish/importAndPublishInvoice", JsonConvert.SerializeObject(req1), out json);
             }
 
-            // This check uses flag, so a failure already recorded in step 1 is not overwritten by
+            // This check uses isSuccess, so a failure already recorded in step 1 is not overwritten by
             // this more generic endpoint message.
-            if (flag && !string.IsNullOrEmpty(status))
+            if (isSuccess && !string.IsNullOrEmpty(status))
             {
-                flag = false;
+                isSuccess = false;
                 result = new
                 {
                     Success = false,
                     Message = status + " (externalWrapAndLaunch or importAndPublishInvoice)!"
                 };
             }
-            if (flag)
+            if (isSuccess)
             {
                 EInvoiceOutput op = JsonConvert.DeserializeObject<EInvoiceOutput>(json) ?? new EInvoiceOutput();
                 if (op.Status != 2)
@@ -164,20 +164,20 @@ namespace obrera.einvoice
         {
             dynamic result = new { };
             string status = "";
-            bool flag = true;
+            bool isSuccess = true;
             EInvoiceInput req1 = new EInvoiceInput(null, data["Pattern"].ToString(), data["Serial"].ToString(), data["IKey"].ToString());
             string outjson = string.Empty;
             status = PostApi("api/business/cancelInvoice", JsonConvert.SerializeObject(req1), out outjson);
             if (!string.IsNullOrEmpty(status))
             {
-                flag = false;
+                isSuccess = false;
                 result = new
                 {
                     Success = false,
                     Message = status + " (cancelInvoice)!"
                 };
             }
-            if (flag)
+            if (isSuccess)
             {
                 // When status is empty, the response was HTTP 200. An empty body is reported as an
                 // unknown error, not as success.
@@ -211,7 +211,7 @@ namespace obrera.einvoice
         {
             dynamic result = new { };
             string status = "";
-            bool flag = true;
+            bool isSuccess = true;
             var req = new
             {
                 IKey = data["IKey"].ToString(),
@@ -222,7 +222,7 @@ namespace obrera.einvoice
             status = DownloadPDF("api/publish/getInvoicePdf", JsonConvert.SerializeObject(req), out outstring);
             if (!string.IsNullOrEmpty(status))
             {
-                flag = false;
+                isSuccess = false;
                 result = new
                 {
                     Success = false,
@@ -231,13 +231,13 @@ namespace obrera.einvoice
             }
             // A successful download is signalled only by non-empty content. Message then holds the
             // PDF as Base64 text, not a status string.
-            if(flag && !string.IsNullOrEmpty(outstring))
+            if(isSuccess && !string.IsNullOrEmpty(outstring))
                 result = new
                 {
                     Success = true,
                     Message = outstring
                 };
-            else if (flag)
+            else if (isSuccess)
                 result = new
                 {
                     Success = false,
