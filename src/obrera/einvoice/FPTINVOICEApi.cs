@@ -57,7 +57,7 @@ namespace obrera.einvoice
             string strResult = "";
             string response = "";
             JObject res = null;
-            bool Type_Execute = true;
+            bool isSuccess = true;
             string operation = "publish";
             if (int.Parse(data["USBToken"].ToString()) == 1)
             {
@@ -69,25 +69,25 @@ namespace obrera.einvoice
                 }), out response);
                 if (!string.IsNullOrEmpty(strResult))
                 {
-                    Type_Execute = false;
+                    isSuccess = false;
                     result = new { success = false, message = $"{strResult} (hash)!" };
                 }
-                if (Type_Execute)
+                if (isSuccess)
                 {
                     res = JsonConvert.DeserializeObject<JObject>(response);
                     if ((int)res["code"] != 0)
                     {
-                        Type_Execute = false;
+                        isSuccess = false;
                         result = new { success = false, message = CodeMessage(res, "Đã có lỗi khi phát hành hóa đơn") };
                     }
                 }
-                if (Type_Execute)
+                if (isSuccess)
                 {
                     string signature = EZInstance.SignHash((string)res["data"]["hash"], EZInstance.UserCertificate.SerialNumber);
                     // A client-side code (ERR:-1, ERR:-2, ERR:-3) or an empty value means nothing was signed.
                     if (signature.Contains("ERR:-") || "".Equals(signature))
                     {
-                        Type_Execute = false;
+                        isSuccess = false;
                         result = new { success = false, message = "Lỗi không xác định (" + signature + ")!" };
                     }
                     else
@@ -109,13 +109,13 @@ namespace obrera.einvoice
                     xmlData = data["XMLData"].ToString()
                 }), out response);
 
-            // Type_Execute keeps an error of the hash step from being overwritten here.
-            if (Type_Execute && !string.IsNullOrEmpty(strResult))
+            // isSuccess keeps an error of the hash step from being overwritten here.
+            if (isSuccess && !string.IsNullOrEmpty(strResult))
             {
-                Type_Execute = false;
+                isSuccess = false;
                 result = new { success = false, message = $"{strResult} ({operation})!" };
             }
-            if (Type_Execute)
+            if (isSuccess)
             {
                 res = JsonConvert.DeserializeObject<JObject>(response);
                 if ((int)res["code"] != 0)

@@ -97,7 +97,7 @@ namespace obrera.einvoice {
             dynamic result = new { };
             var strResult = "";
             var response = "";
-            var Type_Execute = true;
+            var isSuccess = true;
             // Token flow has two steps: the server hashes the invoice built with this
             // certificate's serial, the hash is signed locally, then the signature is sent back
             // for the same tax code.
@@ -108,21 +108,21 @@ namespace obrera.einvoice {
                 invoice["generalInvoiceInfo"]["certificateSerial"] = EZInstance.UserCertificate.GetSerialNumberString();
                 strResult = PostApi(URL + $"createInvoiceUsbTokenGetHash/{data["TaxCode"].ToString()}", JsonConvert.SerializeObject(invoice), Access_Token, "POST", "application/json", out response);
                 if (!string.IsNullOrEmpty(strResult)) {
-                    Type_Execute = false;
+                    isSuccess = false;
                     result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenGetHash)!"};
                 }
                 Vresult res = null;
-                if (Type_Execute) {
+                if (isSuccess) {
                     // res stays null when the first call failed; the later block only reads it
-                    // while Type_Execute is still true.
+                    // while isSuccess is still true.
                     res = JsonConvert.DeserializeObject<Vresult>(response);
                     // A reply without a result has no hash to sign and is a failure too.
                     if (res.errorCode != null || res.result == null) {
-                        Type_Execute = false;
+                        isSuccess = false;
                         result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi phát hành hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!"};
                     }
                 }
-                if (Type_Execute) {
+                if (isSuccess) {
                     Vsigned info = new Vsigned() {
                         supplierTaxCode = data["TaxCode"].ToString(),
                         templateCode = data["TemplateCode"].ToString(),
@@ -139,13 +139,13 @@ namespace obrera.einvoice {
                     data["XMLData"].ToString(),
                     Access_Token, "POST", "application/json", out response);
 
-            // Type_Execute is checked so an error from the hash step is not overwritten by this
+            // isSuccess is checked so an error from the hash step is not overwritten by this
             // one.
-            if (Type_Execute && !string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+            if (isSuccess && !string.IsNullOrEmpty(strResult)) {
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenInsertSignature or createInvoice)!" };
             }
-            if (Type_Execute) {
+            if (isSuccess) {
                 Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 // A missing result is treated as failure here, unlike Cancel, which only checks
                 // errorCode.
@@ -163,7 +163,7 @@ namespace obrera.einvoice {
             dynamic result = new { };
             var strResult = "";
             var response = "";
-            var Type_Execute = true;
+            var isSuccess = true;
 
             // The XMLData value is sent unchanged as a form-encoded body, so it must already be
             // encoded by the caller.
@@ -171,10 +171,10 @@ namespace obrera.einvoice {
                 data["XMLData"].ToString(),
                 Access_Token, "POST", "application/x-www-form-urlencoded", out response);
             if (!string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (cancelTransactionInvoice)!" };
             }
-            if (Type_Execute) {
+            if (isSuccess) {
                 Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 if (res.errorCode != null) {
                     result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi xóa bỏ hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!" };
@@ -186,17 +186,17 @@ namespace obrera.einvoice {
         }
         static string DownloadPDF(JObject data) {
             dynamic result = new { };
-            var Type_Execute = true;
+            var isSuccess = true;
             string Response = string.Empty;
 
             var strResult = PostApi(URL + $"createExchangeInvoiceFile",
                 data["XMLData"].ToString(),
                 Access_Token, "POST", "application/x-www-form-urlencoded", out Response);
             if (!string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (createExchangeInvoiceFile)!" };
             }
-            if (Type_Execute) {
+            if (isSuccess) {
                 PDFFileResponse res = JsonConvert.DeserializeObject<PDFFileResponse>(Response);
                 if (res.errorCode != null) {
                     result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi tải hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!" };
