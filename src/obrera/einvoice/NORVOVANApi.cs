@@ -316,9 +316,9 @@ namespace obrera.einvoice
                     // SelectSingleNode returns null and the catch reports ERR:5.
                     if ((bool)data["SignAtClient"])
                     {
-                        XmlDocument xml1 = new XmlDocument();
-                        xml1.LoadXml(s2.Body.getHashInvWithTokenResult);
-                        XmlNodeList nodes = xml1.SelectNodes("Invoices/Inv");
+                        XmlDocument hashXml = new XmlDocument();
+                        hashXml.LoadXml(s2.Body.getHashInvWithTokenResult);
+                        XmlNodeList nodes = hashXml.SelectNodes("Invoices/Inv");
                         // The signed batch starts with the certificate serial, so the server can
                         // match the signatures to the registered certificate (see ERR:23/24 in the
                         // dictionary).
@@ -465,9 +465,9 @@ namespace obrera.einvoice
                 {
                     if ((bool)data["SignAtClient"])
                     {
-                        XmlDocument xml1 = new XmlDocument();
-                        xml1.LoadXml(s2.Body.getHashInvWithTokenResult);
-                        XmlNodeList nodes = xml1.SelectNodes("Invoices/Inv");
+                        XmlDocument hashXml = new XmlDocument();
+                        hashXml.LoadXml(s2.Body.getHashInvWithTokenResult);
+                        XmlNodeList nodes = hashXml.SelectNodes("Invoices/Inv");
 
                         // The old invoice identity comes from the Token field rather than XMLData,
                         // so Token has a different meaning here than in publishing.
