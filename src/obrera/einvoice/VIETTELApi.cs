@@ -15,7 +15,7 @@ namespace obrera.einvoice {
     public static class VIETTELApi {
         [ThreadStatic] static string URL, URL_Token, UserName, Password;
         [ThreadStatic] static string access_Token;
-        [ThreadStatic] static int Invoice_UAT_32_78;
+        [ThreadStatic] static int InvoiceUAT;
 
         /// <summary>
         /// Mode 32 yields a Base64 "user:password" string for Basic auth; any other mode performs a
@@ -24,7 +24,7 @@ namespace obrera.einvoice {
         /// </summary>
         static string Access_Token {
             get {
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     access_Token = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(UserName + ":" + Password));
                 else
                     access_Token = Token();
@@ -68,11 +68,11 @@ namespace obrera.einvoice {
             var json = JsonConvert.DeserializeObject<JObject>(data);
             // EInvoiceUAT selects the mode: 32 uses Basic auth and the bare base path; any other
             // value uses the cookie token and the "/services/einvoiceapplication/api" prefix.
-            Invoice_UAT_32_78 = int.Parse(json["EInvoiceUAT"].ToString());
+            InvoiceUAT = int.Parse(json["EInvoiceUAT"].ToString());
             UserName = json["EWebserviceUsername"].ToString();
             Password = json["EWebservicePassword"].ToString();
             URL_Token = json["Url"].ToString();
-            URL = new Uri(new Uri(URL_Token), (Invoice_UAT_32_78 == 32 ? "" : "/services/einvoiceapplication/api") + "/InvoiceAPI/InvoiceWS/").ToString();
+            URL = new Uri(new Uri(URL_Token), (InvoiceUAT == 32 ? "" : "/services/einvoiceapplication/api") + "/InvoiceAPI/InvoiceWS/").ToString();
 
             // Type 9 downloads a file, -1 cancels, and every other value, including unknown ones,
             // issues an invoice.
@@ -91,38 +91,38 @@ namespace obrera.einvoice {
         }
         /// <summary>
         /// Returns JSON with Type=false and Error, or Type=true with the invoice result; PostApi
-        /// puts transport errors in its return value and the response body in statusCode.
+        /// puts transport errors in its return value and the response body in its out value.
         /// </summary>
         static string Publish(JObject data) {
             dynamic result = new { };
             var strResult = "";
-            var statusCode = "";
-            var Type_Execute = true;
+            var response = "";
+            var isSuccess = true;
             // Token flow has two steps: the server hashes the invoice built with this
             // certificate's serial, the hash is signed locally, then the signature is sent back
             // for the same tax code.
             if (int.Parse(data["USBToken"].ToString()) == 1) {
-                dynamic findata = JsonConvert.DeserializeObject<JObject>(data["XMLData"].ToString());
+                dynamic invoice = JsonConvert.DeserializeObject<JObject>(data["XMLData"].ToString());
                 // The serial in the invoice must belong to the same certificate used in SignHash
                 // below, or the server's hash will not match the signature.
-                findata["generalInvoiceInfo"]["certificateSerial"] = EZInstance.UserCertificate.GetSerialNumberString();
-                strResult = PostApi(URL + $"createInvoiceUsbTokenGetHash/{data["TaxCode"].ToString()}", JsonConvert.SerializeObject(findata), Access_Token, "POST", "application/json", out statusCode);
+                invoice["generalInvoiceInfo"]["certificateSerial"] = EZInstance.UserCertificate.GetSerialNumberString();
+                strResult = PostApi(URL + $"createInvoiceUsbTokenGetHash/{data["TaxCode"].ToString()}", JsonConvert.SerializeObject(invoice), Access_Token, "POST", "application/json", out response);
                 if (!string.IsNullOrEmpty(strResult)) {
-                    Type_Execute = false;
+                    isSuccess = false;
                     result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenGetHash)!"};
                 }
                 Vresult res = null;
-                if (Type_Execute) {
+                if (isSuccess) {
                     // res stays null when the first call failed; the later block only reads it
-                    // while Type_Execute is still true.
-                    res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+                    // while isSuccess is still true.
+                    res = JsonConvert.DeserializeObject<Vresult>(response);
                     // A reply without a result has no hash to sign and is a failure too.
                     if (res.errorCode != null || res.result == null) {
-                        Type_Execute = false;
+                        isSuccess = false;
                         result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi phát hành hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!"};
                     }
                 }
-                if (Type_Execute) {
+                if (isSuccess) {
                     Vsigned info = new Vsigned() {
                         supplierTaxCode = data["TaxCode"].ToString(),
                         templateCode = data["TemplateCode"].ToString(),
@@ -131,22 +131,22 @@ namespace obrera.einvoice {
                     };
                     strResult = PostApi(URL + $"createInvoiceUsbTokenInsertSignature/{data["TaxCode"].ToString()}",
                         JsonConvert.SerializeObject(info),
-                        Access_Token, "POST", "application/json", out statusCode);
+                        Access_Token, "POST", "application/json", out response);
                 }
             }
             else
                 strResult = PostApi(URL + $"createInvoice/{data["TaxCode"].ToString()}",
                     data["XMLData"].ToString(),
-                    Access_Token, "POST", "application/json", out statusCode);
+                    Access_Token, "POST", "application/json", out response);
 
-            // Type_Execute is checked so an error from the hash step is not overwritten by this
+            // isSuccess is checked so an error from the hash step is not overwritten by this
             // one.
-            if (Type_Execute && !string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+            if (isSuccess && !string.IsNullOrEmpty(strResult)) {
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (createInvoiceUsbTokenInsertSignature or createInvoice)!" };
             }
-            if (Type_Execute) {
-                Vresult res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+            if (isSuccess) {
+                Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 // A missing result is treated as failure here, unlike Cancel, which only checks
                 // errorCode.
                 if (res.errorCode != null || res.result == null) {
@@ -162,20 +162,20 @@ namespace obrera.einvoice {
         static string Cancel(JObject data) {
             dynamic result = new { };
             var strResult = "";
-            var statusCode = "";
-            var Type_Execute = true;
+            var response = "";
+            var isSuccess = true;
 
             // The XMLData value is sent unchanged as a form-encoded body, so it must already be
             // encoded by the caller.
             strResult = PostApi(URL + $"cancelTransactionInvoice",
                 data["XMLData"].ToString(),
-                Access_Token, "POST", "application/x-www-form-urlencoded", out statusCode);
+                Access_Token, "POST", "application/x-www-form-urlencoded", out response);
             if (!string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (cancelTransactionInvoice)!" };
             }
-            if (Type_Execute) {
-                Vresult res = JsonConvert.DeserializeObject<Vresult>(statusCode);
+            if (isSuccess) {
+                Vresult res = JsonConvert.DeserializeObject<Vresult>(response);
                 if (res.errorCode != null) {
                     result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi xóa bỏ hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!" };
                 }
@@ -186,17 +186,17 @@ namespace obrera.einvoice {
         }
         static string DownloadPDF(JObject data) {
             dynamic result = new { };
-            var Type_Execute = true;
+            var isSuccess = true;
             string Response = string.Empty;
 
             var strResult = PostApi(URL + $"createExchangeInvoiceFile",
                 data["XMLData"].ToString(),
                 Access_Token, "POST", "application/x-www-form-urlencoded", out Response);
             if (!string.IsNullOrEmpty(strResult)) {
-                Type_Execute = false;
+                isSuccess = false;
                 result = new { Type = false, Error = $"{ strResult} (createExchangeInvoiceFile)!" };
             }
-            if (Type_Execute) {
+            if (isSuccess) {
                 PDFFileResponse res = JsonConvert.DeserializeObject<PDFFileResponse>(Response);
                 if (res.errorCode != null) {
                     result = new { Type = false, Error = string.IsNullOrEmpty(res.description) ? $"Đã có lỗi khi tải hóa đơn (Code = {res.errorCode})!" : $"{res.description} (Code = {res.errorCode})!" };
@@ -216,7 +216,7 @@ namespace obrera.einvoice {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(pzUrl);
                 request.ContentType = pzContentType;
                 request.Method = pzMethod;
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     request.Headers.Add("Authorization", "Basic " + pzAuthorization);
                 else
                     request.Headers.Add("Cookie", pzAuthorization);
@@ -225,8 +225,7 @@ namespace obrera.einvoice {
                 // No request stream is opened for empty data, so the request goes without a body.
                 if (!string.IsNullOrEmpty(pzData)) {
                     using (StreamWriter swJSONPayload = new StreamWriter(request.GetRequestStream())) {
-                        var jSONPayload = pzData;
-                        swJSONPayload.Write(jSONPayload);
+                        swJSONPayload.Write(pzData);
                         swJSONPayload.Flush();
                         swJSONPayload.Close();
                     }
@@ -272,7 +271,7 @@ namespace obrera.einvoice {
         /// </summary>
         static void InitiateSSLTrust() {
             try {
-                if (Invoice_UAT_32_78 == 32)
+                if (InvoiceUAT == 32)
                     ServicePointManager.ServerCertificateValidationCallback = (req, cert, chain, error) => error == SslPolicyErrors.None;
                 else { 
                     ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls
