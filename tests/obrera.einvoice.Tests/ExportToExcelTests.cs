@@ -9,7 +9,7 @@ using Xunit;
 
 namespace obrera.einvoice.Tests
 {
-    // The export as EHOADON_MainBody.3 drives it, on an en-US thread; the result is read back from the
+    // The export as EHOADON_MainBody.Export drives it, on an en-US thread; the result is read back from the
     // .xlsx the Excel stand-in saves when the sheet is handed to the user.
     public class ExportToExcelTests
     {
