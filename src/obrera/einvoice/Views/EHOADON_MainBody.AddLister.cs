@@ -24,7 +24,7 @@ using obrera.einvoice.Common;
 
 namespace obrera.einvoice.Views;
 
-public partial class EHOADON_MainBody : UserControl, IComponentConnector
+public partial class EHOADON_MainBody : UserControl
 {
 	/// <summary>
 	/// Async void because it is a WPF click handler; an exception thrown after the await is not
