@@ -70,8 +70,8 @@ namespace obrera.einvoice.Views
                 // Dropping the current export lister together with its panels means the move
                 // handlers do nothing until a new lister is chosen.
                 CurrentExportLister = null;
-                LabelSoftName.Content = SofwareName(FilterModel.ACSoftType);
-                // This builds the same names as SofwareName except for the fallback text, so a new
+                LabelSoftName.Content = SoftwareName(FilterModel.ACSoftType);
+                // This builds the same names as SoftwareName except for the fallback text, so a new
                 // AccountingSoftware value has to be added in both places.
                 ACTitle.Text = ((FilterModel.ACSoftType == AccountingSoftware.OBRERACloud) ? "3TCloud" : ((FilterModel.ACSoftType == AccountingSoftware.OBRERASoft) ? "3TSoft" : ((FilterModel.ACSoftType == AccountingSoftware.Misa) ? "Misa" : "Phần mềm khác"))) + " | Danh sách kết xuất excel";
                 // Type 1 shows the buyer's code and name; otherwise the seller's.
@@ -110,7 +110,7 @@ namespace obrera.einvoice.Views
             }
         }
 
-        private string SofwareName(AccountingSoftware software)
+        private string SoftwareName(AccountingSoftware software)
         {
             switch (software)
             {

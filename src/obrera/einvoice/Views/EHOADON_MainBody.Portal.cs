@@ -65,7 +65,7 @@ namespace obrera.einvoice.Views
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("ngayhd", ListSortDirection.Ascending));
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("nbmst", ListSortDirection.Ascending));
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("shdon", ListSortDirection.Ascending));
-            LabelSoftName.Content = SofwareName(FilterModel.ACSoftType);
+            LabelSoftName.Content = SoftwareName(FilterModel.ACSoftType);
             DownloadTimer = new DispatcherTimer();
             DownloadTimer.Tick += Download;
             _ = InitializeBrowser();

@@ -57,7 +57,7 @@ namespace obrera.einvoice.Views
                 InvoiceModel.Invoices = invoices;
                 // Remaining shows only the main list, for example 1234 is shown as "1,234".
                 LabelRemain.Content = string.Format("{0:n0}", InvoiceModel.Invoices.Count);
-                LabelSoftName.Content = SofwareName(FilterModel.ACSoftType);
+                LabelSoftName.Content = SoftwareName(FilterModel.ACSoftType);
                 BoxXmlCount.Visibility = Visibility.Hidden;
                 ButtonXmlImage.Visibility = Visibility.Visible;
                 // Sort by date, then seller tax code, then invoice number, the same order used for
