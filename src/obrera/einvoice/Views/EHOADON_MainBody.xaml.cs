@@ -38,9 +38,9 @@ namespace obrera.einvoice.Views
 
             var ngaybatdau = ConvertDate(FilterModel.RunningStartTime);
             var ngayketthuc = ConvertDate(FilterModel.RunningEndTime);
-            string x = EZInstance.ReadResource("OBRERACloudGetInvoice.js");
-            x = x + "\n\nOBRERACloudGetInvoice(" + FilterModel.Type + ", " + JsString("Bearer " + AccessToken) + ", " + JsString(AccessState) + ",'" + ngaybatdau + "','" + ngayketthuc + "', " + DownloadSize + ");";
-            await webView.ExecuteScriptAsync(x);
+            string script = EZInstance.ReadResource("OBRERACloudGetInvoice.js");
+            script = script + "\n\nOBRERACloudGetInvoice(" + FilterModel.Type + ", " + JsString("Bearer " + AccessToken) + ", " + JsString(AccessState) + ",'" + ngaybatdau + "','" + ngayketthuc + "', " + DownloadSize + ");";
+            await webView.ExecuteScriptAsync(script);
         }
 
         private string ConvertDate(DateTime? date)
@@ -130,18 +130,18 @@ namespace obrera.einvoice.Views
         #region XML
         private async void Download(HoaDon hoaDon, bool isPDF = false)
         {
-            string yx2 = EZInstance.ReadResource("OBRERACloudGetXML.js");
+            string script = EZInstance.ReadResource("OBRERACloudGetXML.js");
             // shdon and khmshdon go in unquoted as numbers. The string fields go through JsString.
-            yx2 = yx2 + "\n\nOBRERACloudGetXML(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", " + hoaDon.shdon + ", " + hoaDon.khmshdon + ", " + (isPDF ? "true" : "false") + ");";
-            var result = await webView.ExecuteScriptAsync(yx2);
+            script = script + "\n\nOBRERACloudGetXML(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", " + hoaDon.shdon + ", " + hoaDon.khmshdon + ", " + (isPDF ? "true" : "false") + ");";
+            await webView.ExecuteScriptAsync(script);
         }
 
         private async void DownloadQR(HoaDon hoaDon)
         {
-            string yx2 = EZInstance.ReadResource("OBRERACloudGetQRCode.js");
-            yx2 = yx2 + "\n\nOBRERACloudGetQRCode(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", "
+            string script = EZInstance.ReadResource("OBRERACloudGetQRCode.js");
+            script = script + "\n\nOBRERACloudGetQRCode(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", "
                 + hoaDon.shdon + ", " + hoaDon.khmshdon + ");";
-            var result = await webView.ExecuteScriptAsync(yx2);
+            await webView.ExecuteScriptAsync(script);
         }
         #endregion
         private void ButtonClose_MouseDown(Object sender, System.Windows.Input.MouseButtonEventArgs e)
