@@ -67,7 +67,7 @@ namespace obrera.einvoice.Views
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("shdon", ListSortDirection.Ascending));
             LabelSoftName.Content = SoftwareName(FilterModel.ACSoftType);
             DownloadTimer = new DispatcherTimer();
-            DownloadTimer.Tick += Download;
+            DownloadTimer.Tick += DownloadTimer_Tick;
             _ = InitializeBrowser();
         }
 
@@ -138,7 +138,7 @@ namespace obrera.einvoice.Views
                     case APIType.QRCode:
                         // The invoice's printed form is ready in the page; its XML comes next and
                         // then the page is printed to the PDF.
-                        Download(data["Key"].ToObject<HoaDon>(), true);
+                        DownloadXml(data["Key"].ToObject<HoaDon>(), true);
                         break;
                     case APIType.Error:
                         OnError(data, (string)data["Message"]);

@@ -100,7 +100,7 @@ namespace obrera.einvoice.Views
             }
         }
         #region Events
-        private void Download(object sender, EventArgs e)
+        private void DownloadTimer_Tick(object sender, EventArgs e)
         {
             // A count of zero or less means the list request has ended, so later ticks only stop
             // the timer.
@@ -128,7 +128,7 @@ namespace obrera.einvoice.Views
             Download();
         }
         #region XML
-        private async void Download(HoaDon hoaDon, bool isPDF = false)
+        private async void DownloadXml(HoaDon hoaDon, bool isPDF = false)
         {
             string script = EZInstance.ReadResource("OBRERACloudGetXML.js");
             // shdon and khmshdon go in unquoted as numbers. The string fields go through JsString.
@@ -207,7 +207,7 @@ namespace obrera.einvoice.Views
                     element.SetXMLFilename(m_Account.Ms_Thue, FilterModel.Type == 1, "");
                     // The download is not awaited, so all missing invoices are requested in the
                     // same pass.
-                    Download(element);
+                    DownloadXml(element);
                 }
             }
             XmlDownloadStep();
