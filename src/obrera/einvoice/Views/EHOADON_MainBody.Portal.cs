@@ -46,8 +46,8 @@ namespace obrera.einvoice.Views
         int LoginRetry;
 
         // Of an XML run: the invoices not answered yet, and those not yet saved.
-        int XmlDownloadedTotal;
-        int XMLSuccessDownloadedTotal;
+        int XmlPending;
+        int XmlMissing;
 
         public EHOADON_MainBody(DmMST account)
         {
@@ -273,8 +273,8 @@ namespace obrera.einvoice.Views
             }
             else
             {
-                XmlDownloadedTotal--;
-                XMLSuccessDownloadedTotal--;
+                XmlPending--;
+                XmlMissing--;
                 XmlDownloadStep();
             }
         }
@@ -308,7 +308,7 @@ namespace obrera.einvoice.Views
                 {
                     hoaDon.Error = message;
                 }
-                XmlDownloadedTotal--;
+                XmlPending--;
                 XmlDownloadStep();
             }
         }
@@ -318,13 +318,13 @@ namespace obrera.einvoice.Views
         /// </summary>
         private void XmlDownloadStep()
         {
-            LabelXmlCount.Text = string.Format("{0:n0}", XmlDownloadedTotal);
-            if (XmlDownloadedTotal <= 0)
+            LabelXmlCount.Text = string.Format("{0:n0}", XmlPending);
+            if (XmlPending <= 0)
             {
                 ButtonXmlRunning.Visibility = Visibility.Collapsed;
                 ButtonTake.IsEnabled = true;
-                MessageBox.Show(XMLSuccessDownloadedTotal > 0 ? "Số hóa đơn chưa tải được XML: " + string.Format("{0:n0}", XMLSuccessDownloadedTotal) : "Đã thực hiện xong.",
-                    "Thông báo", MessageBoxButton.OK, XMLSuccessDownloadedTotal > 0 ? MessageBoxImage.Error : MessageBoxImage.Information);
+                MessageBox.Show(XmlMissing > 0 ? "Số hóa đơn chưa tải được XML: " + string.Format("{0:n0}", XmlMissing) : "Đã thực hiện xong.",
+                    "Thông báo", MessageBoxButton.OK, XmlMissing > 0 ? MessageBoxImage.Error : MessageBoxImage.Information);
             }
         }
     }

@@ -182,11 +182,11 @@ namespace obrera.einvoice.Views
         {
             ButtonXmlRunning.Visibility = Visibility.Visible;
             // Both counters start at the full count and drop by one for each file already on disk.
-            XmlDownloadedTotal = InvoiceModel.Invoices.Count;
+            XmlPending = InvoiceModel.Invoices.Count;
             ButtonTake.IsEnabled = false;
             BoxXmlCount.Visibility = Visibility.Visible;
             ButtonXmlImage.Visibility = Visibility.Visible;
-            XMLSuccessDownloadedTotal = InvoiceModel.Invoices.Count;
+            XmlMissing = InvoiceModel.Invoices.Count;
             foreach (var element in InvoiceModel.Invoices)
             {
                 // An shdon of 123 is written as 00000123. This name is checked against the invoice
@@ -197,8 +197,8 @@ namespace obrera.einvoice.Views
                     element.Code = 1;
                     element.Error = "";
                     element.SetXMLFilename(m_Account.Ms_Thue, FilterModel.Type == 1, filename);
-                    XmlDownloadedTotal--;
-                    XMLSuccessDownloadedTotal--;
+                    XmlPending--;
+                    XmlMissing--;
                 }
                 else
                 {
