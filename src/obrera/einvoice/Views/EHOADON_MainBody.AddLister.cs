@@ -54,12 +54,12 @@ public partial class EHOADON_MainBody : UserControl
 			}
 			// Code, Name, Type and CTKTIsTrue must exist when Status is true, or GetProperty
 			// returns null and this throws.
-			string tCTChiTietHoaDon = result.GetType().GetProperty("Code").GetValue(result, null).ToString();
-			string strGhiChu = result.GetType().GetProperty("Name").GetValue(result, null).ToString();
-			bool typeIsTrue = (bool)result.GetType().GetProperty("Type").GetValue(result, null);
+			string code = result.GetType().GetProperty("Code").GetValue(result, null).ToString();
+			string name = result.GetType().GetProperty("Name").GetValue(result, null).ToString();
+			bool groupByVAT = (bool)result.GetType().GetProperty("Type").GetValue(result, null);
 			bool ctktIsTrue = (bool)result.GetType().GetProperty("CTKTIsTrue").GetValue(result, null);
-			CurrentExportLister = new EHOADON_InvoiceLister(m_Account.Ms_Thue, FilterModel.Type == 1, tCTChiTietHoaDon, strGhiChu, ctktIsTrue, typeIsTrue);
-			CurrentExportLister.ExcelFile = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, tCTChiTietHoaDon, strGhiChu, typeIsTrue);
+			CurrentExportLister = new EHOADON_InvoiceLister(m_Account.Ms_Thue, FilterModel.Type == 1, code, name, ctktIsTrue, groupByVAT);
+			CurrentExportLister.ExcelFile = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, code, name, groupByVAT);
 			DockPanel.SetDock(CurrentExportLister, Dock.Top);
 			// Sized from the panel's current height minus 14 units, read when the lister is added.
 			CurrentExportLister.Height = ListOfExcels.ActualHeight - 14.0;

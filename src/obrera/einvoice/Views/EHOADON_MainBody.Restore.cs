@@ -69,26 +69,26 @@ namespace obrera.einvoice.Views
                 // The total starts with the main list and each lister's count is added, for
                 // example 100 remaining plus listers of 20 and 5 gives 125.
                 var All = InvoiceModel.Invoices.Count;
-                foreach (var l in details)
+                foreach (var detail in details)
                 {
-                    string Code = l["Code"].ToString();
-                    string TitleName = l["Name"].ToString();
-                    var Gr = (bool)l["GroupByVAT"];
-                    var Ctk = (bool)l["CTKTIsTrue"];
+                    string Code = detail["Code"].ToString();
+                    string TitleName = detail["Name"].ToString();
+                    var groupByVAT = (bool)detail["GroupByVAT"];
+                    var ctktIsTrue = (bool)detail["CTKTIsTrue"];
                     // Only the newest lister stays expanded; the previous one shrinks to its title
                     // height.
                     if (CurrentExportLister != null)
                         CurrentExportLister.Height = CurrentExportLister.Title.Height;
-                    CurrentExportLister = new EHOADON_InvoiceLister(m_Account.Ms_Thue, FilterModel.Type == 1, Code, TitleName, Ctk, Gr)
+                    CurrentExportLister = new EHOADON_InvoiceLister(m_Account.Ms_Thue, FilterModel.Type == 1, Code, TitleName, ctktIsTrue, groupByVAT)
                     {
-                        ExcelFile = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, Code, TitleName, Gr)
+                        ExcelFile = new ExportToExcel(FilterModel.ACSoftType, FilterModel.Type == 1, Code, TitleName, groupByVAT)
                     };
                     DockPanel.SetDock(CurrentExportLister, Dock.Top);
                     // The 14 is subtracted from the panel's height so the expanded lister fits
                     // inside ListOfExcels.
                     CurrentExportLister.Height = ListOfExcels.ActualHeight - 14;
                     CurrentExportLister.FormMain = this;
-                    CurrentExportLister.InvoiceModel.Invoices = JsonConvert.DeserializeObject<ObservableCollection<HoaDon>>((string)l["Invoices"]);
+                    CurrentExportLister.InvoiceModel.Invoices = JsonConvert.DeserializeObject<ObservableCollection<HoaDon>>((string)detail["Invoices"]);
                     CurrentExportLister.TextboxTitle.Content = CurrentExportLister.TextTitle;
                     CurrentExportLister.ListInvoices.Items.SortDescriptions.Clear();
                     CurrentExportLister.ListInvoices.Items.SortDescriptions.Add(new System.ComponentModel.SortDescription("ngayhd", System.ComponentModel.ListSortDirection.Ascending));
