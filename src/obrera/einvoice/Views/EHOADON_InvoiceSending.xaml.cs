@@ -126,15 +126,14 @@ namespace obrera.einvoice.Views
                     string xmlPath = @"" + EZInstance.InvoiceFolder(TaxCode, false) + @"\" + item.Value.xmlFilename + ".xml";
                     if (File.Exists(xmlPath))
                     {
-                        var obj = new
+                        string json = Newtonsoft.Json.JsonConvert.SerializeObject(new
                         {
                             a = AccountCode,
                             b = DatabaseName,
                             c = SubsidiaryCode,
                             d = item.Value.xmlFilename,
                             e = File.ReadAllText(xmlPath)
-                        };
-                        string json = Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+                        });
                         // Sends run one at a time, and the first failure ends the whole batch,
                         // since the catch wraps the loop; the unsent invoices stay in the list.
                         await EngineXmlSending.InvokeAsync("SendXmlInvoiceComming", json);

@@ -52,7 +52,7 @@ namespace obrera.einvoice.Views
                 IsModal = true,
                 AllowMove = true,
             };
-            var result = await ChildWindowManager.ShowChildWindowAsync<InvoiceFilterModel>((Window)this.FormMain, (ChildWindow)filter, ChildWindowManager.OverlayFillBehavior.WindowContent);
+            var result = await ChildWindowManager.ShowChildWindowAsync<InvoiceFilterModel>(this.FormMain, filter, ChildWindowManager.OverlayFillBehavior.WindowContent);
             if (result != null && result.Status == true)
             {
                 ButtonTakeRunning.Visibility = Visibility.Collapsed;

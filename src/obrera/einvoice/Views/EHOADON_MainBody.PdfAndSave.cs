@@ -70,8 +70,7 @@ namespace obrera.einvoice.Views
                 {
                     // Invoice lists are serialized to strings first, so the file nests JSON text
                     // inside JSON.
-                    var dat = new { Code = (grid as FrameworkElement).Tag, Name = grid._TextTitle, CTKTIsTrue = grid.CTKTIsTrue, GroupByVAT = grid.GroupByVAT, Invoices = JsonConvert.SerializeObject(grid.InvoiceModel.Invoices) };
-                    ExcelData.Add(dat);
+                    ExcelData.Add(new { Code = grid.Tag, Name = grid._TextTitle, CTKTIsTrue = grid.CTKTIsTrue, GroupByVAT = grid.GroupByVAT, Invoices = JsonConvert.SerializeObject(grid.InvoiceModel.Invoices) });
                 }
             }
 

@@ -57,7 +57,6 @@ namespace obrera.einvoice.Views
                 })
                 , headers);
 
-            int closeTag = 3;
             // Status true marks a confirmed filter. Type uses 0 for inbound and 1 for outbound,
             // matching the InvoiceType property.
             InvoiceFilterModel model = new InvoiceFilterModel
@@ -69,7 +68,7 @@ namespace obrera.einvoice.Views
                 Status = true,
                 Ms_Thue = this.Ms_Thue
             };
-            Close((CloseReason)closeTag, model);
+            Close(CloseReason.Ok, model);
         }
 
         private void ButtonCancel_Click(object sender, RoutedEventArgs e)
