@@ -126,15 +126,15 @@ namespace obrera.einvoice.Views
 
                                 // Invoices are written by date, then seller tax code, then invoice
                                 // number; the copy keeps the loop off the live collection.
-                                foreach (var invSheet in new ObservableCollection<HoaDon>(sheet.InvoiceModel.Invoices.OrderBy(x => x.ngayhd).ThenBy(x => x.nbmst).ThenBy(x => x.shdon)))
+                                foreach (var invoice in new ObservableCollection<HoaDon>(sheet.InvoiceModel.Invoices.OrderBy(x => x.ngayhd).ThenBy(x => x.nbmst).ThenBy(x => x.shdon)))
                                 {
                                     // An invoice counts as exported ("X") only if it has a file
                                     // name and its XML file exists in the account's invoice
                                     // folder; otherwise it is marked "E" and skipped in every
                                     // workbook.
-                                    if (!string.IsNullOrEmpty(invSheet.xmlFilename) && File.Exists(EZInstance.InvoiceFolder(m_Account.Ms_Thue, FilterModel.Type == 1) + @"\" + invSheet.xmlFilename + ".xml"))
+                                    if (!string.IsNullOrEmpty(invoice.xmlFilename) && File.Exists(EZInstance.InvoiceFolder(m_Account.Ms_Thue, FilterModel.Type == 1) + @"\" + invoice.xmlFilename + ".xml"))
                                     {
-                                        string xmlInvoice = System.IO.File.ReadAllText(EZInstance.InvoiceFolder(m_Account.Ms_Thue, FilterModel.Type == 1) + @"\" + invSheet.xmlFilename + ".xml");
+                                        string xmlInvoice = System.IO.File.ReadAllText(EZInstance.InvoiceFolder(m_Account.Ms_Thue, FilterModel.Type == 1) + @"\" + invoice.xmlFilename + ".xml");
                                         if (IsDMDT)
                                         {
                                             export2Excel_DMDT.Export2Excel_Running(xmlInvoice);
@@ -146,12 +146,12 @@ namespace obrera.einvoice.Views
                                         // The summary row is added before the list workbook row,
                                         // and both only after the catalogues have read the same
                                         // XML.
-                                        export2Excel_BKHD.BKHD_Running(invSheet, "X");
+                                        export2Excel_BKHD.BKHD_Running(invoice, "X");
                                         sheet.ExcelFile.Export2Excel_Running(xmlInvoice);
                                     }
                                     else
                                     {
-                                        export2Excel_BKHD.BKHD_Running(invSheet, "E");
+                                        export2Excel_BKHD.BKHD_Running(invoice, "E");
                                     }
                                 }
                                 sheet.ExcelFile.Export2Excel_Stop();
@@ -162,9 +162,9 @@ namespace obrera.einvoice.Views
                             if (InvoiceModel.Invoices.Count > 0)
                                 {
                                 export2Excel_BKHD.BKHD_Header("Hóa đơn chưa được tạo danh sách kết xuất (" + InvoiceModel.Invoices.Count + ")");
-                                foreach (var invSheet in new ObservableCollection<HoaDon>(InvoiceModel.Invoices.OrderBy(x => x.ngayhd).ThenBy(x => x.nbmst).ThenBy(x => x.shdon)))
+                                foreach (var invoice in new ObservableCollection<HoaDon>(InvoiceModel.Invoices.OrderBy(x => x.ngayhd).ThenBy(x => x.nbmst).ThenBy(x => x.shdon)))
                                 {
-                                    export2Excel_BKHD.BKHD_Running(invSheet, "");
+                                    export2Excel_BKHD.BKHD_Running(invoice, "");
                                 }
                             }
                             // Stop is called only on workbooks that were actually started,
