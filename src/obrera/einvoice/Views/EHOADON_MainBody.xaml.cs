@@ -38,9 +38,9 @@ namespace obrera.einvoice.Views
 
             var ngaybatdau = ConvertDate(FilterModel.RunningStartTime);
             var ngayketthuc = ConvertDate(FilterModel.RunningEndTime);
-            string x = EZInstance.ReadResource("OBRERACloudGetInvoice.js");
-            x = x + "\n\nOBRERACloudGetInvoice(" + FilterModel.Type + ", " + JsString("Bearer " + AccessToken) + ", " + JsString(AccessState) + ",'" + ngaybatdau + "','" + ngayketthuc + "', " + DownloadSize + ");";
-            await webView.ExecuteScriptAsync(x);
+            string script = EZInstance.ReadResource("OBRERACloudGetInvoice.js");
+            script = script + "\n\nOBRERACloudGetInvoice(" + FilterModel.Type + ", " + JsString("Bearer " + AccessToken) + ", " + JsString(AccessState) + ",'" + ngaybatdau + "','" + ngayketthuc + "', " + DownloadSize + ");";
+            await webView.ExecuteScriptAsync(script);
         }
 
         private string ConvertDate(DateTime? date)
@@ -100,7 +100,7 @@ namespace obrera.einvoice.Views
             }
         }
         #region Events
-        private void Download(object sender, EventArgs e)
+        private void DownloadTimer_Tick(object sender, EventArgs e)
         {
             // A count of zero or less means the list request has ended, so later ticks only stop
             // the timer.
@@ -128,20 +128,20 @@ namespace obrera.einvoice.Views
             Download();
         }
         #region XML
-        private async void Download(HoaDon hoaDon, bool isPDF = false)
+        private async void DownloadXml(HoaDon hoaDon, bool isPDF = false)
         {
-            string yx2 = EZInstance.ReadResource("OBRERACloudGetXML.js");
+            string script = EZInstance.ReadResource("OBRERACloudGetXML.js");
             // shdon and khmshdon go in unquoted as numbers. The string fields go through JsString.
-            yx2 = yx2 + "\n\nOBRERACloudGetXML(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", " + hoaDon.shdon + ", " + hoaDon.khmshdon + ", " + (isPDF ? "true" : "false") + ");";
-            var result = await webView.ExecuteScriptAsync(yx2);
+            script = script + "\n\nOBRERACloudGetXML(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", " + hoaDon.shdon + ", " + hoaDon.khmshdon + ", " + (isPDF ? "true" : "false") + ");";
+            await webView.ExecuteScriptAsync(script);
         }
 
         private async void DownloadQR(HoaDon hoaDon)
         {
-            string yx2 = EZInstance.ReadResource("OBRERACloudGetQRCode.js");
-            yx2 = yx2 + "\n\nOBRERACloudGetQRCode(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", "
+            string script = EZInstance.ReadResource("OBRERACloudGetQRCode.js");
+            script = script + "\n\nOBRERACloudGetQRCode(" + JsString("Bearer " + AccessToken) + ", " + JsString(hoaDon.nbmst) + ", " + JsString(hoaDon.khhdon) + ", "
                 + hoaDon.shdon + ", " + hoaDon.khmshdon + ");";
-            var result = await webView.ExecuteScriptAsync(yx2);
+            await webView.ExecuteScriptAsync(script);
         }
         #endregion
         private void ButtonClose_MouseDown(Object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -182,11 +182,11 @@ namespace obrera.einvoice.Views
         {
             ButtonXmlRunning.Visibility = Visibility.Visible;
             // Both counters start at the full count and drop by one for each file already on disk.
-            XmlDownloadedTotal = InvoiceModel.Invoices.Count;
+            XmlPending = InvoiceModel.Invoices.Count;
             ButtonTake.IsEnabled = false;
             BoxXmlCount.Visibility = Visibility.Visible;
             ButtonXmlImage.Visibility = Visibility.Visible;
-            XMLSuccessDownloadedTotal = InvoiceModel.Invoices.Count;
+            XmlMissing = InvoiceModel.Invoices.Count;
             foreach (var element in InvoiceModel.Invoices)
             {
                 // An shdon of 123 is written as 00000123. This name is checked against the invoice
@@ -197,8 +197,8 @@ namespace obrera.einvoice.Views
                     element.Code = 1;
                     element.Error = "";
                     element.SetXMLFilename(m_Account.Ms_Thue, FilterModel.Type == 1, filename);
-                    XmlDownloadedTotal--;
-                    XMLSuccessDownloadedTotal--;
+                    XmlPending--;
+                    XmlMissing--;
                 }
                 else
                 {
@@ -207,7 +207,7 @@ namespace obrera.einvoice.Views
                     element.SetXMLFilename(m_Account.Ms_Thue, FilterModel.Type == 1, "");
                     // The download is not awaited, so all missing invoices are requested in the
                     // same pass.
-                    Download(element);
+                    DownloadXml(element);
                 }
             }
             XmlDownloadStep();

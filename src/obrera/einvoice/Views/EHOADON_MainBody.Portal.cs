@@ -46,8 +46,8 @@ namespace obrera.einvoice.Views
         int LoginRetry;
 
         // Of an XML run: the invoices not answered yet, and those not yet saved.
-        int XmlDownloadedTotal;
-        int XMLSuccessDownloadedTotal;
+        int XmlPending;
+        int XmlMissing;
 
         public EHOADON_MainBody(DmMST account)
         {
@@ -65,9 +65,9 @@ namespace obrera.einvoice.Views
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("ngayhd", ListSortDirection.Ascending));
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("nbmst", ListSortDirection.Ascending));
             ListInvoices.Items.SortDescriptions.Add(new SortDescription("shdon", ListSortDirection.Ascending));
-            LabelSoftName.Content = SofwareName(FilterModel.ACSoftType);
+            LabelSoftName.Content = SoftwareName(FilterModel.ACSoftType);
             DownloadTimer = new DispatcherTimer();
-            DownloadTimer.Tick += Download;
+            DownloadTimer.Tick += DownloadTimer_Tick;
             _ = InitializeBrowser();
         }
 
@@ -138,7 +138,7 @@ namespace obrera.einvoice.Views
                     case APIType.QRCode:
                         // The invoice's printed form is ready in the page; its XML comes next and
                         // then the page is printed to the PDF.
-                        Download(data["Key"].ToObject<HoaDon>(), true);
+                        DownloadXml(data["Key"].ToObject<HoaDon>(), true);
                         break;
                     case APIType.Error:
                         OnError(data, (string)data["Message"]);
@@ -273,8 +273,8 @@ namespace obrera.einvoice.Views
             }
             else
             {
-                XmlDownloadedTotal--;
-                XMLSuccessDownloadedTotal--;
+                XmlPending--;
+                XmlMissing--;
                 XmlDownloadStep();
             }
         }
@@ -308,7 +308,7 @@ namespace obrera.einvoice.Views
                 {
                     hoaDon.Error = message;
                 }
-                XmlDownloadedTotal--;
+                XmlPending--;
                 XmlDownloadStep();
             }
         }
@@ -318,13 +318,13 @@ namespace obrera.einvoice.Views
         /// </summary>
         private void XmlDownloadStep()
         {
-            LabelXmlCount.Text = string.Format("{0:n0}", XmlDownloadedTotal);
-            if (XmlDownloadedTotal <= 0)
+            LabelXmlCount.Text = string.Format("{0:n0}", XmlPending);
+            if (XmlPending <= 0)
             {
                 ButtonXmlRunning.Visibility = Visibility.Collapsed;
                 ButtonTake.IsEnabled = true;
-                MessageBox.Show(XMLSuccessDownloadedTotal > 0 ? "Số hóa đơn chưa tải được XML: " + string.Format("{0:n0}", XMLSuccessDownloadedTotal) : "Đã thực hiện xong.",
-                    "Thông báo", MessageBoxButton.OK, XMLSuccessDownloadedTotal > 0 ? MessageBoxImage.Error : MessageBoxImage.Information);
+                MessageBox.Show(XmlMissing > 0 ? "Số hóa đơn chưa tải được XML: " + string.Format("{0:n0}", XmlMissing) : "Đã thực hiện xong.",
+                    "Thông báo", MessageBoxButton.OK, XmlMissing > 0 ? MessageBoxImage.Error : MessageBoxImage.Information);
             }
         }
     }
