@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using obrera.einvoice.Models;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace obrera.einvoice
@@ -80,6 +81,39 @@ namespace obrera.einvoice
             m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
             m_Sheet.get_Range(m_Sheet.Cells[m_LastRow, 1], m_Sheet.Cells[m_LastRow, 9]).HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
             m_LastRow++;
+        }
+
+        public void BKHD_Running(HoaDon row, string success)
+        {
+            // A failure while writing cells is passed on to the caller, which ends the export.
+            try
+            {
+                m_Sheet.Cells[m_LastRow, 1] = success;
+                m_Sheet.Cells[m_LastRow, 2] = row.ngayhd != null ? row.ngayhd.Value.ToString("MM/dd/yyyy") : "";
+                // Invoice numbers are zero-padded to 8 characters, for example 123 becomes
+                // "00000123".
+                m_Sheet.Cells[m_LastRow, 3] = row.shdon != null ? row.shdon.ToString().PadLeft(8, '0') : "";
+                m_Sheet.Cells[m_LastRow, 4] = row.khhdon != null ? row.khhdon : "";
+                // For outgoing invoices the partner is the buyer (NMua); otherwise it is the
+                // seller (NBan). Line 25 follows the same rule for the tax code.
+                m_Sheet.Cells[m_LastRow, 5] = Excel_OutInvoice ? (row.nmten != null ? row.nmten : "") : (row.nbten != null ? row.nbten : "");
+                m_Sheet.Cells[m_LastRow, 6] = Excel_OutInvoice ? (row.nmmst != null ? row.nmmst : "") : (row.nbmst != null ? row.nbmst : "");
+                // The pre-tax amount is used unless it is missing or zero; then the payment total
+                // fills the column, so the column never stays blank while a total exists.
+                m_Sheet.Cells[m_LastRow, 7] = row.tgtcthue != null && row.tgtcthue.Value != 0 ? row.tgtcthue.ToString() : (row.tgtttbso != null ? row.tgtttbso.ToString() : "");
+                m_Sheet.Cells[m_LastRow, 8] = row.tgtthue != null ? row.tgtthue.ToString() : "";
+                m_Sheet.Cells[m_LastRow, 9] = row.tgtttbso != null ? row.tgtttbso.ToString() : "";
+                m_LastRow++;
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+        }
+
+        void BKHD_Stop()
+        {
+            this.Excel2Close();
         }
     }
 }

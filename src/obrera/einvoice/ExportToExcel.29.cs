@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Xml;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Drawing;
 using System.Windows.Media;
@@ -134,6 +136,104 @@ namespace obrera.einvoice
             m_Sheet.Range["A2:AE3"].Locked = true;
             // Data rows begin right below the two header rows.
             m_LastRow = 4;
+        }
+
+        void S3TCLOUD_CTBH_Running(string datainvoice)
+        {
+            try
+            {
+                var temp = new XmlDocument();
+                temp.LoadXml(datainvoice);
+
+                // Exchange rate, defaulting to 1 when missing or empty; every foreign-currency
+                // column below divides by it.
+                decimal TGia = temp.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
+
+                // Base for proportional discount shares. TgTCThue is used when TgTThue is present,
+                // otherwise TgTTTBSo; 0 if the chosen node is missing or empty.
+                decimal m_TTien2 = (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) : (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
+                // Invoice-level trade discount total.
+                decimal m__TTien4 = temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
+                // Invoice-level VAT total, compared later with the sum of line VAT in m_TTien3_i.
+                decimal m_TTien3 = temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
+                decimal m_TTien3_i = decimal.Zero;
+                decimal m__TTien4_i = decimal.Zero;
+                // Collects written goods/service rows so discount and VAT can be spread over them
+                // after all lines are known.
+                IList<ItemRow> m_Rows = new List<ItemRow>();
+
+                foreach (XmlNode node in temp.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
+                {
+                    // Only "1" and "2" match. TChat must exist, or the error is passed on to the
+                    // caller.
+                    if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
+                    {
+                        decimal m_TTien = node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
+                        decimal m_TThue = node.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : decimal.Zero;
+                        decimal m_CKhau = node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : decimal.Zero;
+                        decimal m_Tsuat = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : decimal.Zero;
+                        // Running sum of line VAT, used to detect a gap against the invoice VAT
+                        // total.
+                        m_TTien3_i += m_TThue;
+                        // The row index is captured before m_LastRow advances, so later cell
+                        // writes land on this same row.
+                        m_Rows.Add(new ItemRow(m_LastRow, m_TTien, m_CKhau, m_Tsuat, m_TThue));
+                        // NLap is re-emitted as month/day/year whatever its source format.
+                        m_Sheet.Cells[m_LastRow, 1] = temp.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(temp.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
+                        // Invoice number left-padded to 8 digits, e.g. "123" becomes "00000123".
+                        m_Sheet.Cells[m_LastRow, 2] = temp.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
+                        m_Sheet.Cells[m_LastRow, 3] = temp.SelectSingleNode(".//DLHDon//TTChung//KHHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//KHHDon").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 4] = temp.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 7] = temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null ? temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : (temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null ? temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : "");
+                        m_Sheet.Cells[m_LastRow, 8] = temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null ? "Bán hàng cho " + temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 10] = "131";
+                        m_Sheet.Cells[m_LastRow, 12] = node.SelectSingleNode("MHHDVu") != null ? node.SelectSingleNode("MHHDVu").InnerText.ToUpper() : "";
+                        m_Sheet.Cells[m_LastRow, 13] = node.SelectSingleNode("DVTinh") != null ? node.SelectSingleNode("DVTinh").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 16] = temp.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
+                        m_Sheet.Cells[m_LastRow, 17] = TGia.ToString();
+                        m_Sheet.Cells[m_LastRow, 18] = node.SelectSingleNode("SLuong") != null ? node.SelectSingleNode("SLuong").InnerText : "";
+                        // Unit price converted by the exchange rate and rounded to 2 places with
+                        // midpoints going up; column 20 keeps the raw value.
+                        m_Sheet.Cells[m_LastRow, 19] = node.SelectSingleNode("DGia") != null && !string.IsNullOrEmpty(node.SelectSingleNode("DGia").InnerText) ? Math.Round(decimal.Parse(node.SelectSingleNode("DGia").InnerText) / TGia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[m_LastRow, 20] = node.SelectSingleNode("DGia") != null ? node.SelectSingleNode("DGia").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 21] = node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? Math.Round(decimal.Parse(node.SelectSingleNode("ThTien").InnerText) / TGia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[m_LastRow, 22] = node.SelectSingleNode("ThTien") != null ? node.SelectSingleNode("ThTien").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 23] = node.SelectSingleNode("TSuat") != null ? TSuat(node.SelectSingleNode("TSuat").InnerText) : "";
+                        m_Sheet.Cells[m_LastRow, 28] = node.SelectSingleNode("TLCKhau") != null ? node.SelectSingleNode("TLCKhau").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 31] = node.SelectSingleNode("THHDVu") != null ? node.SelectSingleNode("THHDVu").InnerText : "";
+                        // Only types 1 and 2 consume a sheet row; type 3 lines only feed the
+                        // discount sum.
+                        m_LastRow++;
+                    }
+                    else if (node.SelectSingleNode("TChat").InnerText == "3")
+                    {
+                        // Type 3 lines are summed, not exported; their total is subtracted from
+                        // the invoice discount before allocation.
+                        m__TTien4_i += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
+                    }
+                }
+                // A zero base skips allocation entirely, so revenue-proportional shares never
+                // divide by zero.
+                if (m_TTien2 != decimal.Zero)
+                {
+                    Allocate(m_Rows, m_TTien2, m__TTien4, m__TTien4 - m__TTien4_i, m_TTien3_i, m_TTien3);
+                    foreach (ItemRow item in m_Rows)
+                    {
+                        // Columns 29/30 hold line discount plus allocated discount, in converted
+                        // and original currency; blank when the sum is 0.
+                        m_Sheet.Cells[item.RowIndex, 29] = item.Discount + item.Discount2 != decimal.Zero ? Math.Round((item.Discount + item.Discount2) / TGia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[item.RowIndex, 30] = item.Discount + item.Discount2 != decimal.Zero ? (item.Discount + item.Discount2).ToString() : "";
+                        // Columns 24/25 hold line VAT plus allocated VAT gap; blank when the sum
+                        // is 0.
+                        m_Sheet.Cells[item.RowIndex, 24] = item.VatAmount + item.VatAmount2 != decimal.Zero ? Math.Round((item.VatAmount + item.VatAmount2) / TGia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[item.RowIndex, 25] = item.VatAmount + item.VatAmount2 != decimal.Zero ? (item.VatAmount + item.VatAmount2).ToString() : "";
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
@@ -6,6 +7,28 @@ namespace obrera.einvoice
 {
     public partial class ExportToExcel
     {
+        void CTKT_Start()
+        {
+            // Rows 1 and 2 form a two-level header, so data starts at row 3.
+            m_LastRow = 3;
+            TTChung_Columns = new Dictionary<string, int>();
+            TTChung_Others = new Dictionary<string, int>();
+            NMua_Columns = new Dictionary<string, int>();
+            NMua_Others = new Dictionary<string, int>();
+            TToan_Columns = new Dictionary<string, int>();
+            TToan_Others = new Dictionary<string, int>();
+            Others = new Dictionary<string, int>();
+            m_Sheet.Cells[1, 1] = "LTSuat";
+            // The top header is merged over the three tax-rate columns filled in row 2.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, 3]).MergeCells = true;
+            m_Sheet.Cells[2, 1] = "ThTien";
+            (m_Sheet.Columns[1] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "#,##0.00";
+            m_Sheet.Cells[2, 2] = "TSuat";
+            (m_Sheet.Columns[2] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "@";
+            m_Sheet.Cells[2, 3] = "TThue";
+            (m_Sheet.Columns[3] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "#,##0.00";
+        }
+
         private void CTKT_Running(string datainvoice)
         {
             var count = 0;

@@ -266,5 +266,49 @@ namespace obrera.einvoice
                 throw;
             }
         }
+
+        /// <summary>
+        /// Writes and merges the group labels in row 1 above the columns already laid out, then
+        /// closes the workbook. A group whose Columns list is empty gets no label, even if its
+        /// Others list has entries.
+        /// </summary>
+        void CTVT_Stop()
+        {
+            if (TTChung_Columns.Count > 0)
+            {
+                m_Sheet.Cells[1, 1] = "TTChung";
+                m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count]).MergeCells = true;
+            }
+
+            if (NMua_Columns.Count > 0)
+            {
+                // Header row cells start after all TTChung columns; each group spans its own
+                // Columns plus Others, so the counts must match what was written to row 2.
+                // Example: TTChung 5+2 and NMua 4+1 puts this label at column 8 and merges columns
+                // 8 to 12.
+                m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + 1] = (Excel_OutInvoice == true) ? "NMua" : "NBan";
+                m_Sheet.get_Range(m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + 1], m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count]).MergeCells = true;
+            }
+
+            if (HHDVu_Columns.Count > 0)
+            {
+                m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + 1] = "HHDVu";
+                m_Sheet.get_Range(m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + 1], m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count]).MergeCells = true;
+            }
+
+            if (Others.Count > 0)
+            {
+                m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + 1] = "TTKhac";
+                m_Sheet.get_Range(m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + 1], m_Sheet.Cells[1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count]).MergeCells = true;
+            }
+
+            // Alignment covers the two header rows across the sum of every group's column counts;
+            // with all counts zero the range stays on column 1.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, Math.Max(1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count)]).VerticalAlignment = XlVAlign.xlVAlignCenter;
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[2, Math.Max(1, TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count + HHDVu_Columns.Count + HHDVu_Others.Count + Others.Count)]).HorizontalAlignment = XlHAlign.xlHAlignCenter;
+
+            // Closing comes last, after all header formatting has been applied.
+            this.Excel2Close();
+        }
     }
 }
