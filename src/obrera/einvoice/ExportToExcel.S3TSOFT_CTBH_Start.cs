@@ -43,126 +43,80 @@ namespace obrera.einvoice
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
             // Every single-column header merges rows 1 and 2 in its own column. This keeps it
             // level with the grouped headers further right, which use row 2 for sub-captions.
-            Worksheet sheet = m_Sheet;
-            Range range = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet).Range[range, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             // Post-increment writes the caption into the current column and then moves the cursor
             // to the next one.
             m_Sheet.Cells[1, num++] = "NGÀY GHI SỔ";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet2 = m_Sheet;
-            Range range2 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet2).Range[range2, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "SỐ CHỨNG TỪ";
-            Worksheet sheet3 = m_Sheet;
-            Range range3 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet3).Range[range3, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "KÝ HIỆU";
-            Worksheet sheet4 = m_Sheet;
-            Range range4 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet4).Range[range4, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "BỘ PHẬN";
-            Worksheet sheet5 = m_Sheet;
-            Range range5 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet5).Range[range5, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "HỢP ĐỒNG";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet6 = m_Sheet;
-            Range range6 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet6).Range[range6, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "ĐỐI TƯỢNG";
-            Worksheet sheet7 = m_Sheet;
-            Range range7 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet7).Range[range7, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "DIỄN GIẢI";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet8 = m_Sheet;
-            Range range8 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet8).Range[range8, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "MÃ NHẬP XUẤT";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet9 = m_Sheet;
-            Range range9 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet9).Range[range9, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "KHO XUẤT";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet10 = m_Sheet;
-            Range range10 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet10).Range[range10, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "MÃ VẬT TƯ";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet11 = m_Sheet;
-            Range range11 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet11).Range[range11, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "ĐƠN VỊ TÍNH";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet12 = m_Sheet;
-            Range range12 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet12).Range[range12, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "MÃ TIỀN TỆ";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet13 = m_Sheet;
-            Range range13 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet13).Range[range13, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "TỶ GIÁ";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            Worksheet sheet14 = m_Sheet;
-            Range range14 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet14).Range[range14, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "SỐ LƯỢNG";
-            Worksheet sheet15 = m_Sheet;
             // Grouped header. Row 1 is merged across num and num+1, and the two row-2 sub-captions
             // each advance the cursor. Here that covers columns 15 and 16.
-            Range range15 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet15).Range[range15, m_Sheet.Cells[1, num + 1]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[1, num + 1]].MergeCells = true;
             // The caption goes into the first cell of the merged range with num not advanced. The
             // sub-caption lines below do the advancing.
             m_Sheet.Cells[1, num] = "GIÁ BÁN";
             m_Sheet.Cells[2, num++] = "NGUYÊN TỆ";
             m_Sheet.Cells[2, num++] = "THÀNH TIỀN";
-            Worksheet sheet16 = m_Sheet;
-            Range range16 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet16).Range[range16, m_Sheet.Cells[1, num + 1]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[1, num + 1]].MergeCells = true;
             m_Sheet.Cells[1, num] = "DOANH THU";
             m_Sheet.Cells[2, num++] = "NGUYÊN TỆ";
             m_Sheet.Cells[2, num++] = "THÀNH TIỀN";
-            Worksheet sheet17 = m_Sheet;
             // The VAT group spans three columns, num to num+2, which are 19 to 21. The increments
             // for %, foreign currency and amount must add up to that span.
-            Range range17 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet17).Range[range17, m_Sheet.Cells[1, num + 2]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[1, num + 2]].MergeCells = true;
             m_Sheet.Cells[1, num] = "THUẾ GTGT";
             m_Sheet.Cells[2, num++] = "%";
             m_Sheet.Cells[2, num++] = "NGUYÊN TỆ";
             m_Sheet.Cells[2, num++] = "THÀNH TIỀN";
-            Worksheet sheet18 = m_Sheet;
-            Range range18 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet18).Range[range18, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "GIÁ VỐN";
-            Worksheet sheet19 = m_Sheet;
-            Range range19 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet19).Range[range19, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "TIỀN VỐN";
-            Worksheet sheet20 = m_Sheet;
-            Range range20 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet20).Range[range20, m_Sheet.Cells[1, num + 2]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[1, num + 2]].MergeCells = true;
             m_Sheet.Cells[1, num] = "CHIẾT KHẤU";
             ((Range)m_Sheet.Columns[num, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
             m_Sheet.Cells[2, num++] = "ĐỊNH KHOẢN";
             m_Sheet.Cells[2, num++] = "NGUYÊN TỆ";
             m_Sheet.Cells[2, num++] = "THÀNH TIỀN";
-            Worksheet sheet21 = m_Sheet;
-            Range range21 = m_Sheet.Cells[1, num];
-            ((Worksheet)sheet21).Range[range21, m_Sheet.Cells[2, num]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[1, num], m_Sheet.Cells[2, num]].MergeCells = true;
             m_Sheet.Cells[1, num++] = "TÊN VẬT TƯ";
             // By this point num is one past the last header column, 28, so num-1 is 27. Alignment
             // then covers A1 through the end of row 2.
-            Worksheet sheet22 = m_Sheet;
-            Range range22 = m_Sheet.Cells[1, 1];
-            ((Worksheet)sheet22).Range[range22, m_Sheet.Cells[2, num - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
-            Worksheet sheet23 = m_Sheet;
-            Range range23 = m_Sheet.Cells[1, 1];
-            ((Worksheet)sheet23).Range[range23, m_Sheet.Cells[2, num - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[1, 1], m_Sheet.Cells[2, num - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[1, 1], m_Sheet.Cells[2, num - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
             // First data row. The two header rows above it must not be overwritten.
             m_LastRow = 3;
         }
