@@ -78,8 +78,8 @@ namespace obrera.einvoice
             m_Sheet.Cells[2, i++] = "NHÓM ĐỊNH MỨC SẢN PHẨM"; // Nhóm định mức sản phẩm
             m_Sheet.Cells[2, i++] = "THUẾ SUẤT"; // Thuế suất
             m_Sheet.Cells[2, i++] = "CHIẾT KHẤU"; // Chiết khấu            
-            (m_Sheet as Excel._Worksheet).Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[2, i - 1]].VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
-            (m_Sheet as Excel._Worksheet).Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[2, i - 1]].HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[2, i - 1]].VerticalAlignment = Excel.XlVAlign.xlVAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[2, i - 1]].HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
             m_Sheet.Cells[1, 1] = Excel_Code + "@vendor.example";
             // Unlocking every column and then locking rows 1 and 2 means that, once the sheet is
             // protected, only the hidden marker row and the header row are read-only.

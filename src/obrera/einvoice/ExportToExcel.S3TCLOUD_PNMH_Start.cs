@@ -45,16 +45,16 @@ namespace obrera.einvoice
             ((Range)m_Sheet.Columns[28, Type.Missing]).NumberFormat = "#,##0.00";
             ((Range)m_Sheet.Columns[32, Type.Missing]).NumberFormat = "@";
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             // Single captions merge rows 2-3 in their own column. The date and text formats above
             // must stay in step with this order.
             m_Sheet.Cells[2, iCol++] = "NGÀY\nCHỨNG TỪ";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "SỐ\nCHỨNG TỪ";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 3]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 3]].MergeCells = true;
             // Grouped captions merge row 2 across the group and write sub-captions in row 3. Here
             // columns 3-6 sit under one invoice heading.
             m_Sheet.Cells[2, iCol] = "HÓA ĐƠN";
@@ -63,74 +63,74 @@ namespace obrera.einvoice
             m_Sheet.Cells[3, iCol++] = "KÝ HIỆU";
             m_Sheet.Cells[3, iCol++] = "MẪU";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "BỘ PHẬN";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "HỢP ĐỒNG";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "ĐỐI TƯỢNG";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "DIỄN GIẢI TIẾNG VIỆT";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "DIỄN GIẢI TIẾNG ANH";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "MÃ\nNHẬP XUẤT";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "XUẤT\nXỨ";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "MÃ\nKHO";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "MÃ\nVẬT TƯ";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "ĐƠN VỊ TÍNH";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "LÔ HÀNG";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "HẠN DÙNG";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "MÃ\nTIỀN TỆ";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "TỶ GIÁ";
 
             ((Range)m_Sheet.Columns[iCol, Type.Missing]).Font.Color = XlRgbColor.rgbRed;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             m_Sheet.Cells[2, iCol++] = "SỐ LƯỢNG";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
             // Columns 22-23. The amount pairs that follow take columns 24-25, and the VAT group
             // takes 26-28.
             m_Sheet.Cells[2, iCol] = "ĐƠN GIÁ";
             m_Sheet.Cells[3, iCol++] = "NGUYÊN TỆ";
             m_Sheet.Cells[3, iCol++] = "THÀNH TIỀN";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
             m_Sheet.Cells[2, iCol] = "THÀNH TIỀN";
             m_Sheet.Cells[3, iCol++] = "NGUYÊN TỆ";
             m_Sheet.Cells[3, iCol++] = "THÀNH TIỀN";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 2]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 2]].MergeCells = true;
             m_Sheet.Cells[2, iCol] = "THUẾ GTGT";
             m_Sheet.Cells[3, iCol++] = "%";
             m_Sheet.Cells[3, iCol++] = "NGUYÊN TỆ";
@@ -139,18 +139,18 @@ namespace obrera.einvoice
             // the default number format.
             m_Sheet.Cells[2, iCol++] = "THUẾ NHẬP KHẨU";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[2, iCol + 1]].MergeCells = true;
             // Columns 30-31. They have no explicit number format, unlike the amount columns 20-28.
             m_Sheet.Cells[2, iCol] = "CHI PHÍ";
             m_Sheet.Cells[3, iCol++] = "NGUYÊN TỆ";
             m_Sheet.Cells[3, iCol++] = "THÀNH TIỀN";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
+            m_Sheet.Range[m_Sheet.Cells[2, iCol], m_Sheet.Cells[3, iCol]].MergeCells = true;
             // Column 32 is the text column formatted "@" above, and it is the last header column.
             m_Sheet.Cells[2, iCol++] = "TÊN VẬT TƯ";
 
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[3, iCol - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
-            ((Worksheet)m_Sheet).Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[3, iCol - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[3, iCol - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
+            m_Sheet.Range[m_Sheet.Cells[2, 1], m_Sheet.Cells[3, iCol - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
 
             // Puts the template identifier in A1 so an imported sheet can be recognised as this
             // template. Row 1 is hidden below.
