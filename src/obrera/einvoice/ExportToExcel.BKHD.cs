@@ -16,8 +16,7 @@ namespace obrera.einvoice
         /// </summary>
         private void BKHD_Start()
         {
-            int index;
-            index = 1;
+            int index = 1;
             ((Excel.Range)m_Sheet.Columns[1, Missing.Value]).NumberFormat = "@";
             ((Excel.Range)m_Sheet.Columns[2, Missing.Value]).NumberFormat = "dd/MM/yyyy";
             ((Excel.Range)m_Sheet.Columns[3, Missing.Value]).NumberFormat = "@";

@@ -60,8 +60,7 @@ namespace obrera.einvoice
                 // does not advance.
                 if (Excel_Type)
                 {
-                    var dsInV = datainvoiceXml.SelectNodes(".//DLHDon//NDHDon//TToan//THTTLTSuat//LTSuat");
-                    foreach (XmlNode oInv in dsInV)
+                    foreach (XmlNode oInv in datainvoiceXml.SelectNodes(".//DLHDon//NDHDon//TToan//THTTLTSuat//LTSuat"))
                     {
                         if (!string.IsNullOrEmpty(oInv.SelectSingleNode("ThTien").InnerText) && decimal.Parse(oInv.SelectSingleNode("ThTien").InnerText) != 0)
                         {
@@ -95,8 +94,7 @@ namespace obrera.einvoice
                     rows = 1;
                 }
 
-                var oTTChungNodes = datainvoiceXml.SelectSingleNode(".//DLHDon//TTChung").ChildNodes;
-                foreach (XmlNode oTTChungChild in oTTChungNodes)
+                foreach (XmlNode oTTChungChild in datainvoiceXml.SelectSingleNode(".//DLHDon//TTChung").ChildNodes)
                 {
                     // Only leaf elements become columns. An element that has any child other than
                     // text, such as a nested block, is skipped.

@@ -116,17 +116,11 @@ namespace obrera.einvoice
             this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền vốn";
             // This is the 55th title. After this line num is 56.
             this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hàng hóa giữ hộ / bán hộ";
-            Worksheet verticalSheet = this.m_Sheet;
-            // Taken from the same sheet as the headers, so the range and the titles always refer
-            // to one worksheet.
-            Range verticalStart = (Range)this.m_Sheet.Cells[1, 1];
             // num was incremented after the last header, so num - 1 is the last titled column
             // (55). The alignment covers exactly row one from column 1 to there and follows any
             // added or removed header.
-            verticalSheet.Range[verticalStart, (Range)this.m_Sheet.Cells[1, num - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
-            Worksheet horizontalSheet = this.m_Sheet;
-            Range horizontalStart = (Range)this.m_Sheet.Cells[1, 1];
-            horizontalSheet.Range[horizontalStart, (Range)this.m_Sheet.Cells[1, num - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            this.m_Sheet.Range[(Range)this.m_Sheet.Cells[1, 1], (Range)this.m_Sheet.Cells[1, num - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
+            this.m_Sheet.Range[(Range)this.m_Sheet.Cells[1, 1], (Range)this.m_Sheet.Cells[1, num - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
             // The next data row is 2, directly under the header row.
             this.m_LastRow = 2;
         }

@@ -28,10 +28,8 @@ namespace obrera.einvoice
 
                 decimal v_invSumary = (xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
                 decimal v_invTaxAmount = (xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
-                decimal totalSumary;
-                totalSumary = 0;
-                decimal discountOfRow;
-                discountOfRow = 0;
+                decimal totalSumary = 0;
+                decimal discountOfRow = 0;
                 IList<ItemRow> summaries = new List<ItemRow>();
                 foreach (XmlNode node in xmlDoc2.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {

@@ -43,8 +43,7 @@ namespace obrera.einvoice
                 decimal discount = default;
 
                 IList<ItemRow> rows = new List<ItemRow>();
-                XmlNodeList xeList = doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu");
-                foreach (XmlNode x in xeList)
+                foreach (XmlNode x in doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
                     // Only TChat 1 or 2 produce a sheet row. TChat 3 lines only add to discount,
                     // and any other value is ignored. If a line has no TChat node, the exception

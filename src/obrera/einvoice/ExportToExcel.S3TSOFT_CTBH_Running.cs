@@ -83,9 +83,8 @@ namespace obrera.einvoice
                         m_LastRow++;
                     } else if (hitem.SelectSingleNode("TChat").InnerText == "3")
                     {
-                        decimal ckhau = (hitem.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(hitem.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(hitem.SelectSingleNode("ThTien").InnerText) : 0;
                         // Discount lines are only totalled here; they produce no row of their own.
-                        tn += ckhau;
+                        tn += (hitem.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(hitem.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(hitem.SelectSingleNode("ThTien").InnerText) : 0;
                     }
                 }
                 if (hdspt != 0)

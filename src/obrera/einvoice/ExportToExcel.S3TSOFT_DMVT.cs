@@ -100,8 +100,7 @@ namespace obrera.einvoice
             {
                 XmlDocument invoiceXml = new XmlDocument();
                 invoiceXml.LoadXml(datainvoice);
-                XmlNodeList dsHHDVu = invoiceXml.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu");
-                foreach (XmlNode item in dsHHDVu)
+                foreach (XmlNode item in invoiceXml.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
                     // Only TChat "1" or "2" passes. A missing TChat node throws to the caller.
                     if (item.SelectSingleNode("TChat").InnerText is not ("1" or "2"))
