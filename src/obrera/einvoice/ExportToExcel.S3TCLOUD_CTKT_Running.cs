@@ -31,13 +31,13 @@ namespace obrera.einvoice
                 // off. Otherwise it uses the pre-tax total (TgTCThue), or 0 if that is absent.
                 // Example: pre-tax 1,000,000 with tax 100,000 gives 1,000,000. With no tax node
                 // and a grand total of 1,100,000, it gives 1,100,000.
-                decimal TgTThue = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : 0 : (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : 0;
+                decimal amount = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : 0 : (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : 0;
                 // This is the tax alone. It is 0 when the tax node is absent, so the tax row below
                 // is skipped.
-                decimal TgTThue_Goc = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
+                decimal taxAmount = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
                 // The trade discount is subtracted from the goods amount in both branches. A
                 // discount equal to the goods amount suppresses the goods row.
-                decimal TgGTKhac = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
+                decimal discount = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
 
                 // Sales invoices are booked against the buyer (NMua). Purchase invoices are booked
                 // against the seller (NBan).
@@ -45,7 +45,7 @@ namespace obrera.einvoice
                 {
                     // The goods row is written first and the tax row second. Each row advances
                     // m_LastRow only after all of its cells are set.
-                    if (TgTThue - TgGTKhac != 0)
+                    if (amount - discount != 0)
                     {
                         // The issue date is parsed with the current culture and always written as
                         // MM/dd/yyyy.
@@ -65,13 +65,13 @@ namespace obrera.einvoice
                         // Column 12 is the foreign-currency amount, rounded to 2 places with
                         // halves away from zero. Column 13 is the local amount. Example: 2,310,000
                         // / 23,100 = 100.00.
-                        m_Sheet.Cells[m_LastRow, 12] = Math.Round((TgTThue - TgGTKhac) / TGia, 2, MidpointRounding.AwayFromZero).ToString();
-                        m_Sheet.Cells[m_LastRow, 13] = (TgTThue - TgGTKhac).ToString();
+                        m_Sheet.Cells[m_LastRow, 12] = Math.Round((amount - discount) / TGia, 2, MidpointRounding.AwayFromZero).ToString();
+                        m_Sheet.Cells[m_LastRow, 13] = (amount - discount).ToString();
                         m_LastRow += 1;
                     }
                     // The output-tax row (131 against 33311) is written only when the invoice
                     // carries a nonzero tax.
-                    if (TgTThue_Goc != 0)
+                    if (taxAmount != 0)
                     {
                         m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
@@ -82,14 +82,14 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 10] = doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
                         m_Sheet.Cells[m_LastRow, 11] = TGia.ToString();
 
-                        m_Sheet.Cells[m_LastRow, 12] = Math.Round(TgTThue_Goc / TGia, 2, MidpointRounding.AwayFromZero).ToString();
-                        m_Sheet.Cells[m_LastRow, 13] = TgTThue_Goc.ToString();
+                        m_Sheet.Cells[m_LastRow, 12] = Math.Round(taxAmount / TGia, 2, MidpointRounding.AwayFromZero).ToString();
+                        m_Sheet.Cells[m_LastRow, 13] = taxAmount.ToString();
                         m_LastRow += 1;
                     }
                 }
                 else
                 {
-                    if (TgTThue - TgGTKhac != 0)
+                    if (amount - discount != 0)
                     {
                         m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
@@ -101,11 +101,11 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 10] = doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
                         m_Sheet.Cells[m_LastRow, 11] = TGia.ToString();
 
-                        m_Sheet.Cells[m_LastRow, 12] = Math.Round((TgTThue - TgGTKhac) / TGia, 2, MidpointRounding.AwayFromZero).ToString();
-                        m_Sheet.Cells[m_LastRow, 13] = (TgTThue - TgGTKhac).ToString();
+                        m_Sheet.Cells[m_LastRow, 12] = Math.Round((amount - discount) / TGia, 2, MidpointRounding.AwayFromZero).ToString();
+                        m_Sheet.Cells[m_LastRow, 13] = (amount - discount).ToString();
                         m_LastRow += 1;
                     }
-                    if (TgTThue_Goc != 0)
+                    if (taxAmount != 0)
                     {
                         m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
@@ -117,8 +117,8 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 10] = doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
                         m_Sheet.Cells[m_LastRow, 11] = TGia.ToString();
 
-                        m_Sheet.Cells[m_LastRow, 12] = Math.Round(TgTThue_Goc / TGia, 2, MidpointRounding.AwayFromZero).ToString();
-                        m_Sheet.Cells[m_LastRow, 13] = TgTThue_Goc.ToString();
+                        m_Sheet.Cells[m_LastRow, 12] = Math.Round(taxAmount / TGia, 2, MidpointRounding.AwayFromZero).ToString();
+                        m_Sheet.Cells[m_LastRow, 13] = taxAmount.ToString();
                         m_LastRow += 1;
                     }
                 }
