@@ -28,11 +28,11 @@ namespace obrera.einvoice
                 decimal invoiceAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? (invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : 0) : (invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : 0);
                 decimal totalDiscountAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
                 decimal totalVatAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
-                // Despite the name, this is the sum of ThTien over lines with TChat 3, not a rate.
-                decimal discountAmountRate = 0;
-                // Despite the name, this accumulates the per-line TThue of written rows and is
-                // passed to Allocate as the line tax total.
-                decimal totalPromotionAmount = 0;
+                // The sum of ThTien over lines with TChat 3.
+                decimal discountLinesAmount = 0;
+                // Accumulates the per-line TThue of written rows and is passed to Allocate as the
+                // line tax total.
+                decimal lineVatAmount = 0;
                 IList<ItemRow> rows = new List<ItemRow>();
                 foreach (XmlNode node in invoice_doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
@@ -93,7 +93,7 @@ namespace obrera.einvoice
                         // MISA_TSuat(...). A rate string that does not parse as decimal throws to
                         // the caller.
                         decimal vatRate = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : 0;
-                        totalPromotionAmount += tienThue;
+                        lineVatAmount += tienThue;
                         // The row index is captured so allocated amounts can be written back to
                         // this same sheet row later.
                         rows.Add(new ItemRow(m_LastRow, thanhTien, tienChietKhau, vatRate, tienThue));
@@ -103,7 +103,7 @@ namespace obrera.einvoice
                     {
                         // Amounts from TChat 3 lines are not written as rows. Allocate spreads
                         // their sum over the rows; TTCKTMai minus this sum is what the lines carry.
-                        discountAmountRate += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
+                        discountLinesAmount += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace obrera.einvoice
                 // empty.
                 if (invoiceAmount != 0)
                 {
-                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountAmountRate, totalPromotionAmount, totalVatAmount);
+                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountLinesAmount, lineVatAmount, totalVatAmount);
                     foreach (ItemRow row in rows)
                     {
                         // The allocated base discount and the extra spread share are summed. A

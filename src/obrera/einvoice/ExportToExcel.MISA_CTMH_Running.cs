@@ -26,9 +26,9 @@ namespace obrera.einvoice
                     ? ((xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : 0)
                     : ((xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : 0);
 
-                decimal v_invSumary = (xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
+                decimal invoiceDiscount = (xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
                 decimal v_invTaxAmount = (xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? decimal.Parse(xmlDoc2.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
-                decimal totalSumary = 0;
+                decimal totalLineVat = 0;
                 decimal discountOfRow = 0;
                 IList<ItemRow> summaries = new List<ItemRow>();
                 foreach (XmlNode node in xmlDoc2.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
@@ -79,7 +79,7 @@ namespace obrera.einvoice
                         var thue = (node.SelectSingleNode("TThue") != null && !String.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText)) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : 0;
                         var ckhau = (node.SelectSingleNode("STCKhau") != null && !String.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText)) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : 0;
                         var tsuat = (node.SelectSingleNode("TSuat") != null && !String.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText)) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : 0;
-                        totalSumary += thue;
+                        totalLineVat += thue;
                         // The row index is stored so the allocation pass rewrites the same
                         // spreadsheet row this loop just filled.
                         summaries.Add(new ItemRow(m_LastRow, thtien, ckhau, tsuat, thue));
@@ -90,7 +90,7 @@ namespace obrera.einvoice
                     else if (node.SelectSingleNode("TChat").InnerText == "3")
                     {
                         // This adds ThTien of the "3" lines into one total, which is then
-                        // subtracted from v_invSumary before Allocate.
+                        // subtracted from invoiceDiscount before Allocate.
                         discountOfRow += ((node.SelectSingleNode("ThTien") != null && !String.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText)) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0);
                     }
                 }
@@ -100,8 +100,8 @@ namespace obrera.einvoice
                 if (TgXuLyThueToanHoaDonTienVND != 0)
                 {
                     // The rows reach Allocate in XML order, with the sum of per-line TThue as
-                    // totalSumary.
-                    Allocate(summaries, TgXuLyThueToanHoaDonTienVND, v_invSumary, v_invSumary - discountOfRow, totalSumary, v_invTaxAmount);
+                    // totalLineVat.
+                    Allocate(summaries, TgXuLyThueToanHoaDonTienVND, invoiceDiscount, invoiceDiscount - discountOfRow, totalLineVat, v_invTaxAmount);
                     foreach (var rowObj in summaries)
                     {
                         // This overwrites the discount first written in columns 32 and 33. If the

@@ -33,13 +33,13 @@ namespace obrera.einvoice
                 decimal totalDiscount = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null
                     && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText)
                     ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
-                // Invoice-level VAT is passed to Allocate alongside totalHVA, the sum of the line
+                // Invoice-level VAT is passed to Allocate alongside totalLineVat, the sum of the line
                 // VAT.
                 decimal totalVat = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null
                     && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)
                     ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
 
-                decimal totalHVA = default;
+                decimal totalLineVat = default;
                 decimal discount = default;
 
                 IList<ItemRow> rows = new List<ItemRow>();
@@ -63,8 +63,8 @@ namespace obrera.einvoice
                                 && !string.IsNullOrEmpty(x.SelectSingleNode("TSuat").InnerText)
                                 ? decimal.Parse(TSuat(x.SelectSingleNode("TSuat").InnerText)) : decimal.Zero;
 
-                        // totalHVA only counts TChat 1 and 2 lines.
-                        totalHVA += vatAmount;
+                        // totalLineVat only counts TChat 1 and 2 lines.
+                        totalLineVat += vatAmount;
                         // RowIndex records this sheet row so that amounts computed after
                         // allocation land on the same row.
                         rows.Add(new ItemRow(m_LastRow, revenue, discount1, vatRate, vatAmount));
@@ -129,7 +129,7 @@ namespace obrera.einvoice
                     // The fourth argument is the invoice-level discount not already covered by
                     // TChat 3 lines. For example, TTCKTMai 100 with discount lines summing 60
                     // passes 40.
-                    Allocate(rows, taxableAmount, totalDiscount, totalDiscount - discount, totalHVA, totalVat);
+                    Allocate(rows, taxableAmount, totalDiscount, totalDiscount - discount, totalLineVat, totalVat);
                     foreach (ItemRow item in rows)
                     {
                         // Net amount = Revenue - Discount - Discount2. Column 21 holds it divided

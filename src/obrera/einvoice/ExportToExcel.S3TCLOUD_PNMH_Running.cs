@@ -21,15 +21,15 @@ namespace obrera.einvoice
                 // The exchange rate defaults to 1, so dividing by it leaves amounts unchanged when
                 // no rate is given. A rate of 0 throws DivideByZeroException to the caller at the
                 // first division.
-                var gia = _doc.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
+                var exchangeRate = _doc.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
                 // When TgTThue is missing or empty, TgTTTBSo is used instead; otherwise TgTCThue
                 // is used. A zero result skips the allocation step entirely.
-                var tongtienthuegtgt = _doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ?
+                var taxableAmount = _doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ?
                     (_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) :
                     (_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
                 var chietkhauHoaDon = _doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
                 var tongThue = _doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
-                decimal tongtien = 0;
+                decimal totalLineVat = 0;
                 decimal ttcktm = 0;
                 IList<ItemRow> list = new List<ItemRow>();
                 foreach (XmlNode item in _doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
@@ -42,7 +42,7 @@ namespace obrera.einvoice
                         decimal vatAmount = item.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(item.SelectSingleNode("TThue").InnerText) ? decimal.Parse(item.SelectSingleNode("TThue").InnerText) : decimal.Zero;
                         decimal discount = item.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(item.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(item.SelectSingleNode("STCKhau").InnerText) : decimal.Zero;
                         decimal vatRate = item.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(item.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(item.SelectSingleNode("TSuat").InnerText)) : decimal.Zero;
-                        tongtien += vatAmount;
+                        totalLineVat += vatAmount;
                         // The row index is captured before m_LastRow is incremented, so the
                         // allocated amounts can be written back to the same sheet row later.
                         list.Add(new ItemRow(m_LastRow, revenue, discount, vatRate, vatAmount));
@@ -63,12 +63,12 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, 15] = item.SelectSingleNode("MHHDVu") != null ? item.SelectSingleNode("MHHDVu").InnerText.ToUpper() : "";
                         m_Sheet.Cells[m_LastRow, 16] = item.SelectSingleNode("DVTinh") != null ? item.SelectSingleNode("DVTinh").InnerText : "";
                         m_Sheet.Cells[m_LastRow, 19] = _doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? _doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
-                        m_Sheet.Cells[m_LastRow, 20] = gia.ToString();
+                        m_Sheet.Cells[m_LastRow, 20] = exchangeRate.ToString();
                         m_Sheet.Cells[m_LastRow, 21] = item.SelectSingleNode("SLuong") != null ? item.SelectSingleNode("SLuong").InnerText : "";
                         // The foreign unit price is DGia divided by the rate, rounded to 2 places
                         // away from zero. For example, 251000 / 23500 = 10.680851..., which is
                         // written as 10.68.
-                        m_Sheet.Cells[m_LastRow, 22] = item.SelectSingleNode("DGia") != null && !string.IsNullOrEmpty(item.SelectSingleNode("DGia").InnerText) ? Math.Round(decimal.Parse(item.SelectSingleNode("DGia").InnerText) / gia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[m_LastRow, 22] = item.SelectSingleNode("DGia") != null && !string.IsNullOrEmpty(item.SelectSingleNode("DGia").InnerText) ? Math.Round(decimal.Parse(item.SelectSingleNode("DGia").InnerText) / exchangeRate, 2, MidpointRounding.AwayFromZero).ToString() : "";
                         m_Sheet.Cells[m_LastRow, 23] = item.SelectSingleNode("DGia") != null ? item.SelectSingleNode("DGia").InnerText : "";
                         m_Sheet.Cells[m_LastRow, 26] = item.SelectSingleNode("TSuat") != null ? TSuat(item.SelectSingleNode("TSuat").InnerText) : "";
                         m_Sheet.Cells[m_LastRow, 32] = item.SelectSingleNode("THHDVu") != null ? item.SelectSingleNode("THHDVu").InnerText : "";
@@ -81,21 +81,21 @@ namespace obrera.einvoice
                         ttcktm += item.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(item.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(item.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
                     }
                 }
-                if (tongtienthuegtgt != decimal.Zero)
+                if (taxableAmount != decimal.Zero)
                 {
                     // The fourth argument is the invoice-level discount minus the discounts
                     // already listed as TChat 3 lines.
-                    Allocate(list, tongtienthuegtgt, chietkhauHoaDon, chietkhauHoaDon - ttcktm, tongtien, tongThue);
+                    Allocate(list, taxableAmount, chietkhauHoaDon, chietkhauHoaDon - ttcktm, totalLineVat, tongThue);
                     foreach (var item in list)
                     {
                         // The net amount is Revenue minus both discounts, and a net of zero is
                         // left blank rather than written as 0. For example, 1000000 - 100000 - 0 =
                         // 900000 at a rate of 25000 gives 36.
-                        m_Sheet.Cells[item.RowIndex, 24] = (item.Revenue - item.Discount - item.Discount2) != decimal.Zero ? Math.Round((item.Revenue - item.Discount - item.Discount2) / gia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[item.RowIndex, 24] = (item.Revenue - item.Discount - item.Discount2) != decimal.Zero ? Math.Round((item.Revenue - item.Discount - item.Discount2) / exchangeRate, 2, MidpointRounding.AwayFromZero).ToString() : "";
                         m_Sheet.Cells[item.RowIndex, 25] = (item.Revenue - item.Discount - item.Discount2) != decimal.Zero ? (item.Revenue - item.Discount - item.Discount2).ToString() : "";
                         // The line VAT is the item's own VatAmount plus the VatAmount2 set by
                         // Allocate, in both foreign (column 27) and invoice (column 28) currency.
-                        m_Sheet.Cells[item.RowIndex, 27] = (item.VatAmount + item.VatAmount2) != decimal.Zero ? Math.Round((item.VatAmount + item.VatAmount2) / gia, 2, MidpointRounding.AwayFromZero).ToString() : "";
+                        m_Sheet.Cells[item.RowIndex, 27] = (item.VatAmount + item.VatAmount2) != decimal.Zero ? Math.Round((item.VatAmount + item.VatAmount2) / exchangeRate, 2, MidpointRounding.AwayFromZero).ToString() : "";
                         m_Sheet.Cells[item.RowIndex, 28] = (item.VatAmount + item.VatAmount2) != decimal.Zero ? (item.VatAmount + item.VatAmount2).ToString() : "";
                     }
                 }

@@ -27,7 +27,7 @@ namespace obrera.einvoice
                 decimal TGia = docClient.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(docClient.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
 
                 //LAY TONG TIEN HANG KHONG CO THUE 
-                decimal ToltalPrice = (docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue")?.InnerText)) ? ((docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText)) ? decimal.Parse(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero) :
+                decimal taxableAmount = (docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue")?.InnerText)) ? ((docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText)) ? decimal.Parse(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero) :
                           (docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText)) ? decimal.Parse(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero;
                 //Chiet khau
                 decimal discount = (docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai")?.InnerText != null && !string.IsNullOrEmpty(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai")?.InnerText)) ? decimal.Parse(docClient.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
@@ -100,13 +100,13 @@ namespace obrera.einvoice
                     }
                 }
                 //Ghi lai kiem tra tiền phân bổ
-                if (ToltalPrice != decimal.Zero)
+                if (taxableAmount != decimal.Zero)
                 {
                     // Allocate receives both the full invoice discount and that discount minus the
                     // sum of the TChat 3 lines, together with the summed line tax and the
                     // invoice-level tax, and fills Discount, Discount2, VatAmount and VatAmount2
                     // on each ItemRow; the columns below depend on those fields.
-                    Allocate(list, ToltalPrice, discount, discount - SumTchat3, TThueTotal, tToanTThue);
+                    Allocate(list, taxableAmount, discount, discount - SumTchat3, TThueTotal, tToanTThue);
 
                     foreach (ItemRow item in list)
                     {
