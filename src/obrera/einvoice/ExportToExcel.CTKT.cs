@@ -49,11 +49,11 @@ namespace obrera.einvoice
 
                 // The worksheet columns run in this order: general fields, general extra fields,
                 // party fields, party extra fields, then the three tax columns, then the
-                // invoice-level extra fields. For example, with counts 5, 2, 4 and 1, nRow is 12,
-                // the tax columns are 13 to 15 and the extra fields start at 16. nRow uses the
+                // invoice-level extra fields. For example, with counts 5, 2, 4 and 1, taxOffset is 12,
+                // the tax columns are 13 to 15 and the extra fields start at 16. taxOffset uses the
                 // counts from before this invoice. Columns inserted later shift the tax cells
                 // written here to the right along with their column.
-                var nRow = TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count;
+                var taxOffset = TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count;
 
                 // With Excel_Type set, each tax-rate line with a nonzero amount gets its own row,
                 // and rows counts those rows. If every line is zero, rows stays 0 and m_LastRow
@@ -64,11 +64,11 @@ namespace obrera.einvoice
                     {
                         if (!string.IsNullOrEmpty(oInv.SelectSingleNode("ThTien").InnerText) && decimal.Parse(oInv.SelectSingleNode("ThTien").InnerText) != 0)
                         {
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 1] = oInv.SelectSingleNode("ThTien").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 1] = oInv.SelectSingleNode("ThTien").InnerText;
 
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 2] = oInv.SelectSingleNode("TSuat").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 2] = oInv.SelectSingleNode("TSuat").InnerText;
 
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 3] = oInv.SelectSingleNode("TThue").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 3] = oInv.SelectSingleNode("TThue").InnerText;
                             rows += 1;
                         }
                     }
@@ -86,9 +86,9 @@ namespace obrera.einvoice
                         ThTien += oInv.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(oInv.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(oInv.SelectSingleNode("ThTien").InnerText) : 0;
                         TThue += oInv.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(oInv.SelectSingleNode("TThue").InnerText) ? decimal.Parse(oInv.SelectSingleNode("TThue").InnerText) : 0;
                     }
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 1] = ThTien.ToString();
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 2] = TSuatText;
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 3] = TThue;
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 1] = ThTien.ToString();
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 2] = TSuatText;
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 3] = TThue;
                     // This branch always uses exactly one row, even when there are no tax-rate
                     // lines.
                     rows = 1;

@@ -24,7 +24,7 @@ namespace obrera.einvoice
             int ColumnCount = 0;
             // Selects whether the buyer or the seller block of each invoice feeds the partner
             // catalog.
-            string TChat = this.Excel_OutInvoice ? "NMua" : "NBan";
+            string partner = this.Excel_OutInvoice ? "NMua" : "NBan";
             try
             {
                 XmlDocument xmlDoc = new XmlDocument();
@@ -32,14 +32,14 @@ namespace obrera.einvoice
 
                 // Partners are deduplicated by name and tax code, so two partners with the same Ten
                 // but different tax codes each get a row.
-                string key = xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//Ten")?.InnerText + "|" + (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST") != null ? xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//MST").InnerText : "");
+                string key = xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten")?.InnerText + "|" + (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null ? xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
                 if (this.CodeItems.Contains(key))
                     return;
                 // The key is recorded before any cell is written; a later failure is passed on to
                 // the caller and ends the export.
                 this.CodeItems.Add(key);
 
-                foreach (XmlNode xn in xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat).ChildNodes)
+                foreach (XmlNode xn in xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + partner).ChildNodes)
                 {
                     // Only leaf elements become columns: an element qualifies when it has no
                     // children or only text children, so nested groups such as TTKhac are handled
@@ -59,14 +59,14 @@ namespace obrera.einvoice
                         m_Sheet.Cells[m_LastRow, this.Columns[xn.Name]] = xn.InnerText;
                     }
                 }
-                if (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + TChat + "//TTKhac") != null)
+                if (xmlDoc.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//TTKhac") != null)
                 {
                     // TTKhac columns are addressed as ColumnCount + their own 1-based index. With
                     // 3 plain columns and 2 TTKhac fields, the fields sit in columns 4 and 5. If a
                     // fourth plain column appears later, they move to 5 and 6, and ColumnCount
                     // becomes 4, so the sums still point to them.
                     ColumnCount = Columns.Count;
-                    foreach (XmlNode xn in xmlDoc.SelectNodes(".//DLHDon//NDHDon//" + TChat + "//TTKhac//TTin"))
+                    foreach (XmlNode xn in xmlDoc.SelectNodes(".//DLHDon//NDHDon//" + partner + "//TTKhac//TTin"))
                     {
                         if (!this.Others.ContainsKey(xn.SelectSingleNode("TTruong").InnerText))
                         {

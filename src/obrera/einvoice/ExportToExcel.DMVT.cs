@@ -34,12 +34,12 @@ namespace obrera.einvoice
                     {
                         // The dedup key joins the code and the name, so the same code with a
                         // different name counts as a separate item.
-                        string TChat = (node.SelectSingleNode("MHHDVu") != null ? node.SelectSingleNode("MHHDVu").InnerText : "") + (node.SelectSingleNode("THHDVu") != null ? node.SelectSingleNode("THHDVu").InnerText : "");
-                        if (!string.IsNullOrEmpty(TChat))
+                        string key = (node.SelectSingleNode("MHHDVu") != null ? node.SelectSingleNode("MHHDVu").InnerText : "") + (node.SelectSingleNode("THHDVu") != null ? node.SelectSingleNode("THHDVu").InnerText : "");
+                        if (!string.IsNullOrEmpty(key))
                         {
-                            if (!this.CodeItems.Contains(TChat))
+                            if (!this.CodeItems.Contains(key))
                             {
-                                this.CodeItems.Add(TChat);
+                                this.CodeItems.Add(key);
                                 foreach (XmlNode xn in node.ChildNodes)
                                 {
                                     if (!xn.ChildNodes.OfType<XmlNode>().Any(x => x.NodeType != XmlNodeType.Text))

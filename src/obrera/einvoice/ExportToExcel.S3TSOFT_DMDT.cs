@@ -70,7 +70,7 @@ namespace obrera.einvoice
         {
             // Picks the buyer node for outgoing invoices and the seller node otherwise, so every
             // lookup below reads the counterparty.
-            var s = Excel_OutInvoice ? "NMua" : "NBan";
+            var partner = Excel_OutInvoice ? "NMua" : "NBan";
             try
             {
                 XmlDocument xmldocument = new XmlDocument();
@@ -78,7 +78,7 @@ namespace obrera.einvoice
                 // Duplicates are detected by name (Ten) and tax code. Two parties with the same
                 // name but different codes get a row each; a party without Ten is known by its
                 // tax code alone.
-                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten")?.InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
+                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten")?.InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
                 if (CodeItems.Contains(key))
                 {
                     return;
@@ -88,18 +88,18 @@ namespace obrera.einvoice
                 CodeItems.Add(key);
                 // Column 1 prefers MKHang in upper case, falls back to MST, and is left empty when
                 // neither node exists.
-                m_Sheet.Cells[m_LastRow, 1] = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang").InnerText.ToUpper() : (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 2] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 4] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DChi") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DChi").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 6] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 9] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Website") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Website").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 10] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DCTDTu") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DCTDTu").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 11] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//SDThoai") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//SDThoai").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 12] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Fax") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Fax").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 13] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//STKNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//STKNHang").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 1] = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MKHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MKHang").InnerText.ToUpper() : (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 2] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 4] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//DChi") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//DChi").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 6] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//MST").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 9] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Website") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Website").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 10] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//DCTDTu") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//DCTDTu").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 11] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//SDThoai") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//SDThoai").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 12] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Fax") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Fax").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 13] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//STKNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//STKNHang").InnerText : "");
                 // Column 14 repeats the party name that column 2 already holds.
-                m_Sheet.Cells[m_LastRow, 14] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 15] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 14] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//Ten").InnerText : "");
+                m_Sheet.Cells[m_LastRow, 15] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//TNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + partner + "//TNHang").InnerText : "");
                 // Writes "1" for outgoing invoices and "2" for incoming ones.
                 m_Sheet.Cells[m_LastRow, 17] = (Excel_OutInvoice ? "1" : "2");
                 // Advances only after every cell has been written.
