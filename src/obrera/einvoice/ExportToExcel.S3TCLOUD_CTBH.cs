@@ -142,27 +142,27 @@ namespace obrera.einvoice
         {
             try
             {
-                var temp = new XmlDocument();
-                temp.LoadXml(datainvoice);
+                var doc = new XmlDocument();
+                doc.LoadXml(datainvoice);
 
                 // Exchange rate, defaulting to 1 when missing or empty; every foreign-currency
                 // column below divides by it.
-                decimal TGia = temp.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
+                decimal TGia = doc.SelectSingleNode(".//DLHDon//TTChung//TGia") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//TGia").InnerText) : decimal.One;
 
                 // Base for proportional discount shares. TgTCThue is used when TgTThue is present,
                 // otherwise TgTTTBSo; 0 if the chosen node is missing or empty.
-                decimal m_TTien2 = (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) : (temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
+                decimal m_TTien2 = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) : (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
                 // Invoice-level trade discount total.
-                decimal m__TTien4 = temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
+                decimal m__TTien4 = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
                 // Invoice-level VAT total, compared later with the sum of line VAT in m_TTien3_i.
-                decimal m_TTien3 = temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(temp.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
+                decimal m_TTien3 = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
                 decimal m_TTien3_i = decimal.Zero;
                 decimal m__TTien4_i = decimal.Zero;
                 // Collects written goods/service rows so discount and VAT can be spread over them
                 // after all lines are known.
                 IList<ItemRow> m_Rows = new List<ItemRow>();
 
-                foreach (XmlNode node in temp.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
+                foreach (XmlNode node in doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
                     // Only "1" and "2" match. TChat must exist, or the error is passed on to the
                     // caller.
@@ -179,17 +179,17 @@ namespace obrera.einvoice
                         // writes land on this same row.
                         m_Rows.Add(new ItemRow(m_LastRow, m_TTien, m_CKhau, m_Tsuat, m_TThue));
                         // NLap is re-emitted as month/day/year whatever its source format.
-                        m_Sheet.Cells[m_LastRow, 1] = temp.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(temp.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
+                        m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         // Invoice number left-padded to 8 digits, e.g. "123" becomes "00000123".
-                        m_Sheet.Cells[m_LastRow, 2] = temp.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
-                        m_Sheet.Cells[m_LastRow, 3] = temp.SelectSingleNode(".//DLHDon//TTChung//KHHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//KHHDon").InnerText : "";
-                        m_Sheet.Cells[m_LastRow, 4] = temp.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon").InnerText : "";
-                        m_Sheet.Cells[m_LastRow, 7] = temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null ? temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : (temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null ? temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : "");
-                        m_Sheet.Cells[m_LastRow, 8] = temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null ? "Bán hàng cho " + temp.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 2] = doc.SelectSingleNode(".//DLHDon//TTChung//SHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//SHDon").InnerText.PadLeft(8, '0') : "";
+                        m_Sheet.Cells[m_LastRow, 3] = doc.SelectSingleNode(".//DLHDon//TTChung//KHHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//KHHDon").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 4] = doc.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//KHMSHDon").InnerText : "";
+                        m_Sheet.Cells[m_LastRow, 7] = doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MKHang").InnerText.ToUpper() : (doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST") != null ? doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//MST").InnerText : "");
+                        m_Sheet.Cells[m_LastRow, 8] = doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten") != null ? "Bán hàng cho " + doc.SelectSingleNode(".//DLHDon//NDHDon//NMua//Ten").InnerText : "";
                         m_Sheet.Cells[m_LastRow, 10] = "131";
                         m_Sheet.Cells[m_LastRow, 12] = node.SelectSingleNode("MHHDVu") != null ? node.SelectSingleNode("MHHDVu").InnerText.ToUpper() : "";
                         m_Sheet.Cells[m_LastRow, 13] = node.SelectSingleNode("DVTinh") != null ? node.SelectSingleNode("DVTinh").InnerText : "";
-                        m_Sheet.Cells[m_LastRow, 16] = temp.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? temp.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
+                        m_Sheet.Cells[m_LastRow, 16] = doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe") != null ? doc.SelectSingleNode(".//DLHDon//TTChung//DVTTe").InnerText : "VND";
                         m_Sheet.Cells[m_LastRow, 17] = TGia.ToString();
                         m_Sheet.Cells[m_LastRow, 18] = node.SelectSingleNode("SLuong") != null ? node.SelectSingleNode("SLuong").InnerText : "";
                         // Unit price converted by the exchange rate and rounded to 2 places with

@@ -99,9 +99,9 @@ namespace obrera.einvoice
             // export.
             try
             {
-                var xmlelement = new XmlDocument();
-                xmlelement.LoadXml(datainvoice);
-                foreach (XmlNode xmlnodeHHDVu in xmlelement.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
+                var doc = new XmlDocument();
+                doc.LoadXml(datainvoice);
+                foreach (XmlNode xmlnodeHHDVu in doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
                     // Only TChat values 1 and 2 pass. A line without a TChat node throws here to
                     // the caller.
