@@ -151,16 +151,16 @@ namespace obrera.einvoice
 
                 // Base for proportional discount shares. TgTCThue is used when TgTThue is present,
                 // otherwise TgTTTBSo; 0 if the chosen node is missing or empty.
-                decimal m_TTien2 = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) : (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
+                decimal taxableAmount = (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText)) ? (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : decimal.Zero) : (doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : decimal.Zero);
                 // Invoice-level trade discount total.
-                decimal m__TTien4 = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
-                // Invoice-level VAT total, compared later with the sum of line VAT in m_TTien3_i.
-                decimal m_TTien3 = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
-                decimal m_TTien3_i = decimal.Zero;
-                decimal m__TTien4_i = decimal.Zero;
+                decimal totalDiscount = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : decimal.Zero;
+                // Invoice-level VAT total, compared later with the sum of line VAT in totalLineVat.
+                decimal totalVat = doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : decimal.Zero;
+                decimal totalLineVat = decimal.Zero;
+                decimal discountLinesAmount = decimal.Zero;
                 // Collects written goods/service rows so discount and VAT can be spread over them
                 // after all lines are known.
-                IList<ItemRow> m_Rows = new List<ItemRow>();
+                IList<ItemRow> rows = new List<ItemRow>();
 
                 foreach (XmlNode node in doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
@@ -168,16 +168,16 @@ namespace obrera.einvoice
                     // caller.
                     if (node.SelectSingleNode("TChat").InnerText is "1" or "2")
                     {
-                        decimal m_TTien = node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
-                        decimal m_TThue = node.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : decimal.Zero;
-                        decimal m_CKhau = node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : decimal.Zero;
-                        decimal m_Tsuat = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : decimal.Zero;
+                        decimal revenue = node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
+                        decimal vatAmount = node.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TThue").InnerText) ? decimal.Parse(node.SelectSingleNode("TThue").InnerText) : decimal.Zero;
+                        decimal discount = node.SelectSingleNode("STCKhau") != null && !string.IsNullOrEmpty(node.SelectSingleNode("STCKhau").InnerText) ? decimal.Parse(node.SelectSingleNode("STCKhau").InnerText) : decimal.Zero;
+                        decimal vatRate = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : decimal.Zero;
                         // Running sum of line VAT, used to detect a gap against the invoice VAT
                         // total.
-                        m_TTien3_i += m_TThue;
+                        totalLineVat += vatAmount;
                         // The row index is captured before m_LastRow advances, so later cell
                         // writes land on this same row.
-                        m_Rows.Add(new ItemRow(m_LastRow, m_TTien, m_CKhau, m_Tsuat, m_TThue));
+                        rows.Add(new ItemRow(m_LastRow, revenue, discount, vatRate, vatAmount));
                         // NLap is re-emitted as month/day/year whatever its source format.
                         m_Sheet.Cells[m_LastRow, 1] = doc.SelectSingleNode(".//DLHDon//TTChung//NLap") != null ? DateTime.Parse(doc.SelectSingleNode(".//DLHDon//TTChung//NLap").InnerText).ToString("MM/dd/yyyy") : "";
                         // Invoice number left-padded to 8 digits, e.g. "123" becomes "00000123".
@@ -209,15 +209,15 @@ namespace obrera.einvoice
                     {
                         // Type 3 lines are summed, not exported; their total is subtracted from
                         // the invoice discount before allocation.
-                        m__TTien4_i += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
+                        discountLinesAmount += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : decimal.Zero;
                     }
                 }
                 // A zero base skips allocation entirely, so revenue-proportional shares never
                 // divide by zero.
-                if (m_TTien2 != decimal.Zero)
+                if (taxableAmount != decimal.Zero)
                 {
-                    Allocate(m_Rows, m_TTien2, m__TTien4, m__TTien4 - m__TTien4_i, m_TTien3_i, m_TTien3);
-                    foreach (ItemRow item in m_Rows)
+                    Allocate(rows, taxableAmount, totalDiscount, totalDiscount - discountLinesAmount, totalLineVat, totalVat);
+                    foreach (ItemRow item in rows)
                     {
                         // Columns 29/30 hold line discount plus allocated discount, in converted
                         // and original currency; blank when the sum is 0.
