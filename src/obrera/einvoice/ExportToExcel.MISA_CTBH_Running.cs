@@ -32,7 +32,7 @@ namespace obrera.einvoice
                 decimal discountLinesAmount = 0;
                 // Accumulates the per-line TThue of written rows and is passed to Allocate as the
                 // line tax total.
-                decimal lineVatAmount = 0;
+                decimal totalLineVat = 0;
                 IList<ItemRow> rows = new List<ItemRow>();
                 foreach (XmlNode node in invoice_doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
@@ -93,7 +93,7 @@ namespace obrera.einvoice
                         // MISA_TSuat(...). A rate string that does not parse as decimal throws to
                         // the caller.
                         decimal vatRate = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : 0;
-                        lineVatAmount += tienThue;
+                        totalLineVat += tienThue;
                         // The row index is captured so allocated amounts can be written back to
                         // this same sheet row later.
                         rows.Add(new ItemRow(m_LastRow, thanhTien, tienChietKhau, vatRate, tienThue));
@@ -112,7 +112,7 @@ namespace obrera.einvoice
                 // empty.
                 if (invoiceAmount != 0)
                 {
-                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountLinesAmount, lineVatAmount, totalVatAmount);
+                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountLinesAmount, totalLineVat, totalVatAmount);
                     foreach (ItemRow row in rows)
                     {
                         // The allocated base discount and the extra spread share are summed. A
