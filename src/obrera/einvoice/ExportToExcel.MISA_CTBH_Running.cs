@@ -28,11 +28,11 @@ namespace obrera.einvoice
                 decimal invoiceAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") == null || string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? (invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTTTBSo").InnerText) : 0) : (invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTCThue").InnerText) : 0);
                 decimal totalDiscountAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TTCKTMai").InnerText) : 0;
                 decimal totalVatAmount = invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue") != null && !string.IsNullOrEmpty(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) ? decimal.Parse(invoice_doc.SelectSingleNode(".//DLHDon//NDHDon//TToan//TgTThue").InnerText) : 0;
-                // Despite the name, this is the sum of ThTien over lines with TChat 3, not a rate.
-                decimal discountAmountRate = 0;
-                // Despite the name, this accumulates the per-line TThue of written rows and is
-                // passed to Allocate as the line tax total.
-                decimal totalPromotionAmount = 0;
+                // The sum of ThTien over lines with TChat 3.
+                decimal discountLinesAmount = 0;
+                // Accumulates the per-line TThue of written rows and is passed to Allocate as the
+                // line tax total.
+                decimal totalLineVat = 0;
                 IList<ItemRow> rows = new List<ItemRow>();
                 foreach (XmlNode node in invoice_doc.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
                 {
@@ -93,7 +93,7 @@ namespace obrera.einvoice
                         // MISA_TSuat(...). A rate string that does not parse as decimal throws to
                         // the caller.
                         decimal vatRate = node.SelectSingleNode("TSuat") != null && !string.IsNullOrEmpty(node.SelectSingleNode("TSuat").InnerText) ? decimal.Parse(TSuat(node.SelectSingleNode("TSuat").InnerText)) : 0;
-                        totalPromotionAmount += tienThue;
+                        totalLineVat += tienThue;
                         // The row index is captured so allocated amounts can be written back to
                         // this same sheet row later.
                         rows.Add(new ItemRow(m_LastRow, thanhTien, tienChietKhau, vatRate, tienThue));
@@ -103,7 +103,7 @@ namespace obrera.einvoice
                     {
                         // Amounts from TChat 3 lines are not written as rows. Allocate spreads
                         // their sum over the rows; TTCKTMai minus this sum is what the lines carry.
-                        discountAmountRate += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
+                        discountLinesAmount += node.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(node.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(node.SelectSingleNode("ThTien").InnerText) : 0;
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace obrera.einvoice
                 // empty.
                 if (invoiceAmount != 0)
                 {
-                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountAmountRate, totalPromotionAmount, totalVatAmount);
+                    Allocate(rows, invoiceAmount, totalDiscountAmount, totalDiscountAmount - discountLinesAmount, totalLineVat, totalVatAmount);
                     foreach (ItemRow row in rows)
                     {
                         // The allocated base discount and the extra spread share are summed. A
@@ -127,61 +127,6 @@ namespace obrera.einvoice
                 }
             }
             catch (Exception) { throw; }
-        }
-
-        /// <summary>
-        /// Prepares a fresh sheet for the customer and partner catalogue: headers in row 1 and data
-        /// from row 2.
-        /// </summary>
-        private void S3TSOFT_DMDT_Start()
-        {
-            int i = 1;
-            // Text format is set before any data is written, so codes, tax numbers and phone
-            // numbers keep leading zeros and are not turned into numbers.
-            m_Sheet.Columns[1, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[2, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[4, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[6, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[9, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[10, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[11, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[12, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[13, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[14, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[15, Type.Missing].NumberFormat = "@";
-            m_Sheet.Columns[17, Type.Missing].NumberFormat = "@";
-            // A red column marks a header whose column must be filled: A, B, P and Q. Each colour
-            // change uses i before the increment that follows it, so the colour and the header
-            // land in the same column.
-            m_Sheet.Columns[i, Type.Missing].Font.Color = XlRgbColor.rgbRed;
-            m_Sheet.Cells[1, i++] = "MÃ ĐỐI TƯỢNG"; // A           
-            m_Sheet.Columns[i, Type.Missing].Font.Color = XlRgbColor.rgbRed;
-            m_Sheet.Cells[1, i++] = "TÊN ĐỐI TƯỢNG"; // B
-            m_Sheet.Cells[1, i++] = "TÊN TIẾNG ANH"; // C
-            m_Sheet.Cells[1, i++] = "ĐỊA CHỈ"; // D
-            m_Sheet.Cells[1, i++] = "ĐỊA CHỈ TIẾNG ANH"; // E
-            m_Sheet.Cells[1, i++] = "MÃ SỐ THUẾ"; // F
-            m_Sheet.Cells[1, i++] = "ĐỐI TÁC"; // G
-            m_Sheet.Cells[1, i++] = "TÊN ĐỐI TÁC TIẾNG ANH"; // H
-            m_Sheet.Cells[1, i++] = "WEBSITE"; // I
-            m_Sheet.Cells[1, i++] = "EMAIL"; // J
-            m_Sheet.Cells[1, i++] = "ĐIỆN THOẠI"; // K
-            m_Sheet.Cells[1, i++] = "FAX"; // L
-            m_Sheet.Cells[1, i++] = "TÀI KHOẢN NGÂN HÀNG"; // M
-            m_Sheet.Cells[1, i++] = "CHỦ TÀI KHOẢN"; // N
-            m_Sheet.Cells[1, i++] = "TÊN NGÂN HÀNG"; // O
-            m_Sheet.Columns[i, Type.Missing].Font.Color = XlRgbColor.rgbRed;
-            m_Sheet.Cells[1, i++] = "NHÓM ĐỐI TƯỢNG"; // P
-            m_Sheet.Columns[i, Type.Missing].Font.Color = XlRgbColor.rgbRed;
-            m_Sheet.Cells[1, i++] = "LOẠI KHÁCH HÀNG"; // Q
-            // After the last increment i points one past Q, so i - 1 bounds the header range at
-            // column 17.
-            m_Sheet.Range[m_Sheet.Cells[1, 1], m_Sheet.Cells[1, i - 1]].VerticalAlignment = XlVAlign.xlVAlignCenter;
-            m_Sheet.Range[m_Sheet.Cells[1, 1], m_Sheet.Cells[1, i - 1]].HorizontalAlignment = XlHAlign.xlHAlignCenter;
-
-            // Data rows start below the header, and the code list is reset for this sheet.
-            m_LastRow = 2;
-            CodeItems = new List<string>();
         }
     }
 }

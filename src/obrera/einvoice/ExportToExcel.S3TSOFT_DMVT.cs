@@ -1,60 +1,15 @@
 using Microsoft.Office.Interop.Excel;
+using Serilog;
+using Serilog.Events;
 using System;
 using System.Collections.Generic;
-using System.Linq.Expressions;
-using System.Windows;
-using System.Windows.Controls;
+using System.Linq;
 using System.Xml;
 
 namespace obrera.einvoice
 {
     public partial class ExportToExcel
     {
-
-        private void S3TSOFT_DMDT_Running(string datainvoice)
-        {
-            // Picks the buyer node for outgoing invoices and the seller node otherwise, so every
-            // lookup below reads the counterparty.
-            var s = Excel_OutInvoice ? "NMua" : "NBan";
-            try
-            {
-                XmlDocument xmldocument = new XmlDocument();
-                xmldocument.LoadXml(datainvoice);
-                // Duplicates are detected by name (Ten) and tax code. Two parties with the same
-                // name but different codes get a row each; a party without Ten is known by its
-                // tax code alone.
-                var key = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten")?.InnerText + "|" + (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
-                if (CodeItems.Contains(key))
-                {
-                    return;
-                }
-                // The key is recorded before any cell is written. If a later write throws, the
-                // error is passed on to the caller and ends the export.
-                CodeItems.Add(key);
-                // Column 1 prefers MKHang in upper case, falls back to MST, and is left empty when
-                // neither node exists.
-                m_Sheet.Cells[m_LastRow, 1] = xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MKHang").InnerText.ToUpper() : (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 2] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 4] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DChi") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DChi").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 6] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//MST").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 9] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Website") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Website").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 10] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DCTDTu") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//DCTDTu").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 11] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//SDThoai") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//SDThoai").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 12] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Fax") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Fax").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 13] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//STKNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//STKNHang").InnerText : "");
-                // Column 14 repeats the party name that column 2 already holds.
-                m_Sheet.Cells[m_LastRow, 14] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//Ten").InnerText : "");
-                m_Sheet.Cells[m_LastRow, 15] = (xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang") != null ? xmldocument.SelectSingleNode(".//DLHDon//NDHDon//" + s + "//TNHang").InnerText : "");
-                // Writes "1" for outgoing invoices and "2" for incoming ones.
-                m_Sheet.Cells[m_LastRow, 17] = (Excel_OutInvoice ? "1" : "2");
-                // Advances only after every cell has been written.
-                m_LastRow++;
-            }
-            catch (System.Exception)
-            {
-                throw;
-            }
-        }
         /// <summary>
         /// Lays out the product catalogue header in row 1, 36 columns in all. It also resets the
         /// row cursor and the name list, so duplicate checks apply per sheet.
@@ -137,6 +92,63 @@ namespace obrera.einvoice
             // Row 1 holds the headers, so data starts at row 2.
             m_LastRow = 2;
             CodeItems = new List<string>();
+        }
+
+        private void S3TSOFT_DMVT_Running(string datainvoice)
+        {
+            try
+            {
+                XmlDocument invoiceXml = new XmlDocument();
+                invoiceXml.LoadXml(datainvoice);
+                foreach (XmlNode item in invoiceXml.SelectNodes(".//DLHDon//NDHDon//DSHHDVu//HHDVu"))
+                {
+                    // Only TChat "1" or "2" passes. A missing TChat node throws to the caller.
+                    if (item.SelectSingleNode("TChat").InnerText is not ("1" or "2"))
+                    {
+                        continue;
+                    }
+
+                    // The dedup key is code plus name, e.g. "A1" + "Bolt" gives "A1Bolt". The same
+                    // code with a different name gets its own row, and a line with neither is
+                    // skipped.
+                    var code = (item.SelectSingleNode("MHHDVu") != null ? item.SelectSingleNode("MHHDVu").InnerText : "")
+                        + (item.SelectSingleNode("THHDVu") != null ? item.SelectSingleNode("THHDVu").InnerText : "");
+                    if (string.IsNullOrEmpty(code) || CodeItems.Contains(code))
+                    {
+                        continue;
+                    }
+                    // The key is recorded before the cells are written; a line that fails
+                    // mid-write throws to the caller and ends the export.
+                    CodeItems.Add(code);
+
+                    m_Sheet.Cells[m_LastRow, 1] = (item.SelectSingleNode("MHHDVu") != null ? item.SelectSingleNode("MHHDVu").InnerText.ToUpper() : "");
+                    m_Sheet.Cells[m_LastRow, 2] = (item.SelectSingleNode("THHDVu") != null ? item.SelectSingleNode("THHDVu").InnerText : "");
+                    m_Sheet.Cells[m_LastRow, 4] = (item.SelectSingleNode("DVTinh") != null ? item.SelectSingleNode("DVTinh").InnerText : "");
+                    // The price goes to column 6 for a purchase invoice or column 7 for a sale,
+                    // never both.
+                    m_Sheet.Cells[m_LastRow, 6] = (!Excel_OutInvoice && item.SelectSingleNode("DGia") != null ? item.SelectSingleNode("DGia").InnerText : "");
+                    m_Sheet.Cells[m_LastRow, 7] = (Excel_OutInvoice && item.SelectSingleNode("DGia") != null ? item.SelectSingleNode("DGia").InnerText : "");
+
+                    m_Sheet.Cells[m_LastRow, 24] = "2";
+
+                    m_Sheet.Cells[m_LastRow, 28] = "156";
+                    m_Sheet.Cells[m_LastRow, 29] = "6321";
+                    m_Sheet.Cells[m_LastRow, 30] = "5111";
+                    m_Sheet.Cells[m_LastRow, 31] = "5211";
+                    m_Sheet.Cells[m_LastRow, 32] = "5311";
+
+                    m_Sheet.Cells[m_LastRow, 35] = (item.SelectSingleNode("TSuat") != null ? TSuat(item.SelectSingleNode("TSuat").InnerText) : "");
+                    m_Sheet.Cells[m_LastRow, 36] = item.SelectSingleNode("TLCKhau") != null ? item.SelectSingleNode("TLCKhau").InnerText : "";
+
+                    // Advance only after a full row is written, so the next item starts on a fresh
+                    // row.
+                    m_LastRow++;
+                }
+            }
+            catch (Exception)
+            {
+                throw;
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
@@ -6,6 +7,28 @@ namespace obrera.einvoice
 {
     public partial class ExportToExcel
     {
+        void CTKT_Start()
+        {
+            // Rows 1 and 2 form a two-level header, so data starts at row 3.
+            m_LastRow = 3;
+            TTChung_Columns = new Dictionary<string, int>();
+            TTChung_Others = new Dictionary<string, int>();
+            NMua_Columns = new Dictionary<string, int>();
+            NMua_Others = new Dictionary<string, int>();
+            TToan_Columns = new Dictionary<string, int>();
+            TToan_Others = new Dictionary<string, int>();
+            Others = new Dictionary<string, int>();
+            m_Sheet.Cells[1, 1] = "LTSuat";
+            // The top header is merged over the three tax-rate columns filled in row 2.
+            m_Sheet.get_Range(m_Sheet.Cells[1, 1], m_Sheet.Cells[1, 3]).MergeCells = true;
+            m_Sheet.Cells[2, 1] = "ThTien";
+            (m_Sheet.Columns[1] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "#,##0.00";
+            m_Sheet.Cells[2, 2] = "TSuat";
+            (m_Sheet.Columns[2] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "@";
+            m_Sheet.Cells[2, 3] = "TThue";
+            (m_Sheet.Columns[3] as Microsoft.Office.Interop.Excel.Range).NumberFormat = "#,##0.00";
+        }
+
         private void CTKT_Running(string datainvoice)
         {
             var count = 0;
@@ -26,27 +49,26 @@ namespace obrera.einvoice
 
                 // The worksheet columns run in this order: general fields, general extra fields,
                 // party fields, party extra fields, then the three tax columns, then the
-                // invoice-level extra fields. For example, with counts 5, 2, 4 and 1, nRow is 12,
-                // the tax columns are 13 to 15 and the extra fields start at 16. nRow uses the
+                // invoice-level extra fields. For example, with counts 5, 2, 4 and 1, taxOffset is 12,
+                // the tax columns are 13 to 15 and the extra fields start at 16. taxOffset uses the
                 // counts from before this invoice. Columns inserted later shift the tax cells
                 // written here to the right along with their column.
-                var nRow = TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count;
+                var taxOffset = TTChung_Columns.Count + TTChung_Others.Count + NMua_Columns.Count + NMua_Others.Count;
 
                 // With Excel_Type set, each tax-rate line with a nonzero amount gets its own row,
                 // and rows counts those rows. If every line is zero, rows stays 0 and m_LastRow
                 // does not advance.
                 if (Excel_Type)
                 {
-                    var dsInV = datainvoiceXml.SelectNodes(".//DLHDon//NDHDon//TToan//THTTLTSuat//LTSuat");
-                    foreach (XmlNode oInv in dsInV)
+                    foreach (XmlNode oInv in datainvoiceXml.SelectNodes(".//DLHDon//NDHDon//TToan//THTTLTSuat//LTSuat"))
                     {
                         if (!string.IsNullOrEmpty(oInv.SelectSingleNode("ThTien").InnerText) && decimal.Parse(oInv.SelectSingleNode("ThTien").InnerText) != 0)
                         {
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 1] = oInv.SelectSingleNode("ThTien").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 1] = oInv.SelectSingleNode("ThTien").InnerText;
 
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 2] = oInv.SelectSingleNode("TSuat").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 2] = oInv.SelectSingleNode("TSuat").InnerText;
 
-                            m_Sheet.Cells[m_LastRow + rows, nRow + 3] = oInv.SelectSingleNode("TThue").InnerText;
+                            m_Sheet.Cells[m_LastRow + rows, taxOffset + 3] = oInv.SelectSingleNode("TThue").InnerText;
                             rows += 1;
                         }
                     }
@@ -64,16 +86,15 @@ namespace obrera.einvoice
                         ThTien += oInv.SelectSingleNode("ThTien") != null && !string.IsNullOrEmpty(oInv.SelectSingleNode("ThTien").InnerText) ? decimal.Parse(oInv.SelectSingleNode("ThTien").InnerText) : 0;
                         TThue += oInv.SelectSingleNode("TThue") != null && !string.IsNullOrEmpty(oInv.SelectSingleNode("TThue").InnerText) ? decimal.Parse(oInv.SelectSingleNode("TThue").InnerText) : 0;
                     }
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 1] = ThTien.ToString();
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 2] = TSuatText;
-                    m_Sheet.Cells[m_LastRow + rows, nRow + 3] = TThue;
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 1] = ThTien.ToString();
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 2] = TSuatText;
+                    m_Sheet.Cells[m_LastRow + rows, taxOffset + 3] = TThue;
                     // This branch always uses exactly one row, even when there are no tax-rate
                     // lines.
                     rows = 1;
                 }
 
-                var oTTChungNodes = datainvoiceXml.SelectSingleNode(".//DLHDon//TTChung").ChildNodes;
-                foreach (XmlNode oTTChungChild in oTTChungNodes)
+                foreach (XmlNode oTTChungChild in datainvoiceXml.SelectSingleNode(".//DLHDon//TTChung").ChildNodes)
                 {
                     // Only leaf elements become columns. An element that has any child other than
                     // text, such as a nested block, is skipped.
