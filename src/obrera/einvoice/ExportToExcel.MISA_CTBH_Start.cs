@@ -55,67 +55,67 @@ namespace obrera.einvoice
             // The position of each title fixes its column number. For example, the 8th title "Ngày
             // hạch toán(*)" lands in column 8, which is why column 8 gets the date format above.
             // Inserting or removing a title here shifts every later column away from its format.
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hiển thị trên sổ";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hình thức bán hàng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Phương thức thanh toán";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Kiêm phiếu xuất kho";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"XK vào khu phi thuế quan và các TH được coi như XK";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Lập kèm hóa đơn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đã lập hóa đơn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày hạch toán(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày chứng từ(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số chứng từ(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số phiếu xuất";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Lý do xuất";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mẫu số HĐ";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ký hiệu HĐ";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số hóa đơn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Ngày hóa đơn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã khách hàng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tên khách hàng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Địa chỉ";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã số thuế";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Diễn giải";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Nộp vào TK";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"NV bán hàng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Loại tiền";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tỷ giá";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Mã hàng(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tên hàng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hàng khuyến mại";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Tiền / Chi phí / Nợ(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Doanh thu/ Có(*)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"ĐVT";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Số lượng";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá sau thuế";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Thành tiền";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Thành tiền quy đổi";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tỷ lệ CK(%)";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền chiết khấu";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền chiết khấu quy đổi";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK chiết khấu";
+            this.m_Sheet.Cells[1, num++] = "Hiển thị trên sổ";
+            this.m_Sheet.Cells[1, num++] = "Hình thức bán hàng";
+            this.m_Sheet.Cells[1, num++] = "Phương thức thanh toán";
+            this.m_Sheet.Cells[1, num++] = "Kiêm phiếu xuất kho";
+            this.m_Sheet.Cells[1, num++] = "XK vào khu phi thuế quan và các TH được coi như XK";
+            this.m_Sheet.Cells[1, num++] = "Lập kèm hóa đơn";
+            this.m_Sheet.Cells[1, num++] = "Đã lập hóa đơn";
+            this.m_Sheet.Cells[1, num++] = "Ngày hạch toán(*)";
+            this.m_Sheet.Cells[1, num++] = "Ngày chứng từ(*)";
+            this.m_Sheet.Cells[1, num++] = "Số chứng từ(*)";
+            this.m_Sheet.Cells[1, num++] = "Số phiếu xuất";
+            this.m_Sheet.Cells[1, num++] = "Lý do xuất";
+            this.m_Sheet.Cells[1, num++] = "Mẫu số HĐ";
+            this.m_Sheet.Cells[1, num++] = "Ký hiệu HĐ";
+            this.m_Sheet.Cells[1, num++] = "Số hóa đơn";
+            this.m_Sheet.Cells[1, num++] = "Ngày hóa đơn";
+            this.m_Sheet.Cells[1, num++] = "Mã khách hàng";
+            this.m_Sheet.Cells[1, num++] = "Tên khách hàng";
+            this.m_Sheet.Cells[1, num++] = "Địa chỉ";
+            this.m_Sheet.Cells[1, num++] = "Mã số thuế";
+            this.m_Sheet.Cells[1, num++] = "Diễn giải";
+            this.m_Sheet.Cells[1, num++] = "Nộp vào TK";
+            this.m_Sheet.Cells[1, num++] = "NV bán hàng";
+            this.m_Sheet.Cells[1, num++] = "Loại tiền";
+            this.m_Sheet.Cells[1, num++] = "Tỷ giá";
+            this.m_Sheet.Cells[1, num++] = "Mã hàng(*)";
+            this.m_Sheet.Cells[1, num++] = "Tên hàng";
+            this.m_Sheet.Cells[1, num++] = "Hàng khuyến mại";
+            this.m_Sheet.Cells[1, num++] = "TK Tiền / Chi phí / Nợ(*)";
+            this.m_Sheet.Cells[1, num++] = "TK Doanh thu/ Có(*)";
+            this.m_Sheet.Cells[1, num++] = "ĐVT";
+            this.m_Sheet.Cells[1, num++] = "Số lượng";
+            this.m_Sheet.Cells[1, num++] = "Đơn giá sau thuế";
+            this.m_Sheet.Cells[1, num++] = "Đơn giá";
+            this.m_Sheet.Cells[1, num++] = "Thành tiền";
+            this.m_Sheet.Cells[1, num++] = "Thành tiền quy đổi";
+            this.m_Sheet.Cells[1, num++] = "Tỷ lệ CK(%)";
+            this.m_Sheet.Cells[1, num++] = "Tiền chiết khấu";
+            this.m_Sheet.Cells[1, num++] = "Tiền chiết khấu quy đổi";
+            this.m_Sheet.Cells[1, num++] = "TK chiết khấu";
             // Columns 41 to 44 (export tax) get no format above and keep the sheet default.
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Giá tính thuế XK";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"% thuế XK";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế XK";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK thuế XK";
+            this.m_Sheet.Cells[1, num++] = "Giá tính thuế XK";
+            this.m_Sheet.Cells[1, num++] = "% thuế XK";
+            this.m_Sheet.Cells[1, num++] = "Tiền thuế XK";
+            this.m_Sheet.Cells[1, num++] = "TK thuế XK";
             // Columns 45 to 47 (VAT rate and amounts) use the numeric format set above. Column 48,
             // the VAT account, is text.
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"% thuế GTGT";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế GTGT";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền thuế GTGT quy đổi";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK thuế GTGT";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"HH không TH trên tờ khai thuế GTGT";
+            this.m_Sheet.Cells[1, num++] = "% thuế GTGT";
+            this.m_Sheet.Cells[1, num++] = "Tiền thuế GTGT";
+            this.m_Sheet.Cells[1, num++] = "Tiền thuế GTGT quy đổi";
+            this.m_Sheet.Cells[1, num++] = "TK thuế GTGT";
+            this.m_Sheet.Cells[1, num++] = "HH không TH trên tờ khai thuế GTGT";
             // Columns 51 and 52 are accounts and are formatted as text above. Columns 49, 50 and
             // 53 to 55 get no format.
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Kho";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK giá vốn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"TK Kho";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Đơn giá vốn";
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Tiền vốn";
+            this.m_Sheet.Cells[1, num++] = "Kho";
+            this.m_Sheet.Cells[1, num++] = "TK giá vốn";
+            this.m_Sheet.Cells[1, num++] = "TK Kho";
+            this.m_Sheet.Cells[1, num++] = "Đơn giá vốn";
+            this.m_Sheet.Cells[1, num++] = "Tiền vốn";
             // This is the 55th title. After this line num is 56.
-            this.m_Sheet.Cells[(object)1, (object)num++] = (object)"Hàng hóa giữ hộ / bán hộ";
+            this.m_Sheet.Cells[1, num++] = "Hàng hóa giữ hộ / bán hộ";
             // num was incremented after the last header, so num - 1 is the last titled column
             // (55). The alignment covers exactly row one from column 1 to there and follows any
             // added or removed header.

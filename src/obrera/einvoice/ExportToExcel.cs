@@ -89,7 +89,7 @@ namespace obrera.einvoice
             // rows, sorting and filtering. Every other action stays blocked until the sheet is
             // unprotected with the same password.
             if (this.Excel_AccountingSoftware == AccountingSoftware.OBRERACloud && this.Excel_Code != "BKHD")
-                this.m_Sheet.Protect((object)"SHEET_PROTECTION_PASSWORD", Type.Missing, Type.Missing, Type.Missing, Type.Missing, (object)true, (object)true, Type.Missing, Type.Missing, (object)true, Type.Missing, Type.Missing, (object)true, (object)true, (object)true, Type.Missing);
+                this.m_Sheet.Protect("SHEET_PROTECTION_PASSWORD", Type.Missing, Type.Missing, Type.Missing, Type.Missing, true, true, Type.Missing, Type.Missing, true, Type.Missing, Type.Missing, true, true, true, Type.Missing);
             this.m_Excel.Visible = true;
             this.m_Excel.WindowState = XlWindowState.xlMaximized;
         }
