@@ -94,7 +94,7 @@ namespace obrera.einvoice
                 m_Sheet.Cells[m_LastRow, 3] = row.shdon != null ? row.shdon.ToString().PadLeft(8, '0') : "";
                 m_Sheet.Cells[m_LastRow, 4] = row.khhdon != null ? row.khhdon : "";
                 // For outgoing invoices the partner is the buyer (NMua); otherwise it is the
-                // seller (NBan). Line 25 follows the same rule for the tax code.
+                // seller (NBan). The next line follows the same rule for the tax code.
                 m_Sheet.Cells[m_LastRow, 5] = Excel_OutInvoice ? (row.nmten != null ? row.nmten : "") : (row.nbten != null ? row.nbten : "");
                 m_Sheet.Cells[m_LastRow, 6] = Excel_OutInvoice ? (row.nmmst != null ? row.nmmst : "") : (row.nbmst != null ? row.nbmst : "");
                 // The pre-tax amount is used unless it is missing or zero; then the payment total
